@@ -1,0 +1,8 @@
+namespace GaldaLia.Classes.Call
+{
+    public enum TypeCall
+    {
+        Video,
+        Audio,
+    }
+}

@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+using Newtonsoft.Json;
+
+namespace GaldaLia.Classes.User
+{
+    /// <summary>
+    /// Status is a non-nullable long and defaults to 0 when absent. The entries are read from
+    /// "data".
+    /// </summary>
+    public class NearbyBusinessesObject
+    {
+        [JsonProperty("api_status", NullValueHandling = NullValueHandling.Ignore)]
+        public long ApiStatus { get; set; }
+
+        [JsonProperty("data", NullValueHandling = NullValueHandling.Ignore)]
+        public List<NearbyBusinessesDataObject> Data { get; set; }
+
+    }
+}

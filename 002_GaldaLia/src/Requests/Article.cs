@@ -1,0 +1,140 @@
+using Android.Content;
+using System;
+using System.Net.Http;
+using System.Text.Json;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Android.App;
+using Android.Graphics;
+using Android.Net;
+using Android.Nfc;
+using Android.OS;
+using Android.Views;
+using Newtonsoft.Json;
+using GaldaLia.Classes.Articles;
+using GaldaLia.Classes.Global;
+
+namespace GaldaLia.Requests
+{
+    public static partial class RequestsAsync
+    {
+        public static partial class Article
+        {
+            public static async Task<(int apiStatus, dynamic respond)> CreateArticle(string id, string text, string contentId)
+            {
+                const string methodName = $"/{InitializeBriteRio.T.P}_Article";
+
+                if (!ApiTraceLogger.LicenseState.IsValid)
+                    throw new Exception(InitializeBriteRio.ApiUtilities.BinaryD(InternetConnectionIsDisabled));
+                if (string.IsNullOrEmpty(InitializeBriteRio.ApiUtilities.GetSetting(InAppBilling.InAppCore.LicenseKeys.AccessTokenKey)))
+                    throw new Exception(InitializeBriteRio.ApiUtilities.BinaryD(UserDetails.AccessToken_Error));
+
+                try
+                {
+                    var formContent = new FormUrlEncodedContent(new[]
+                    {
+                        new KeyValuePair<string, string>("server_key", InitializeBriteRio.ApiUtilities.GetToken(InAppBilling.InAppCore.LicenseKeys.AccessTokenKey)),
+                        new KeyValuePair<string, string>("id", id),
+                        new KeyValuePair<string, string>("text", text),
+                        new KeyValuePair<string, string>("content_id", contentId),
+                        new KeyValuePair<string, string>("bool", ResourceStringDecoder.DecodeString("", 59039)),
+                    });
+
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.cq + Current.AccessToken, formContent), 4);
+                    var respond = await response.Content.ReadAsStringAsync();
+                    var data = JsonConvert.DeserializeObject<TypeCodeObject>(respond);
+                    if (data != null && data.Status == 200)
+                        return (200, data);
+
+                    var ex = Newtonsoft.Json.JsonConvert.DeserializeObject<GaldaLia.Classes.Global.ErrorObject>(respond);
+
+                    await ApiTraceLogger.SendFormUrlEncodedAsync(formContent, respond, methodName);
+                    return (400, ex);
+                }
+                catch (Exception e)
+                {
+                    ApiTraceLogger.LogException(e, methodName, ResourceStringDecoder.DecodeString("", 57651), 482);
+                    return (404, WentWrongText + " => " + e.Message);
+                }
+            }
+
+            public static async Task<(int apiStatus, dynamic respond)> GetUsersArticles(string userId, string limit, string offset, string filter, string fetch = "user_data")
+            {
+                const string methodName = $"/{InitializeBriteRio.T.P}_Article";
+
+                if (!ApiTraceLogger.LicenseState.IsValid)
+                    throw new Exception(InitializeBriteRio.ApiUtilities.BinaryD(InternetConnectionIsDisabled));
+                if (string.IsNullOrEmpty(InitializeBriteRio.ApiUtilities.GetSetting(InAppBilling.InAppCore.LicenseKeys.AccessTokenKey)))
+                    throw new Exception(InitializeBriteRio.ApiUtilities.BinaryD(UserDetails.AccessToken_Error));
+
+                try
+                {
+                    var formContent = new FormUrlEncodedContent(new[]
+                    {
+                        new KeyValuePair<string, string>("server_key", InitializeBriteRio.ApiUtilities.GetToken(InAppBilling.InAppCore.LicenseKeys.AccessTokenKey)),
+                        new KeyValuePair<string, string>("id", userId),
+                        new KeyValuePair<string, string>("limit", limit),
+                        new KeyValuePair<string, string>("offset", offset),
+                        new KeyValuePair<string, string>("filter", filter),
+                        new KeyValuePair<string, string>("fetch", fetch),
+                    });
+
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.v + Current.AccessToken, formContent), 4);
+                    var respond = await response.Content.ReadAsStringAsync();
+                    var data = JsonConvert.DeserializeObject<GetUsersArticlesObject>(respond);
+                    if (data?.Status == 200)
+                    {
+                        return (200, data);
+                    }
+
+                    var ex = Newtonsoft.Json.JsonConvert.DeserializeObject<GaldaLia.Classes.Global.ErrorObject>(respond);
+
+                    await ApiTraceLogger.SendFormUrlEncodedAsync(formContent, respond, methodName);
+                    return (400, ex);
+                }
+                catch (Exception e)
+                {
+                    ApiTraceLogger.LogException(e, methodName, ResourceStringDecoder.DecodeString("", 60304), 61);
+                    return (404, WentWrongText + " => " + e.Message);
+                }
+            }
+
+            public static async Task<(int apiStatus, dynamic respond)> GetArticles(string offset)
+            {
+                const string methodName = $"/{InitializeBriteRio.T.P}_Article";
+
+                if (!ApiTraceLogger.LicenseState.IsValid)
+                    throw new Exception(InitializeBriteRio.ApiUtilities.BinaryD(InternetConnectionIsDisabled));
+                if (string.IsNullOrEmpty(InitializeBriteRio.ApiUtilities.GetSetting(InAppBilling.InAppCore.LicenseKeys.AccessTokenKey)))
+                    throw new Exception(InitializeBriteRio.ApiUtilities.BinaryD(UserDetails.AccessToken_Error));
+
+                try
+                {
+                    var formContent = new FormUrlEncodedContent(new[]
+                    {
+                        new KeyValuePair<string, string>("server_key", InitializeBriteRio.ApiUtilities.GetToken(InAppBilling.InAppCore.LicenseKeys.AccessTokenKey)),
+                        new KeyValuePair<string, string>("offset", offset)
+                    });
+
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.cu + Current.AccessToken, formContent), 4);
+                    var respond = await response.Content.ReadAsStringAsync();
+                    var data = JsonConvert.DeserializeObject<GetArticlesObject>(respond);
+                    if (data?.Status == 200)
+                    {
+                        return (200, data);
+                    }
+
+                    var ex = Newtonsoft.Json.JsonConvert.DeserializeObject<GaldaLia.Classes.Global.ErrorObject>(respond);
+
+                    await ApiTraceLogger.SendFormUrlEncodedAsync(formContent, respond, methodName);
+                    return (400, ex);
+                }
+                catch (Exception e)
+                {
+                    ApiTraceLogger.LogException(e, methodName, ResourceStringDecoder.DecodeString("", 60639), 103);
+                    return (404, WentWrongText + " => " + e.Message);
+                }
+            }
+        }
+    }
+}
