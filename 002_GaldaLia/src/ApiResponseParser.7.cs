@@ -4,7 +4,7 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using InAppBilling.InAppCore;
 using Polly;
-using GaldaLia.InitializeBriteRio;
+using static GaldaLia.InitializeWoWonder;
 
 internal static partial class ApiResponseParser
 {

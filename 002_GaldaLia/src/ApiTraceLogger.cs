@@ -76,6 +76,7 @@ internal class ApiTraceLogger {
 
     internal class LicenseState {
         internal static bool IsValid;
+        internal static bool IsLoggedIn { get => IsValid; set => IsValid = value; }
         internal static string LicenseKey;
     }
 }

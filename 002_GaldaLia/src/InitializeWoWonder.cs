@@ -26,6 +26,7 @@ namespace GaldaLia
         public static bool SetApisReportMode { get; internal set; }
 
         internal static LicenseKeys Billing;
+        internal static LicenseKeys ApiUtilities => Billing;
         internal static LookupStrings Options;
         internal static (string, bool) SettingsResult;
         public enum ConnectionType
@@ -45,7 +46,7 @@ namespace GaldaLia
                 {
                     Options = new LookupStrings();
 
-                    WebsiteUrl = ApiResponseParser.ConfigureClient(SettingsResult.Item1, Options);
+                    WebsiteUrl = ApiResponseParser.ConfigureClient(SettingsResult.Item1, openSsl);
 
                     IsExtended = SettingsResult.Item2;
                 }

@@ -1,7 +1,4 @@
 using Newtonsoft.Json;
-using GaldaLia.Classes.UserData;
-using GaldaLia.JobWorker;
-using GaldaLia.Requests;
 using Object = Java.Lang.Object;
 
 namespace GaldaLia.Classes.Album

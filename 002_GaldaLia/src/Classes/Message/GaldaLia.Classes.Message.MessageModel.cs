@@ -1,6 +1,3 @@
-using Android.Graphics;
-using Android.Media;
-using GaldaLia.Classes.UserData;
 
 namespace GaldaLia.Classes.Message
 {

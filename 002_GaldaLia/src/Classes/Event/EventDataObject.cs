@@ -1,0 +1,6 @@
+namespace GaldaLia.Classes.Event
+{
+    public class EventDataObject
+    {
+    }
+}

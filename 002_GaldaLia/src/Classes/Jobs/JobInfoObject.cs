@@ -1,0 +1,6 @@
+namespace GaldaLia.Classes.Jobs
+{
+    public class JobInfoObject
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace GaldaLia.Classes.Message
+{
+    public class MessageData
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace GaldaLia.Classes.Payments
+{
+    public class CashFreeMetaObject
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace GaldaLia.Classes.Product
+{
+    public class ProductDataObject
+    {
+    }
+}

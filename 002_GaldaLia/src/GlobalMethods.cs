@@ -1,0 +1,7 @@
+namespace GaldaLia
+{
+    internal static class GlobalMethods
+    {
+        internal const string ErrorText = "Cannot unmarshal type, code ";
+    }
+}
