@@ -3,7 +3,7 @@ using InAppBilling.InAppCore;
 
 namespace GaldaLia
 {
-    public class InitializeWoWonder
+    public partial class InitializeWoWonder
     {
         /// <summary>
         /// Get current Website Url 
@@ -26,7 +26,6 @@ namespace GaldaLia
         public static bool SetApisReportMode { get; internal set; }
 
         internal static LicenseKeys Billing;
-        internal static LicenseKeys ApiUtilities => Billing;
         internal static LookupStrings Options;
         internal static (string, bool) SettingsResult;
         public enum ConnectionType

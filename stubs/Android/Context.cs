@@ -1,4 +1,5 @@
-// Stand-in for Android.Content as Xamarin binds it: a context with shared preferences kept in memory.
+// Stand-in for Android.Content as Xamarin binds it: a context with shared preferences kept in memory and
+// the libraries' string resources.
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 
@@ -24,6 +25,12 @@ namespace Android.Content
     public class Context : Java.Lang.Object
     {
         private static readonly ConcurrentDictionary<string, SharedPreferences> Files = new ConcurrentDictionary<string, SharedPreferences>();
+
+        public Res.Resources Resources { get; } = new Res.Resources();
+
+        public string GetText(int resId) => Resources.GetText(resId);
+
+        public string GetString(int resId) => Resources.GetString(resId);
 
         public ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode)
         {
