@@ -37,6 +37,11 @@ namespace GaldaLia
         /// </summary>
         public static class ApiEndpoints
         {
+            // File uploader
+            public static string SendMessage => WebsiteUrl + "/app_api.php?application=phone&type=send_message&access_token=";
+            public static string SendPageMessage => WebsiteUrl + "/app_api.php?application=phone&type=send_page_message&access_token=";
+            public static string SendGroupMessage => WebsiteUrl + "/app_api.php?application=phone&type=send_group_message&access_token=";
+
             // Address, Advertise, Album, Article, Auth
 
             // Call, Comment, Event

@@ -1,5 +1,6 @@
 using System;
 using ReactiveX;
+using Single = ReactiveX.Single;
 
 namespace GaldaLia.JobWorker
 {

@@ -4,9 +4,11 @@ using System.Linq;
 using InAppBilling.InAppCore;
 using Java.IO;
 using ReactiveX;
+using Single = ReactiveX.Single;
 using Square.OkHttp3;
 using GaldaLia.Classes.Global;
-using GaldaLia.Library.Anjo.SuperTextLibrary;
+using MimeTypes;
+using InitializeBriteRio = GaldaLia.InitializeWoWonder;
 namespace GaldaLia.JobWorker
 {
     public class FileUploaderModel : FileUploaderContract.IModel

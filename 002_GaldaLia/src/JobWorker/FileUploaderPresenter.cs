@@ -60,7 +60,7 @@ namespace GaldaLia.JobWorker
                 }
 
                 Subscriber = Model.UploadFileWithoutProgress(typePage, selectedFilePath, messageModel)
-                    .SubscribeOn(Schedulers.Computation()).ObserveOn(AndroidSchedulers.MainThread()).Subscribe(new UploadConsumer(this, "Success"), new UploadConsumer(this, "ErrorUploadFile"));
+                    .SubscribeOn(Schedulers.Computation()).ObserveOn(AndroidSchedulers.MainThread()).Subscribe(new UploadConsumer(this, "Success"), new UploadConsumer(this, "Error"));
             }
             catch (Exception e)
             {
