@@ -40,6 +40,34 @@ namespace GaldaLia
             // Address, Advertise, Album, Article, Auth
 
             // Call, Comment, Event
+            public static string Website => WebsiteUrl;
+            public static string api_v4_function => "api_v4";
+            public static string Get_String(int id) => Android.App.Application.Context.GetText(id);
+            public static string SendCallsUrl => WebsiteUrl + "/app_api.php?application=phone&type=start_calls&access_token=";
+            public static string SendCallUrl => WebsiteUrl + "/app_api.php?application=phone&type=start_call&access_token=";
+            public static string SendCall => WebsiteUrl + "/app_api.php?application=phone&type=send_call&access_token=";
+            public static string StartCallUrl => WebsiteUrl + "/app_api.php?application=phone&type=is_other_online&access_token=";
+            public static string DeleteCallUrl => WebsiteUrl + "/app_api.php?application=phone&type=delete_call&access_token=";
+            public static string AnswerCallAgoraUrl => WebsiteUrl + "/app_api.php?application=phone&type=answer_call_agora&access_token=";
+            public static string CallUserAgoraUrl => WebsiteUrl + "/app_api.php?application=phone&type=call_user_agora&access_token=";
+            public static string eq => WebsiteUrl + "/app_api.php?application=phone&type=call_type&access_token=";
+            public static string er => WebsiteUrl + "/app_api.php?application=phone&type=call_type&access_token=";
+            public static string ApiUrl => WebsiteUrl + "/app_api.php?application=phone&access_token=";
+            public static string AddCommentApi => WebsiteUrl + "/app_api.php?application=phone&type=add_comment&access_token=";
+            public static string LikeCommentApi => WebsiteUrl + "/app_api.php?application=phone&type=like_comment&access_token=";
+            public static string CommentsUrl => WebsiteUrl + "/app_api.php?application=phone&type=comments&access_token=";
+            public static string DeleteCommentUrl => WebsiteUrl + "/app_api.php?application=phone&type=delete_comment&access_token=";
+            public static string GetEventById => WebsiteUrl + "/app_api.php?application=phone&type=get_event_by_id&access_token=";
+            public static string GetApiV3Url => WebsiteUrl + "/api/v3/get-event-by-id?access_token=";
+            public static string CreateEvent => WebsiteUrl + "/app_api.php?application=phone&type=create_event&access_token=";
+            public static string CreateEventUrl => WebsiteUrl + "/app_api.php?application=phone&type=create_event&access_token=";
+            public static string EditEvent => WebsiteUrl + "/app_api.php?application=phone&type=edit_event&access_token=";
+            public static string EditEventUrl => WebsiteUrl + "/app_api.php?application=phone&type=edit_event&access_token=";
+            public static string GetEventsUrl => WebsiteUrl + "/app_api.php?application=phone&type=get_events&access_token=";
+            public static string GoToEventUrl => WebsiteUrl + "/app_api.php?application=phone&type=go_to_event&access_token=";
+            public static string GetGoToEventUrl => WebsiteUrl + "/app_api.php?application=phone&type=go_to_event&access_token=";
+            public static string InterestEventUrl => WebsiteUrl + "/app_api.php?application=phone&type=interest_event&access_token=";
+            public static string j => WebsiteUrl + "/app_api.php?application=phone&type=update_event&access_token=";
 
             // Funding, Games, Jobs, Nearby, Offers
 

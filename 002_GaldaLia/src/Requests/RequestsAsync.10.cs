@@ -1,6 +1,7 @@
 using Android.App;
 using InAppBilling.InAppCore;
 using Newtonsoft.Json;
+using InitializeBriteRio = GaldaLia.InitializeWoWonder;
 using System;
 using System.Collections.Generic;
 using System.Net.Http;

@@ -35,50 +35,9 @@ namespace GaldaLia.Requests
                     var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client
                         .PostAsync(InitializeWoWonder.ApiEndpoints.CommentsUrl + Current.AccessToken, content), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
-                    if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)[""]?.ToString() ?? "") == "")
+                    if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)["api_status"]?.ToString() ?? "") == "200")
                     {
                         var data = JsonConvert.DeserializeObject<CodeObject>(responseString);
-                        return (200, data);
-                    }
-
-                    var error = JsonConvert.DeserializeObject<ErrorObject>(responseString);
-                    await ApiTraceLogger.SendFormUrlEncodedAsync(content, responseString);
-                    return (400, error);
-                }
-                catch (Exception ex)
-                {
-                    ApiTraceLogger.LogException(ex);
-                    return (404, "" + ex.Message);
-                }
-            }
-
-            public static async Task<(int apiStatus, object respond)> EditCommentAsync(string type, string text, string commentId)
-            {
-                try
-                {
-                    if (!ApiTraceLogger.LicenseState.IsValid)
-                        throw new Exception(InitializeWoWonder.ApiUtilities.BinaryD(""));
-                    if (string.IsNullOrEmpty(InitializeWoWonder.ApiUtilities.GetSetting(InAppBilling.InAppCore.LicenseKeys.AccessTokenKey)))
-                        throw new Exception(InitializeWoWonder.ApiUtilities.BinaryD(""));
-
-                    var list = new List<KeyValuePair<string, string>>
-                    {
-                        new KeyValuePair<string, string>("", InitializeWoWonder.ApiUtilities.GetToken(InAppBilling.InAppCore.LicenseKeys.AccessTokenKey)),
-                        new KeyValuePair<string, string>("", type),
-                        new KeyValuePair<string, string>("", text)
-                    };
-                    if (type == "")
-                        list.Add(new KeyValuePair<string, string>("", commentId));
-                    else if (type == "")
-                        list.Add(new KeyValuePair<string, string>("", commentId));
-
-                    var content = new FormUrlEncodedContent(list);
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client
-                        .PostAsync(InitializeWoWonder.ApiEndpoints.CommentsUrl + Current.AccessToken, content), 4);
-                    var responseString = await response.Content.ReadAsStringAsync();
-                    if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)[""]?.ToString() ?? "") == "")
-                    {
-                        var data = JsonConvert.DeserializeObject<MessageObject>(responseString);
                         return (200, data);
                     }
 
@@ -110,7 +69,7 @@ namespace GaldaLia.Requests
                     var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client
                         .PostAsync(InitializeWoWonder.ApiEndpoints.DeleteCommentUrl + Current.AccessToken, content), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
-                    if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)[""]?.ToString() ?? "") == "")
+                    if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)["api_status"]?.ToString() ?? "") == "200")
                     {
                         var data = JsonConvert.DeserializeObject<CodeObject>(responseString);
                         return (200, data);
@@ -154,7 +113,7 @@ namespace GaldaLia.Requests
                     var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client
                         .PostAsync(InitializeWoWonder.ApiEndpoints.CreateEventUrl + Current.AccessToken, content), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
-                    if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)[""]?.ToString() ?? "") == "")
+                    if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)["api_status"]?.ToString() ?? "") == "200")
                     {
                         var data = JsonConvert.DeserializeObject<CodeObject>(responseString);
                         return (200, data);
@@ -189,7 +148,7 @@ namespace GaldaLia.Requests
                     var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client
                         .PostAsync(InitializeWoWonder.ApiEndpoints.GetEventsUrl + Current.AccessToken, content), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
-                    if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)[""]?.ToString() ?? "") == "")
+                    if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)["api_status"]?.ToString() ?? "") == "200")
                     {
                         var data = JsonConvert.DeserializeObject<CodeObject>(responseString);
                         return (200, data);
@@ -222,7 +181,7 @@ namespace GaldaLia.Requests
                     var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client
                         .PostAsync(InitializeWoWonder.ApiEndpoints.GoToEventUrl + Current.AccessToken, content), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
-                    if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)[""]?.ToString() ?? "") == "")
+                    if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)["api_status"]?.ToString() ?? "") == "200")
                     {
                         var data = JsonConvert.DeserializeObject<MessageObject>(responseString);
                         return (200, data);
@@ -256,7 +215,7 @@ namespace GaldaLia.Requests
                     var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client
                         .PostAsync(InitializeWoWonder.ApiEndpoints.InterestEventUrl + Current.AccessToken, content), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
-                    if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)[""]?.ToString() ?? "") == "")
+                    if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)["api_status"]?.ToString() ?? "") == "200")
                     {
                         var data = JsonConvert.DeserializeObject<CodeObject>(responseString);
                         return (200, data);
@@ -298,7 +257,7 @@ namespace GaldaLia.Requests
                     var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client
                         .PostAsync(InitializeWoWonder.ApiEndpoints.EditEventUrl + Current.AccessToken, content), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
-                    if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)[""]?.ToString() ?? "") == "")
+                    if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)["api_status"]?.ToString() ?? "") == "200")
                     {
                         var data = JsonConvert.DeserializeObject<CodeObject>(responseString);
                         return (200, data);

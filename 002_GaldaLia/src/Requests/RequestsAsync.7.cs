@@ -7,10 +7,8 @@ using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Message;
 using GaldaLia.Classes.Posts;
 using GaldaLia.Classes.Product;
-using GaldaLia.Helpers.CacheLoaders;
-using GaldaLia.Helpers.Controller;
-using GaldaLia.Helpers.Utils;
 using Newtonsoft.Json;
+using InitializeBriteRio = GaldaLia.InitializeWoWonder;
 using Newtonsoft.Json.Linq;
 using Console = System.Console;
 

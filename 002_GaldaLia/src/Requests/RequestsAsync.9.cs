@@ -1,5 +1,3 @@
-using Android.OS;
-using Xamarin.Messenger.Classes;
 using InAppBilling.InAppCore;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -68,59 +66,6 @@ namespace GaldaLia.Requests
                 catch (Exception e)
                 {
                     ApiTraceLogger.LogException(e, "Response", nameof(StartWorkerCall), 498);
-                    return (404, ErrorMessage.TextContent + e.Message);
-                }
-            }
-
-            /// <summary>
-            /// Answers or cancels a call.
-            /// </summary>
-            /// <param name="toUserId">user_id</param>
-            /// <param name="typeCall">audio cancels, otherwise answers</param>
-            public static async Task<(int Code, object Result)> CallUser(string toUserId, TypeCall typeCall)
-            {
-                try
-                {
-                    if (!ApiTraceLogger.LicenseState.IsValid)
-                        throw new Exception(Communication.CheckConnectivityOfDevice);
-                    if (string.IsNullOrEmpty(InitializeWoWonder.ApiUtilities.GetSetting(LicenseKeys.AccessTokenKey)))
-                        throw new Exception(Communication.CheckWebsite);
-
-                    KeyValuePair<string, string>[] formList =
-                    {
-                        new KeyValuePair<string, string>("user_id", InitializeWoWonder.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
-                        new KeyValuePair<string, string>("recipient_id", toUserId),
-                        new KeyValuePair<string, string>("type", "call_user"),
-                        new KeyValuePair<string, string>("call_action", typeCall == Classes.Call.TypeCall.Audio ? "cancel" : "answered")
-                    };
-
-                    FormUrlEncodedContent formContent = new FormUrlEncodedContent(formList);
-
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.CallAction + Current.AccessToken, formContent), 4);
-
-                    var respond = await response.Content.ReadAsStringAsync();
-                    if (string.IsNullOrEmpty(respond))
-                    {
-                        return (404, ErrorMessage.TextContent + response?.ToString());
-                    }
-                    else
-                    {
-                        if ((JObject.Parse(respond)["data"]?.ToString() ?? "") == "sent")
-                        {
-                            var data = JsonConvert.DeserializeObject<Classes.Message.CallUserObject.DataCallUser>(respond);
-                            return (200, data);
-                        }
-                        else
-                        {
-                            var errorObject = JsonConvert.DeserializeObject<ErrorObject>(respond);
-                            await ApiTraceLogger.SendFormUrlEncodedAsync(formContent, respond, "Response");
-                            return (400, errorObject);
-                        }
-                    }
-                }
-                catch (Exception e)
-                {
-                    ApiTraceLogger.LogException(e, "Response", nameof(CallUser), 252);
                     return (404, ErrorMessage.TextContent + e.Message);
                 }
             }

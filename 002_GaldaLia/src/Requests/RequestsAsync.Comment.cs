@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Headers;
+using MimeTypes;
 using InAppBilling.InAppCore;
 using GaldaLia.Classes.Comments;
 using Newtonsoft.Json;
@@ -19,6 +20,8 @@ namespace GaldaLia.Requests
     {
         public static partial class Comment
         {
+            private static string AccessToken => Current.AccessToken;
+
             public static async Task<(int respond, object respondObject)> GetPostCommentsAsync(string id, string limit, string offset = "", string type = "fetch_comments")
             {
                 try

@@ -8,7 +8,7 @@ using InAppBilling.InAppCore;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Event;
 using GaldaLia.Classes.Global;
-using GaldaLia.Requests.Tasks;
+using MimeTypes;
 using Exception = System.Exception;
 
 namespace GaldaLia.Requests

@@ -4,6 +4,7 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using InAppBilling.InAppCore;
 using Newtonsoft.Json;
+using InitializeBriteRio = GaldaLia.InitializeWoWonder;
 using Newtonsoft.Json.Linq;
 using GaldaLia.Classes.Call;
 using GaldaLia.Classes.Global;

@@ -1,0 +1,13 @@
+using Android.App;
+
+namespace GaldaLia
+{
+    internal static class AppTools
+    {
+        internal static string NoInternetConnection => Application.Context.GetText(Resource.String.Lbl_No_Internet_Connection);
+
+        internal static string ApiKeysNotSet => Application.Context.GetText(Resource.String.Lbl_YouNeedAPIKey);
+
+        internal static string ErrorRequest => Application.Context.GetText(Resource.String.Lbl_Error);
+    }
+}

@@ -1,0 +1,6 @@
+namespace GaldaLia.Classes.Call
+{
+    public class CheckForAnswerAgoraObject
+    {
+    }
+}

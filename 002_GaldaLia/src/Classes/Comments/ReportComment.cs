@@ -1,0 +1,6 @@
+namespace GaldaLia.Classes.Comments
+{
+    public class ReportComment
+    {
+    }
+}
