@@ -13,6 +13,42 @@ namespace GaldaLia
         public static string AccessToken { get; set; }
 
         /// <summary>
+        /// The API client as the article requests name it: the paths they add to the site address, and a post through ApiResponseParser.Client that hands back the answer or the exception.
+        /// </summary>
+        internal static class Client
+        {
+            internal const bool ConfigureAwaitFalse = false;
+
+            internal const string GetArticles = "/api/articles?access_token=";
+            internal const string GetBlogById = "/api/get-article-by-id?access_token=";
+            internal const string GetArticleComments = "/api/get-article-comments?access_token=";
+            internal const string GetCommentReplies = "/api/get-comments-replies?access_token=";
+            internal const string CreateArticleComment = "/api/create-article-comment?access_token=";
+            internal const string CreateArticleReplyComment = "/api/create-article-reply-comment?access_token=";
+            internal const string DeleteArticleComment = "/api/article-manage-comment?access_token=";
+            internal const string ArticleCommentLikes = "/api/article-like-comment?access_token=";
+            internal const string ArticleCommentDislikes = "/api/article-dislike-comment?access_token=";
+            internal const string ReactionArticle = "/api/article-comment-reaction?access_token=";
+
+            internal static class _client
+            {
+                internal static async Task<(HttpResponseMessage, System.Exception)> PostAsync(string url, HttpContent content)
+                {
+                    try
+                    {
+                        return (await ApiResponseParser.Client.PostAsync(url, content), null);
+                    }
+                    catch (System.Exception exception)
+                    {
+                        return (null, exception);
+                    }
+                }
+            }
+
+            internal static Task RequestsCatchCodesAsync(string label, FormUrlEncodedContent content) => ApiTraceLogger.SendFormUrlEncodedAsync(content, label);
+        }
+
+        /// <summary>
         /// This method retrieves the website's settings.
         /// </summary>
         public static async Task<(int respond, object respondObject)> GetSettingsAsync()

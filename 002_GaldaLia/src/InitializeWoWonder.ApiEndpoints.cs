@@ -5,7 +5,7 @@ namespace GaldaLia
         /// <summary>
         /// The licence core as the requests name it: Billing.
         /// </summary>
-        internal static class ApiUtilities
+        internal static partial class ApiUtilities
         {
             internal static string BinaryD(string text) => Billing.BinaryD(text);
 
@@ -17,6 +17,15 @@ namespace GaldaLia
         }
 
         // Read by the requests: Address, Advertise, Album, Article, Auth
+        internal static partial class ApiUtilities
+        {
+            internal static void C() => Current.AccessToken = null;
+        }
+
+        internal static class T
+        {
+            internal const string P = nameof(Requests.RequestsAsync);
+        }
 
         // Read by the requests: Call, Comment, Event
 
@@ -38,6 +47,19 @@ namespace GaldaLia
         public static class ApiEndpoints
         {
             // Address, Advertise, Album, Article, Auth
+            public static string fe => WebsiteUrl + "/api/address?access_token=";
+            public static string AdsApi => WebsiteUrl + "/api/ads?access_token=";
+            public static string bf => WebsiteUrl + "/api/album?access_token=";
+            public static string Albums => WebsiteUrl + "/api/albums?access_token=";
+            public static string cq => WebsiteUrl + "/api/comments?access_token=";
+            public static string v => WebsiteUrl + "/api/get-user-articles?access_token=";
+            public static string cu => WebsiteUrl + "/api/get-articles?access_token=";
+            public static string PostArticles => WebsiteUrl + "/api/post-articles?access_token=";
+            public static string a => WebsiteUrl + "/api/";
+            public static string bd => WebsiteUrl + "/api/delete-user?access_token=";
+            public static string dj => WebsiteUrl + "/api/is-active-user";
+            public static string AuthenticationWoWonderUrl => WebsiteUrl + "/api/auth";
+            public static string CreateNewAccountWoWonderUrl => WebsiteUrl + "/api/create-account";
 
             // Call, Comment, Event
 

@@ -5,14 +5,10 @@ using System.Text.Json;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Android.App;
-using Android.Graphics;
-using Android.Net;
-using Android.Nfc;
-using Android.OS;
-using Android.Views;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Articles;
 using GaldaLia.Classes.Global;
+using InitializeBriteRio = GaldaLia.InitializeWoWonder;
 
 namespace GaldaLia.Requests
 {
@@ -20,6 +16,10 @@ namespace GaldaLia.Requests
     {
         public static partial class Article
         {
+            private static string InternetConnectionIsDisabled => Application.Context.GetText(Resource.String.InternetIsDisconnected);
+
+            private static string WentWrongText => Application.Context.GetText(Resource.String.Lbl_SomeThingWentWrong);
+
             public static async Task<(int apiStatus, dynamic respond)> CreateArticle(string id, string text, string contentId)
             {
                 const string methodName = $"/{InitializeBriteRio.T.P}_Article";

@@ -6,6 +6,7 @@ using InAppBilling.InAppCore;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Articles;
 using GaldaLia.Classes.Global;
+using InitializeBriteRio = GaldaLia.InitializeWoWonder;
 
 namespace GaldaLia.Requests;
 

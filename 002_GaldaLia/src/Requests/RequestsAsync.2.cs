@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
 using InAppBilling.InAppCore;
+using MimeTypes;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Address;
 using GaldaLia.Classes.Advertise;
@@ -14,50 +15,6 @@ namespace GaldaLia.Requests
 {
     public static partial class RequestsAsync
     {
-        public static partial class Address
-        {
-            public static async Task<(int apiStatus, dynamic respond)> GetAddressListAsync(string offset, string limit)
-            {
-                try
-                {
-                    if (!ApiTraceLogger.LicenseState.IsValid)
-                        throw new Exception(InitializeWoWonder.ApiUtilities.BinaryD("Lbl_ThisEndPointIsOff"));
-
-                    if (string.IsNullOrEmpty(InitializeWoWonder.ApiUtilities.GetSetting(LicenseKeys.AccessTokenKey)))
-                        throw new Exception(InitializeWoWonder.ApiUtilities.BinaryD("Lbl_Please_check_details"));
-
-                    var formContent = new FormUrlEncodedContent(new[]
-                    {
-                        new KeyValuePair<string, string>("server_key", InitializeWoWonder.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
-                        new KeyValuePair<string, string>("type", "get"),
-                        new KeyValuePair<string, string>("offset", offset),
-                        new KeyValuePair<string, string>("limit", limit)
-                    });
-
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.AddressApi + Current.AccessToken, formContent), 4);
-                    var data = await response.Content.ReadAsStringAsync();
-
-                    var respond = JsonConvert.DeserializeObject<GetAddressListObject>(data);
-                    switch (respond.Status)
-                    {
-                        // Success 
-                        case 200:
-                            return (200, respond);
-
-                        default:
-                            var errorRespond = JsonConvert.DeserializeObject<ErrorObject>(data);
-                            await ApiTraceLogger.SendFormUrlEncodedAsync(formContent, data, "/save_address");
-                            return (400, errorRespond);
-                    }
-                }
-                catch (Exception e)
-                {
-                    ApiTraceLogger.LogException(e, "/save_address");
-                    return (404, "Get error: " + e.Message);
-                }
-            }
-        }
-
         public static class Advertise
         {
             public static async Task<(int advertiseStatus, dynamic respond)> CreateAdvertiseAsync(Dictionary<string, string> dictionary, string filePath)// Create Advertise And Upload

@@ -11,6 +11,7 @@ using System.Threading.Tasks;
 using GaldaLia.Classes.Album;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Posts;
+using MimeTypes;
 using Exception = System.Exception;
 
 namespace GaldaLia.Requests

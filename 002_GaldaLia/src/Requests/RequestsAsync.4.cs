@@ -4,9 +4,13 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using InAppBilling.InAppCore;
 using Newtonsoft.Json;
-using GaldaLia.Classes.Article;
+using GaldaLia.Classes.Articles;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.User;
+using Client = GaldaLia.Current.Client;
+using GetArticleCommentsObject = GaldaLia.Classes.Articles.GetCommentsArticlesObject;
+using GetBlogByIdObject = GaldaLia.Classes.Articles.GetArticlesObject;
+using GetCommentRepliesObject = GaldaLia.Classes.Articles.GetCommentsArticlesObject;
 
 namespace GaldaLia.Requests
 {
@@ -14,47 +18,6 @@ namespace GaldaLia.Requests
     {
         public static partial class Album
         {
-            /// <summary>
-            /// Get albums
-            /// </summary>
-            public static async Task<(int apiStatus, dynamic respond)> GetAlbumsAsync(string offset, string limit, string id)
-            {
-                try
-                {
-                    if (!ApiTraceLogger.LicenseState.IsValid)
-                        throw new Exception(ErrorCodes.NoWifiConnectFound);
-
-                    if (string.IsNullOrEmpty(InitializeWoWonder.ApiUtilities.GetSetting(LicenseKeys.AccessTokenKey)))
-                        throw new Exception(ErrorCodes.ErrorCodes401);
-                    
-                    var formContent = new FormUrlEncodedContent(new[]
-                    {
-                        new KeyValuePair<string, string>("server_key", InitializeWoWonder.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
-                        new KeyValuePair<string, string>("type", "get_images"),
-                        new KeyValuePair<string, string>("offset", offset),
-                        new KeyValuePair<string, string>("limit", limit),
-                        new KeyValuePair<string, string>("id", id),
-                    });
-                    var respond = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetAlbums + Current.AccessToken, formContent), 4);
-                    var json = await respond.Content.ReadAsStringAsync();
-
-                    var dataObjects = JsonConvert.DeserializeObject<GetAlbumsObject>(json);
-                    if (dataObjects?.Status == 200)
-                        return (200, dataObjects);
-                    else
-                    {
-                        var error = JsonConvert.DeserializeObject<ErrorObject>(json);
-                        await ApiTraceLogger.SendFormUrlEncodedAsync(formContent, json, "/get_images");
-                        return (400, error);
-                    }
-                }
-                catch (Exception e)
-                {
-                    ApiTraceLogger.LogException(e, "/get_images", "Album/GetAlbums", 106);
-                    return (404, ErrorCodes.ErrorCodes404 + e.Message);
-                }
-            }
-
             public static async Task<(int apiStatus, dynamic respond)> GetAlbumsTaskAsync(string title, string description, string privacy, string accessToken)
             {
                 try
@@ -120,8 +83,6 @@ namespace GaldaLia.Requests
 
                                 var dataObjects = JsonConvert.DeserializeObject<GetArticlesObject>(json);
                                 if (dataObjects?.Status == 200)
-                                    return (200, dataObjects);
-                                else if (dataObjects!= null)
                                     return (200, dataObjects);
                                 else
                                 {

@@ -4,11 +4,8 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
-using Android.Graphics;
 using Android.Runtime;
 using InAppBilling.InAppCore;
-using Java.IO;
-using Java.Net;
 using Newtonsoft.Json;
 
 namespace GaldaLia.Requests
