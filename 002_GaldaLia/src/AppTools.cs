@@ -1,3 +1,6 @@
+using System;
+using System.Linq;
+using System.Net.NetworkInformation;
 using Android.App;
 
 namespace GaldaLia
@@ -9,5 +12,15 @@ namespace GaldaLia
         internal static string ApiKeysNotSet => Application.Context.GetText(Resource.String.Lbl_YouNeedAPIKey);
 
         internal static string ErrorRequest => Application.Context.GetText(Resource.String.Lbl_Error);
+
+        internal static bool CheckWifiOrMobileData()
+        {
+            return NetworkInterface.GetAllNetworkInterfaces().Any(networkInterface => networkInterface.OperationalStatus == OperationalStatus.Up);
+        }
+
+        internal static string GetTimeZone()
+        {
+            return TimeZoneInfo.Local.Id;
+        }
     }
 }

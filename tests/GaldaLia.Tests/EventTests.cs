@@ -66,7 +66,7 @@ namespace GaldaLia.Tests
             Assert.Equal((Gate.ServerKey, "12"), (sent.Form["hash"], sent.Form["event_id"]));
 
             (result, sent) = await Send(server, InitializeWoWonder.ApiEndpoints.GoToEventUrl, Ok, () => RequestsAsync.Event.GoToEventAsync("12"));
-            Assert.Equal("200", Assert.IsType<MessageObject>(result).Status);
+            Assert.Equal(200, Assert.IsType<MessageObject>(result).Status);
             Assert.Equal("12", sent.Form[""]);
 
             (result, sent) = await Send(server, InitializeWoWonder.ApiEndpoints.InterestEventUrl, Ok, () => RequestsAsync.Event.InterestEventAsync("12"));

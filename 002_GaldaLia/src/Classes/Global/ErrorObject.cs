@@ -5,7 +5,7 @@ namespace GaldaLia.Classes.Global
     public class ErrorObject
     {
         [JsonProperty("api_status", NullValueHandling = NullValueHandling.Ignore)]
-        public string Status { get; set; }
+        public int Status { get; set; }
 
         [JsonProperty("errors", NullValueHandling = NullValueHandling.Ignore)]
         public Errors Errors { get; set; }
