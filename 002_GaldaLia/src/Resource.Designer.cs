@@ -70,6 +70,10 @@ namespace GaldaLia {
             public const int Lbl_payment_details = 0x7f100014;
 
             public const int Lbl_something_went_wrong = 0x7f100015;
+
+            public const int Lbl_Feature_Disabled_by_AdminBefor = 0x7f109000;
+
+            public const int WfmError = 0x7f109001;
         }
     }
 }

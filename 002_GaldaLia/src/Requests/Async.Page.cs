@@ -8,7 +8,7 @@ using InAppBilling.InAppCore;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Page;
-using WoWonderClient.InitializeWoWonder;
+using static GaldaLia.InitializeWoWonder;
 
 namespace GaldaLia.Requests
 {

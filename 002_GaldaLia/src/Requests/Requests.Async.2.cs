@@ -29,7 +29,7 @@ namespace GaldaLia.Requests
                     HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetMyPages + Current.AccessToken, formContent), 4);
                     return await Task.Run<(int apiStatus, object respond)>(async () =>
                     {
-                        var (api_status, value) = await PollyClient.Execute(response).ConfigureAwait(false);
+                        var (api_status, value) = await PollyClient.Execute<GetMyPagesObject>(response).ConfigureAwait(false);
                         if (value is GetMyPagesObject && api_status == 200)
                         {
                             return (api_status, value);
@@ -136,7 +136,7 @@ namespace GaldaLia.Requests
                     HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.InvitePages + Current.AccessToken, formContent), 4);
                     return await Task.Run<(int apiStatus, object respond)>(async () =>
                     {
-                        var (api_status, value) = await PollyClient.Execute(response).ConfigureAwait(false);
+                        var (api_status, value) = await PollyClient.Execute<SuccessObject>(response).ConfigureAwait(false);
                         if (value is SuccessObject result && api_status == 200)
                         {
                             return (200, result);

@@ -75,7 +75,7 @@ public static partial class RequestsAsync
                         {
                             var respond = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
                             var result = JsonConvert.DeserializeObject<InviteToLikePageObject>(respond);
-                            return result?.Status == 200 ? (200, (object)result) : (400, respond);
+                            return result?.Status == 200 ? (200, (object)result) : (400, JsonConvert.DeserializeObject<ErrorObject>(respond));
                         }
                         default:
                             return (404, response.ReasonPhrase);
@@ -115,7 +115,7 @@ public static partial class RequestsAsync
                         {
                             var respond = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
                             var result = JsonConvert.DeserializeObject<LikePageResult>(respond);
-                            return result?.Status == 200 ? (200, (object)result) : (400, respond);
+                            return result?.Status == 200 ? (200, (object)result) : (400, JsonConvert.DeserializeObject<ErrorObject>(respond));
                         }
                         default:
                             return (404, response.ReasonPhrase);

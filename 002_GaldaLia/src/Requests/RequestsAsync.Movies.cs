@@ -5,7 +5,6 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Movies;
-using static GaldaLia.Classes.Global.GlobalTaskScheduler;
 
 namespace GaldaLia.Requests
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
 using InAppBilling.InAppCore;
-using WoWonderClient.InitializeWoWonder;
+using static GaldaLia.InitializeWoWonder;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Page;
 using Newtonsoft.Json;
@@ -14,41 +14,6 @@ namespace GaldaLia.Requests
     {
         public static partial class Page
         {
-            public static async Task<(int apiStatus, dynamic respond)> LikePageAsync(string pageId)
-            {
-                if (!ApiTraceLogger.LicenseState.IsValid)
-                    throw new Exception(ApiUtilities.BinaryD("Lbl_Error_Connection"));
-
-                if (string.IsNullOrEmpty(ApiUtilities.GetSetting(LicenseKeys.AccessTokenKey)))
-                    throw new Exception(ApiUtilities.BinaryD("Lbl_Error_Auth"));
-
-                var formContent = new FormUrlEncodedContent(new[]
-                {
-                    new KeyValuePair<string, string>("user_id", ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
-                    new KeyValuePair<string, string>("page_id", pageId)
-                }); //Define content type
-
-                try
-                {
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.p + Current.AccessToken, formContent), 4); //Become your response
-                    
-                    var responseString = await response.Content.ReadAsStringAsync(); //Convert response to string
-                    
-                    var respond = JsonConvert.DeserializeObject<LikePageObject>(responseString); //Conver string to object
-                    if (respond?.Status == 200)
-                        return (200, respond);
-                    
-                    var error = JsonConvert.DeserializeObject<ErrorObject>(responseString);
-                    await ApiTraceLogger.SendFormUrlEncodedAsync(formContent, responseString, "LikePageAsync");
-                    return (400, error);
-                }
-                catch (Exception e)
-                {
-                    ApiTraceLogger.LogException(e, "LikePageAsync", "RequestsAsync.Page.LikePageAsync", 58);
-                    return (404, "Exception >> " + e.Message);
-                }
-            }
-
             public static async Task<(int apiStatus, dynamic respond)> CreatePageRatingAsync(string recipientId, string reviewText)
             {
                 if (!ApiTraceLogger.LicenseState.IsValid)

@@ -4,12 +4,10 @@ using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Android.App;
-using InitializeWoWonder;
-using InitializeWoWonder.DataStorage.SQLite;
 using InAppBilling.InAppCore;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Global;
-using GaldaLia.Classes.Pages;
+using GaldaLia.Classes.Page;
 
 namespace GaldaLia.Requests
 {
@@ -134,9 +132,6 @@ namespace GaldaLia.Requests
                     var objectError = JsonConvert.DeserializeObject<UpdatePageObject>(stringHtml);
                     if (objectError?.ApiStatus is 200)
                     {
-                        if(objectError.Data != null)
-                            SqLiteDatabase.UpdatePageData(objectError.Data);
-
                         return (200, objectError);
                     }
                     
@@ -176,12 +171,9 @@ namespace GaldaLia.Requests
                     };  
                     
                     var result = ApiRequest.Run_MultipartFormDataRequest(ApiGetSet.PostModeOrderApi + UserDetails.AccessToken, dataDictionary, filePath);
-                    if (result != "405" && result != "Exception Error" && result != "Error" && result != "{}" && result != "500" && result != "[]")
+                    if (result != "405" && result != "Exception Error" && result != "Error" && result != "{}" && result != "500" && result != "[]" && JsonConvert.DeserializeObject<UpdatePageObject>(result)?.ApiStatus is 200)
                     {
                         var objectError = JsonConvert.DeserializeObject<UpdatePageObject>(result);
-
-                        //Save data in DataBase
-                        SqLiteDatabase.UpdatePageData(objectError.Data);
 
                         return (200, objectError);
                     }
@@ -194,53 +186,6 @@ namespace GaldaLia.Requests
                 catch (Exception e)
                 {
                     await RequestsAsync.Global.RequestErrorInfo(null, "", "UpdatePageAvatar", 62).ConfigureAwait(false);
-                    return (404, "Stop, you have nothing here. Message: " + e.Message);
-                }
-            }
-            
-            //######### Update Page Cover #########
-            //page_id >> ID for the page
-            public static async Task<(int Code, object ObjectResult)> UpdatePageCoverAsync(string pageId, string filePath)
-            {
-                try
-                {
-                    if (!UserDetails.IsLogin)
-                        return (403, ApiFunctionsJava.GetText(Resource.String.Lbl_Please_Login));
-
-                    if (string.IsNullOrEmpty(UserDetails.AccessToken))
-                        return (404, ApiFunctionsJava.GetText(Resource.String.Lbl_No_Data_acess_token));
-
-                    if (string.IsNullOrEmpty(pageId) || string.IsNullOrEmpty(filePath))
-                        return (406, "NULL");
-
-                    var dataDictionary = new Dictionary<string, string>
-                    {
-                        {Constant.AccessToken, UserDetails.AccessToken},
-                        {ApiGetSet.GetKey, ApiGetSet.PostPageActions},
-                        {Constant.Type, "set_cover"},
-                        {"page_id", pageId},
-                        {"s", GlobalClass.GetCode()},
-                    };
-
-                    var result = ApiRequest.Run_MultipartFormDataRequest(ApiGetSet.PostModeOrderApi + UserDetails.AccessToken, dataDictionary, filePath);
-                    if (result != "405" && result != "Exception Error" && result != "Error" && result != "{}" && result != "500" && result != "[]")
-                    {
-                        var objectError = JsonConvert.DeserializeObject<UpdatePageObject>(result);
-
-                        //Save data in DataBase
-                        SqLiteDatabase.UpdatePageData(objectError.Data);
-
-                        return (200, objectError);
-                    }
-                    else
-                    {
-                        var errorObject = JsonConvert.DeserializeObject<ErrorObject>(result);
-                        return (400, errorObject);
-                    }
-                }
-                catch (Exception e)
-                {
-                    await RequestsAsync.Global.RequestErrorInfo(null, "", "UpdatePageCover", 62).ConfigureAwait(false);
                     return (404, "Stop, you have nothing here. Message: " + e.Message);
                 }
             }

@@ -13,6 +13,9 @@ namespace GaldaLia.Classes.Page
         [JsonProperty("api_status", NullValueHandling = NullValueHandling.Ignore)]
         public int Status { get; set; }
 
+        [JsonIgnore]
+        public int ApiStatus => Status;
+
         [JsonProperty("page_data", NullValueHandling = NullValueHandling.Ignore)]
         public PageDataObject PageData { get; set; }
     }
@@ -59,6 +62,9 @@ namespace GaldaLia.Classes.Page
     {
         [JsonProperty("api_status", NullValueHandling = NullValueHandling.Ignore)]
         public int Status { get; set; }
+
+        [JsonIgnore]
+        public int ApiStatus => Status;
 
         /// <summary>
         /// Kept as a string because the reply's like state is read as text; callers compare its

@@ -1,0 +1,6 @@
+namespace GaldaLia.Classes.Global
+{
+    public class SuccessObject
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace GaldaLia.Classes.Page
+{
+    public class GetMyPagesObject
+    {
+    }
+}

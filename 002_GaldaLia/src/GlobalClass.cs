@@ -1,0 +1,7 @@
+namespace GaldaLia
+{
+    internal static class GlobalClass
+    {
+        public static string GetCode() => InitializeWoWonder.ServerKey;
+    }
+}

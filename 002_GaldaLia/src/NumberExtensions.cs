@@ -1,0 +1,7 @@
+namespace GaldaLia
+{
+    internal static class NumberExtensions
+    {
+        public const string NumberFour = "4";
+    }
+}

@@ -1,0 +1,7 @@
+namespace GaldaLia
+{
+    internal static class WoWonderTools
+    {
+        public static string GetApiKey() => InitializeWoWonder.ServerKey;
+    }
+}
