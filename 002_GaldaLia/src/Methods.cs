@@ -8,5 +8,10 @@ namespace GaldaLia
         {
             ApiTraceLogger.LogException(exception);
         }
+
+        public static class DisplayReportResult
+        {
+            public static void SaveException(string name, string message) => ApiTraceLogger.LogException(new System.Exception(message), name);
+        }
     }
 }

@@ -2,8 +2,14 @@ using Android.App;
 
 namespace GaldaLia
 {
-    internal static class UserDetails
+    public static class UserDetails
     {
+        public static bool IsLogin => ApiTraceLogger.LicenseState.IsLoggedIn;
+
+        public static string AccessToken => Current.AccessToken;
+
+        public static string UserId { get; set; }
+
         internal static string AccessToken_Error => Application.Context.GetText(Resource.String.Lbl_Error_AccessToken);
     }
 }
