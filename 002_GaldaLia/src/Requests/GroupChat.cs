@@ -5,6 +5,7 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using InAppBilling.InAppCore;
 using Newtonsoft.Json;
+using MimeTypes;
 using GaldaLia.Classes.GroupChat;
 
 namespace GaldaLia.Requests;

@@ -4,7 +4,7 @@ using System.Reflection;
 using System.Threading.Tasks;
 using System.Collections.Generic;
 using InAppBilling.InAppCore;
-using WoWonderClient.InitializeWoWonder;
+using static GaldaLia.InitializeWoWonder;
 
 
 using Newtonsoft.Json;

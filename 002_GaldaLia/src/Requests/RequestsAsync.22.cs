@@ -1,25 +1,10 @@
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
-using Android.Graphics;
-using Android.OS;
 using InAppBilling.InAppCore;
 using Newtonsoft.Json;
-using GaldaLia.Classes.Albums;
-using GaldaLia.Classes.Articles;
-using GaldaLia.Classes.Funding;
-using GaldaLia.Classes.Game;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Group;
-using GaldaLia.Classes.Job;
-using GaldaLia.Classes.Market;
-using GaldaLia.Classes.MyContacts;
-using GaldaLia.Classes.Offer;
-using GaldaLia.Classes.Page;
-using GaldaLia.Classes.Pro;
-using GaldaLia.Classes.Product;
-using GaldaLia.Classes.Stickers;
-using GaldaLia.Classes.User;
 
 namespace GaldaLia.Requests
 {

@@ -6,11 +6,9 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
-using WoWonderClient.AppHelpers;
+using MimeTypes;
 using GaldaLia.Classes.Global;
 using static GaldaLia.InitializeWoWonder;
-using static GaldaLia.Resources.Resource;
-using static GaldaLia.GlobalFunctions;
 
 namespace GaldaLia.Requests
 {

@@ -8,7 +8,8 @@ using System.Reflection;
 using System.Threading.Tasks;
 using System.Collections.Generic;
 using InAppBilling.InAppCore;
-using WoWonderClient.InitializeWoWonder;
+using static GaldaLia.InitializeWoWonder;
+using MimeTypes;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.GroupChat;
 

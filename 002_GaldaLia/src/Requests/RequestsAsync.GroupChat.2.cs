@@ -6,6 +6,7 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using InAppBilling.InAppCore;
 using Newtonsoft.Json;
+using MimeTypes;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.GroupChat;
 

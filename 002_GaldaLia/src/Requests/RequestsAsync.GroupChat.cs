@@ -1,13 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
+using MimeTypes;
 using GaldaLia.Classes.Global;
-using WoWonderClient.Library;
-using WoWonderClient.Library.Anjo.SuperTextLibrary;
+using GaldaLia.Classes.GroupChat;
 
 namespace GaldaLia.Requests;
 
@@ -15,38 +16,6 @@ public static partial class RequestsAsync
 {
     public static partial class GroupChat
     {
-        /// <summary>
-        /// Creates a new group chat
-        /// </summary>
-        public static async Task<(int respond, object respondList)> CreateGroupChatAsync(string groupName, string userIds, string avatarPath)
-        {
-            try
-            {
-                if (!Methods.CheckConnectivity())
-                    throw new Exception(ErrorWoWonderText.GlobalException);
-
-                if (string.IsNullOrEmpty(ListUtils.SettingsSiteList?.PageUrl))
-                    throw new Exception(ErrorWoWonderText.PageUrlNullException);
-
-                var respond = await PostRequestLodingGroup(avatarPath, "api_create_group_chat", "userfile").ConfigureAwait(false);
-                switch (respond.respond)
-                {
-                    case 200:
-                    {
-                        var json = respond.respondList;
-                        return (200, json); 
-                    }
-                    default:
-                        return (400, respond.respondList);
-                }
-            }
-            catch (Exception e)
-            {
-                Methods.DisplayReportResultTrack(e);
-                return (404, "Error " + e.Message);
-            }
-        }
-         
         /// <summary>
         /// Edits a group chat
         /// </summary>
@@ -60,7 +29,7 @@ public static partial class RequestsAsync
                 if (string.IsNullOrEmpty(ListUtils.SettingsSiteList?.PageUrl))
                     throw new Exception(ErrorWoWonderText.PageUrlNullException);
 
-                var respond = await PostRequestLodingGroup(avatarPath, "api_edit_group_chat", "userfile").ConfigureAwait(false);
+                var respond = await PostRequestLodingGroup(avatarPath, "api_edit_group_chat", "userfile", id, groupName).ConfigureAwait(false);
                 switch (respond.respond)
                 {
                     case 200:
@@ -125,7 +94,7 @@ public static partial class RequestsAsync
                     throw new Exception(ErrorWoWonderText.PageUrlNullException);
 
 
-                var respond = await PostRequestLodingGroup("", "api_fetch_group_messages", "group_id", beforeMessageId, afterMessageId, limit).ConfigureAwait(false);
+                var respond = await PostRequestLodingGroup("", "api_fetch_group_messages", "group_id", id, beforeMessageId, afterMessageId, limit).ConfigureAwait(false);
                 switch (respond.respond)
                 {
                     case 200:
@@ -423,7 +392,7 @@ public static partial class RequestsAsync
             catch (Exception e)
             {
                 Methods.DisplayReportResultTrack(e);
-                return (404, InitializeWoWonder.ApiUtilities.BinaryD(ResourceStringDecoder.DecodeString("", 57399), e.Message));
+                return (404, InitializeWoWonder.ApiUtilities.BinaryD(ResourceStringDecoder.DecodeString("", 57399)) + e.Message);
             }
         }
          
@@ -478,6 +447,49 @@ public static partial class RequestsAsync
                 Methods.DisplayReportResultTrack(e);
                 return (404, "Error " + e.Message);
             }
+        }
+
+        /// <summary>
+        /// The fields each group chat request posts its values under, in the order its callers give them, and what its answer holds
+        /// </summary>
+        private static readonly Dictionary<string, (string[] Fields, Type Result)> GroupRequests = new()
+        {
+            ["api_edit_group_chat"] = (new[] { "group_id", "group_name" }, typeof(CreateGroupChatObject)),
+            ["api_fetch_groups"] = (new[] { "limit", "offset" }, typeof(GroupListObject)),
+            ["api_fetch_group_messages"] = (new[] { "group_id", "before_message_id", "after_message_id", "limit" }, typeof(GroupMessagesObject)),
+            ["api_refresh_group_messages"] = (new[] { "group_id", "message_id" }, typeof(GroupMessagesObject)),
+            ["api_send_group_message"] = (new[] { "group_id", "message_hash_id", "text", "lat", "lng", "image_url", "sticker_id", "gif", "reply_id" }, typeof(GroupSendMessageObject)),
+        };
+
+        /// <summary>
+        /// Posts a group chat request with the server key, its type, its non-empty values and the file (if any) under fileField
+        /// </summary>
+        private static async Task<(int respond, object respondList)> PostRequestLodingGroup(string filePath, string type, string fileField, params string[] values)
+        {
+            var (fields, result) = GroupRequests[type];
+            var content = new MultipartFormDataContent
+            {
+                { new StringContent(InitializeWoWonder.ApiUtilities.GetToken(InAppBilling.InAppCore.LicenseKeys.AccessTokenKey)), "server_key" },
+                { new StringContent(type), "type" },
+            };
+            for (var i = 0; i < values.Length; i++)
+                if (!string.IsNullOrEmpty(values[i]))
+                    content.Add(new StringContent(values[i]), fields[i]);
+
+            if (!string.IsNullOrEmpty(filePath))
+            {
+                var file = new StreamContent(File.OpenRead(filePath));
+                file.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue(MimeTypeMap.GetMimeType(filePath.Split('.').Last()));
+                content.Add(file, fileField, Path.GetFileName(filePath));
+            }
+
+            var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupChatUrl + Current.AccessToken, content), 4).ConfigureAwait(false);
+            var json = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
+            if (JsonConvert.DeserializeObject<MessageObject>(json)?.Status == 200)
+                return (200, JsonConvert.DeserializeObject(json, result));
+
+            await ApiTraceLogger.SendMultipartAsync(content, json, type);
+            return (400, JsonConvert.DeserializeObject<ErrorObject>(json));
         }
     } 
 }

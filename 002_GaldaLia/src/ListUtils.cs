@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+using GaldaLia.Classes.Global;
+
+namespace GaldaLia
+{
+    public static class ListUtils
+    {
+        /// <summary>
+        /// The site of the accepted licence.
+        /// </summary>
+        public static SiteSettings SettingsSiteList { get; } = new SiteSettings();
+
+        /// <summary>
+        /// The signed-in user's data, as the host app keeps it.
+        /// </summary>
+        public static List<UserDataObject> MyUserInfoList { get; set; } = new List<UserDataObject>();
+
+        public class SiteSettings
+        {
+            public string PageUrl => InitializeWoWonder.WebsiteUrl;
+        }
+    }
+}

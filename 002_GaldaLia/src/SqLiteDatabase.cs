@@ -1,0 +1,10 @@
+namespace GaldaLia
+{
+    internal static class SqLiteDatabase
+    {
+        internal enum TableColumn
+        {
+            AccessToken
+        }
+    }
+}
