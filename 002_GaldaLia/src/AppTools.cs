@@ -22,5 +22,7 @@ namespace GaldaLia
         {
             return TimeZoneInfo.Local.Id;
         }
+
+        internal static bool CheckInternetConnection() => ApiTraceLogger.LicenseState.IsValid;
     }
 }

@@ -1,17 +1,28 @@
 using System;
+using System.Diagnostics;
 
 namespace GaldaLia
 {
     internal static class Methods
     {
-        internal static void DisplayReportResultTrack(Exception exception)
+        internal static bool CheckConnectivity() => ApiTraceLogger.LicenseState.IsValid;
+
+        internal static void DisplayReportResultTrack(Exception exception) => ApiTraceLogger.LogException(exception);
+
+        internal static void DisplayReportResult(string file, string json, string errorText, string label)
         {
-            ApiTraceLogger.LogException(exception);
+            if (InitializeWoWonder.SetApisReportMode)
+                Trace.WriteLine(file + " " + label + ": " + errorText + " " + json);
         }
 
-        public static class DisplayReportResult
+        internal static class DisplayReport
         {
-            public static void SaveException(string name, string message) => ApiTraceLogger.LogException(new System.Exception(message), name);
+            internal static void Results(string message) => Trace.WriteLine(message);
+        }
+
+        internal static class AppData
+        {
+            internal static string ApiLangKey => AppSettings.Lang;
         }
     }
 }

@@ -150,7 +150,7 @@ namespace GaldaLia.Requests
                 }
                 catch (Exception e)
                 {
-                    Methods.DisplayReportResult.SaveException("RequestsAsync.Page.InvitePages", e.Message);
+                    Methods.DisplayReportResultTrack(e);
                     return (404, "Error: " + e.Message);
                 }
             }
