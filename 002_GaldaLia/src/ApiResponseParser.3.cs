@@ -68,4 +68,6 @@ internal static partial class ApiResponseParser {
             return (404, ResourceStringDecoder.DecodeString("", 61002) + exception.Message);
         }
     }
+
+    public static System.Threading.Tasks.Task<System.ValueTuple<int, object>> ParseStoryResponse(System.Net.Http.HttpResponseMessage response) => LoadFundingAsync(response);
 }

@@ -70,6 +70,10 @@ namespace GaldaLia {
             public const int Lbl_payment_details = 0x7f100014;
 
             public const int Lbl_something_went_wrong = 0x7f100015;
+
+            public const int NetworkOperationCanceled = 0x7f105000;
+
+            public const int ErrorAPIKey = 0x7f105001;
         }
     }
 }

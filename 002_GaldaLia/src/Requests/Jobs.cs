@@ -3,6 +3,7 @@ using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
 using InAppBilling.InAppCore;
+using MimeTypes;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Jobs;
 
@@ -10,7 +11,7 @@ namespace GaldaLia.Requests
 {
     public static partial class RequestsAsync
     {
-        public static class Jobs
+        public static partial class Jobs
         {
             public static async Task<(int apiStatus, object respond)> CreateJobAsync(Dictionary<string, string> dict, string filePath)
             {
@@ -264,7 +265,7 @@ namespace GaldaLia.Requests
                         multi.Add(new StringContent(cId), "category");
 
                     if (!string.IsNullOrEmpty(jobType))
-                        multi.Add(new StringContent(jobType), "type");
+                        multi.Add(new StringContent(jobType), "job_type");
 
                     if (!string.IsNullOrEmpty(length))
                         multi.Add(new StringContent(length), "length");

@@ -7,7 +7,7 @@ using InAppBilling.InAppCore;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Nearby;
-using WoWonderClient.InitializeWoWonder;
+using static GaldaLia.InitializeWoWonder;
 
 namespace GaldaLia.Requests
 {

@@ -1,7 +1,8 @@
 using System.Net.Http;
 using System;
 using GaldaLia.Classes.Funding;
-using GaldaLia.Library;
+using InitializeBriteRio = GaldaLia.InitializeWoWonder;
+using FundingParameters = GaldaLia.Requests.FundingContext;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using GaldaLia.Classes.Global;
@@ -29,7 +30,7 @@ namespace GaldaLia.Requests
                     var formContent = new FormUrlEncodedContent(new[]
                     {
                         new KeyValuePair<string, string>("user_id", InitializeBriteRio.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
-                        new KeyValuePair<string, string>("server_key",  "YOUR_SERVER_KEY"),
+                        new KeyValuePair<string, string>("server_key", InitializeBriteRio.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
                         new KeyValuePair<string, string>("post_id", postId),
                         new KeyValuePair<string, string>("notification_price", notificationPrice),
                         new KeyValuePair<string, string>("email", Email),
@@ -60,7 +61,7 @@ namespace GaldaLia.Requests
                     var formContent = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>
                     {
                         new KeyValuePair<string, string>("user_id", InitializeBriteRio.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
-                        new KeyValuePair<string, string>("server_key", "YOUR_SERVER_KEY"),
+                        new KeyValuePair<string, string>("server_key", InitializeBriteRio.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
                         new KeyValuePair<string, string>("fund_id", fundId),
                         new KeyValuePair<string, string>("text", text),
                     });
@@ -105,7 +106,7 @@ namespace GaldaLia.Requests
                     var formContent = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>
                     {
                         new KeyValuePair<string, string>("user_id", InitializeBriteRio.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
-                        new KeyValuePair<string, string>("server_key",  "YOUR_SERVER_KEY"),
+                        new KeyValuePair<string, string>("server_key", InitializeBriteRio.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
                         new KeyValuePair<string, string>("fund_id", fundId),
                     });
 

@@ -6,7 +6,7 @@ using InAppBilling.InAppCore;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Games;
 using GaldaLia.Classes.Global;
-using InitializeWoWonder = WoWonderClient.InitializeWoWonder;
+using InitializeWoWonder = GaldaLia.InitializeWoWonder;
 
 namespace GaldaLia.Requests;
 

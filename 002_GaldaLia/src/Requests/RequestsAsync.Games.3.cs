@@ -6,10 +6,10 @@ using Newtonsoft.Json;
 using GaldaLia.Classes.Games;
 using GaldaLia.Classes.Global;
 using InAppBilling.InAppCore;
-using GaldaLia.InitializeBriteRio;
+using static GaldaLia.InitializeWoWonder;
 using static ApiResponseParser;
-using static GaldaLia.InitializeBriteRio.ApiUtilities;
-using static GaldaLia.InitializeBriteRio.ApiEndpoints;
+using static GaldaLia.InitializeWoWonder.ApiUtilities;
+using static GaldaLia.InitializeWoWonder.ApiEndpoints;
 using static GaldaLia.Current;
 
 namespace GaldaLia.Requests
@@ -80,7 +80,7 @@ namespace GaldaLia.Requests
                     var result = await response.Content.ReadAsStringAsync();
 
                     var respond = JsonConvert.DeserializeObject<FetchGamesObject>(result);
-                    if (respond?.Status == Js)
+                    if (respond?.Status == Success)
                     {
                         if (!ApiTraceLogger.LicenseState.IsValid) throw new Exception(BinaryD(yy));
                         return (200, respond);

@@ -1,7 +1,7 @@
 using System.Net.Http;
 using System;
 using GaldaLia.Classes.Long;
-using GaldaLia.Library;
+using InitializeBriteRio = GaldaLia.InitializeWoWonder;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using GaldaLia.Classes.Global;
@@ -12,7 +12,7 @@ namespace GaldaLia.Requests
 {
     public static partial class RequestsAsync
     {
-        public static class Games
+        public static partial class Games
         {
             /// <summary>
             /// Games All
@@ -30,7 +30,7 @@ namespace GaldaLia.Requests
                     var formContent = new FormUrlEncodedContent(new[]
                     {
                         new KeyValuePair<string, string>("user_id", InitializeBriteRio.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
-                        new KeyValuePair<string, string>("server_key",  "YOUR_SERVER_KEY"),
+                        new KeyValuePair<string, string>("server_key", InitializeBriteRio.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
                         new KeyValuePair<string, string>("fetch", "games"),
                         new KeyValuePair<string, string>("type", "all"),
                         new KeyValuePair<string, string>("limit", limit),
@@ -77,7 +77,7 @@ namespace GaldaLia.Requests
                     var formContent = new FormUrlEncodedContent(new[]
                     {
                         new KeyValuePair<string, string>("user_id", InitializeBriteRio.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
-                        new KeyValuePair<string, string>("server_key", "YOUR_SERVER_KEY"),
+                        new KeyValuePair<string, string>("server_key", InitializeBriteRio.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
                         new KeyValuePair<string, string>("fetch", "games"),
                         new KeyValuePair<string, string>("type", "popular"),
                         new KeyValuePair<string, string>("limit", limit),
@@ -124,7 +124,7 @@ namespace GaldaLia.Requests
                     var formContent = new FormUrlEncodedContent(new[]
                     {
                         new KeyValuePair<string, string>("user_id", InitializeBriteRio.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
-                        new KeyValuePair<string, string>("server_key",  "YOUR_SERVER_KEY"),
+                        new KeyValuePair<string, string>("server_key", InitializeBriteRio.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
                         new KeyValuePair<string, string>("fetch", "games"),
                         new KeyValuePair<string, string>("type", "my"),
                         new KeyValuePair<string, string>("limit", limit),
@@ -171,7 +171,7 @@ namespace GaldaLia.Requests
                     var formContent = new FormUrlEncodedContent(new[]
                     {
                         new KeyValuePair<string, string>("user_id", InitializeBriteRio.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
-                        new KeyValuePair<string, string>("server_key",  "YOUR_SERVER_KEY"),
+                        new KeyValuePair<string, string>("server_key", InitializeBriteRio.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
                         new KeyValuePair<string, string>("fetch", "games"),
                         new KeyValuePair<string, string>("type", "add_my"),
                         new KeyValuePair<string, string>("game_id", gameId),

@@ -6,6 +6,7 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Jobs;
+using InitializeBriteRio = GaldaLia.InitializeWoWonder;
 
 namespace GaldaLia.Requests
 {
@@ -36,7 +37,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("salary_date", salaryDate),
                         new KeyValuePair<string, string>("job_type", jobType),
                         new KeyValuePair<string, string>("category", category),
-                        new KeyValuePair<string, string>("location", address)
+                        new KeyValuePair<string, string>("address", address)
                     });
 
                     var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.JobsUrl + Current.AccessToken, values), 4);

@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using System.Web;
 using Android.App;
 using InAppBilling.InAppCore;
+using MimeTypes;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Jobs;
@@ -107,7 +108,7 @@ namespace GaldaLia.Requests
                         Method = HttpMethod.Post,
                         Content = contentPost
                     };
-                    request.Headers.Add("Cookie", new[] { "" });
+                    request.Headers.TryAddWithoutValidation("Cookie", new[] { "" });
 
                     var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.SendAsync(request), 4);
                     var respond = await response.Content.ReadAsStringAsync();

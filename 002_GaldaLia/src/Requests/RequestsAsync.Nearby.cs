@@ -8,14 +8,13 @@ using InAppBilling.InAppCore;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Posts;
 using GaldaLia.Classes.User;
-using GaldaLia.Classes.Video;
-using static GaldaLia.Requests.RequestsAsync.Global;
+using Client = GaldaLia.Resource.String;
 
 namespace GaldaLia.Requests
 {
     public static partial class RequestsAsync
     {
-        public static class Nearby
+        public static partial class Nearby
         {
             // Nearby Users Start
             public static async Task<(int apiStatus, object respond)> GetNearbyBusinessAsync(string users_ids, string lastLocationUpdate, string limit, string offset)
@@ -58,83 +57,6 @@ namespace GaldaLia.Requests
                 {
                     ApiTraceLogger.LogException(e, "NearByBusiness", "GetNearbyBusinessAsync", 106);
                     return (404, e.Message);
-                }
-            }
-
-            public static async Task<(int apiStatus, object respond)> GetNearbyShopsAsync(string users_ids, string lastLocationUpdate, string limit, string offset)
-            {
-                try
-                {
-                    if (!ApiTraceLogger.LicenseState.IsValid)
-                        throw new Exception(InitializeWoWonder.ApiUtilities.BinaryD(Client.NetworkOperationCanceled));
-
-                    if (string.IsNullOrEmpty(InitializeWoWonder.ApiUtilities.GetSetting(LicenseKeys.AccessTokenKey)))
-                        throw new Exception(InitializeWoWonder.ApiUtilities.BinaryD(Client.ErrorAPIKey));
-
-                    var formContent = new FormUrlEncodedContent(new[]
-                    {
-                        new KeyValuePair<string, string>("server_key", InitializeWoWonder.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
-                        new KeyValuePair<string, string>("type", "get_nearby_shops"),
-                        new KeyValuePair<string, string>("user_ids", users_ids),
-                        new KeyValuePair<string, string>("last_update", lastLocationUpdate),
-                        new KeyValuePair<string, string>("limit", limit),
-                        new KeyValuePair<string, string>("offset", offset),
-                    });
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.BusinessMapAsync + Current.AccessToken, formContent), 4);
-
-                    var respondString = await response.Content.ReadAsStringAsync();
-                    var contentObject = JsonConvert.DeserializeObject<NearbyShopsObject>(respondString);
-
-                    if (contentObject?.ApiStatus == 200)
-                    {
-                        if (!ApiTraceLogger.LicenseState.IsValid)
-                            throw new Exception(InitializeWoWonder.ApiUtilities.BinaryD(Client.NetworkOperationCanceled));
-
-                        return (200, contentObject);
-                    }
-
-                    var error = JsonConvert.DeserializeObject<ErrorObject>(respondString);
-                    await ApiTraceLogger.SendFormUrlEncodedAsync(formContent, respondString, "GetNearbyShopsAsync");
-                    return (400, error);
-                }
-                catch (Exception e)
-                {
-                    ApiTraceLogger.LogException(e, "GetNearbyShopsAsync", "WallService/Shop", 157);
-                    return (404, e.Message);
-                }
-            }
-
-            public static async Task<(int apiStatus, object respond)> GetNearbyUsersAsync(Dictionary<string, string> keyValues)
-            {
-                try
-                {
-                    if (!ApiTraceLogger.LicenseState.IsValid)
-                        throw new Exception(InitializeWoWonder.ApiUtilities.BinaryD(Client.NetworkOperationCanceled));
-
-                    if (string.IsNullOrEmpty(InitializeWoWonder.ApiUtilities.GetSetting(LicenseKeys.AccessTokenKey)))
-                        throw new Exception(InitializeWoWonder.ApiUtilities.BinaryD(Client.ErrorAPIKey));
-
-                    List<KeyValuePair<string, string>> list = keyValues.Select(keyValue => new KeyValuePair<string, string>(keyValue.Key, keyValue.Value)).ToList();
-                    list.Add(new KeyValuePair<string, string>("server_key", InitializeWoWonder.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)));
-                    var formContent = new FormUrlEncodedContent(list);
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.User + Current.AccessToken, formContent), 4);
-
-                    var respondString = await response.Content.ReadAsStringAsync();
-                    var contentObject = JsonConvert.DeserializeObject<GetNearbyUsersObject>(respondString);
-
-                    if (contentObject?.Status == 200)
-                    {
-                        return (200, contentObject);
-                    }
-
-                    var error = JsonConvert.DeserializeObject<ErrorObject>(respondString);
-                    await ApiTraceLogger.SendFormUrlEncodedAsync(formContent, respondString, "NearBy/User");
-                    return (400, error);
-                }
-                catch (Exception e)
-                {
-                    ApiTraceLogger.LogException(e, "NearBy/User", "GetNearbyUsersAsync", 55);
-                    return (404, "Text Null: " + e.Message);
                 }
             }
             // Nearby Users End

@@ -1,5 +1,4 @@
 using Java.Lang;
-using Java.Util.Concurrent;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -10,10 +9,10 @@ using System.Net.Http.Headers;
 using System.Threading.Tasks;
 using InAppBilling.InAppCore;
 using GaldaLia.Classes.Global;
-using GaldaLia.Classes.Monkey;
 using GaldaLia.Classes.Offers;
 using GaldaLia.Classes.Posts;
-using GaldaLia.Requests.Tasks;
+using MimeTypes;
+using InitializeBriteRio = GaldaLia.InitializeWoWonder;
 using Debug = System.Diagnostics.Debug;
 using Exception = System.Exception;
 using MediaTypeHeaderValue = System.Net.Http.Headers.MediaTypeHeaderValue;
@@ -23,7 +22,7 @@ namespace GaldaLia.Requests
 {
     public static partial class RequestsAsync
     {
-        public static class Offers
+        public static partial class Offers
         {
             #region Offers 
             public static async Task<(int Code, object Data)> DeleteOfferAsync(string id)

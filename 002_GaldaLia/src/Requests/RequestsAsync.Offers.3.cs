@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
-using InitializeWoWonder;
-using InitializeWoWonder.DataStorage.SQLite;
 using InAppBilling.InAppCore;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Global;
@@ -71,7 +69,7 @@ namespace GaldaLia.Requests
                     {
                         new KeyValuePair<string, string>(Constant.AccessToken, InitializeWoWonder.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
                         new KeyValuePair<string, string>(ApiGetSet.GetKey, ApiGetSet.GetMyOffers),
-                        new KeyValuePair<string, string>(Constant.Type, offset),
+                        new KeyValuePair<string, string>(Constant.OffSet, offset),
                         new KeyValuePair<string, string>("where", limit),
                     });
                     

@@ -5,7 +5,7 @@ using Newtonsoft.Json;
 using InAppBilling.InAppCore;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Offers;
-using static GaldaLia.Requests.RequestsAsync.Global;
+using Client = GaldaLia.Resource.String;
 
 namespace GaldaLia.Requests
 {
@@ -16,7 +16,7 @@ namespace GaldaLia.Requests
         /// Offers.limit = '[{ @number > 0 }]' (limit = 25 in case you did not send more)
         /// if you did not send any parameter, by default, it pass limit = 25, offset = 0 
         /// </summary>
-        public static class Offers
+        public static partial class Offers
         {
             public static async Task<(int apiStatus, object respond)> FetchOffersPostAsync(string limit = "25", string offset = "0")
             {
@@ -42,42 +42,6 @@ namespace GaldaLia.Requests
                 {
                     ApiTraceLogger.LogException(e);
                     return await Task.FromResult((404, e.Message));
-                }
-            }
-
-            // CREATE NEW OFFERS USING DATA and file MEDIA (ADD OFFERS)
-            public static async Task<(int apiStatus, object respond)> CreateOfferAsync(Dictionary<string, string> dict, string filePath)
-            {
-                string endpointURL = InitializeWoWonder.ApiEndpoints.FunctionOfferPosts;
-
-                try
-                {
-                    if (!AppSettings.ShowOfferPostTab)
-                        throw new System.Exception(InitializeWoWonder.ApiUtilities.BinaryD(Client.NetworkOperationCanceled));
-
-                    if (string.IsNullOrEmpty(InitializeWoWonder.ApiUtilities.GetSetting(LicenseKeys.AccessTokenKey)))
-                        throw new System.Exception(InitializeWoWonder.ApiUtilities.BinaryD(Client.ErrorAPIKey));
-
-                    var formContent = new FormUrlEncodedContent(dict);
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(endpointURL + Current.AccessToken, formContent), 4).ConfigureAwait(false);
-
-                    var respondString = await response.Content.ReadAsStringAsync();
-                    var contentObject = JsonConvert.DeserializeObject<CreateCommentObject>(respondString);
-
-                    if (contentObject?.ApiStatus == 200)
-                    {
-                        return (200, contentObject);
-                    }
-
-                    var error = JsonConvert.DeserializeObject<ErrorObject>(respondString);
-                    await ApiTraceLogger.SendFormUrlEncodedAsync(formContent, respondString, endpointURL).ConfigureAwait(false);
-                    return (400, error);
-
-                }
-                catch (System.Exception e)
-                {
-                    ApiTraceLogger.LogException(e, endpointURL);
-                    return (404, "Text Null: " + e.Message);
                 }
             }
 

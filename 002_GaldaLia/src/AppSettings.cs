@@ -1,0 +1,7 @@
+namespace GaldaLia
+{
+    internal static class AppSettings
+    {
+        internal static bool ShowOfferPostTab = true;
+    }
+}

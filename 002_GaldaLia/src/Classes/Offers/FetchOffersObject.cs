@@ -1,0 +1,10 @@
+using Newtonsoft.Json;
+
+namespace GaldaLia.Classes.Offers
+{
+    public class FetchOffersObject
+    {
+        [JsonProperty("api_status", NullValueHandling = NullValueHandling.Ignore)]
+        public int ApiStatus { get; set; }
+    }
+}
