@@ -13,5 +13,6 @@ namespace GaldaLia
         public const string GetPagesByCategory = "get_pages_by_category";
         public const string GetNotInPage = "get_not_in_page";
         public const string GetPages = "get_pages";
+        public const string GetMyOffers = "get_my_offers";
     }
 }

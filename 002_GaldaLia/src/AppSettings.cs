@@ -11,5 +11,7 @@ namespace GaldaLia
         /// The language the API answers in.
         /// </summary>
         public static string Lang { get; set; } = "en";
+
+        internal static bool ShowOfferPostTab = true;
     }
 }

@@ -24,5 +24,7 @@ namespace GaldaLia
         }
 
         internal static bool CheckInternetConnection() => ApiTraceLogger.LicenseState.IsValid;
+
+        internal static string PleaseCheckYourAccessToken => Application.Context.GetText(Resource.String.Lbl_Error_AccessToken);
     }
 }

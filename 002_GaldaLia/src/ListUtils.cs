@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using GaldaLia.Classes.Global;
+using GaldaLia.Classes.Posts;
 
 namespace GaldaLia
 {
@@ -23,5 +24,7 @@ namespace GaldaLia
         {
             public string PageUrl => InitializeWoWonder.WebsiteUrl;
         }
+
+        internal static List<OfferObject> OffersList;
     }
 }

@@ -74,6 +74,10 @@ namespace GaldaLia {
             public const int Lbl_Feature_Disabled_by_AdminBefor = 0x7f109000;
 
             public const int WfmError = 0x7f109001;
+
+            public const int NetworkOperationCanceled = 0x7f105000;
+
+            public const int ErrorAPIKey = 0x7f105001;
         }
     }
 }
