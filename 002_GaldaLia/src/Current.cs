@@ -13,6 +13,13 @@ namespace GaldaLia
         public static string AccessToken { get; set; }
 
         /// <summary>
+        /// The site setting of the accepted licence, as the message requests check it.
+        /// </summary>
+        public static string Lang => InitializeWoWonder.ApiUtilities.GetSetting(LicenseKeys.AccessTokenKey);
+
+        public static Android.Content.Context Context => Android.App.Application.Context;
+
+        /// <summary>
         /// This method retrieves the website's settings.
         /// </summary>
         public static async Task<(int respond, object respondObject)> GetSettingsAsync()

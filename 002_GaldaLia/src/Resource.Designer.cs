@@ -70,6 +70,8 @@ namespace GaldaLia {
             public const int Lbl_payment_details = 0x7f100014;
 
             public const int Lbl_something_went_wrong = 0x7f100015;
+
+            public const int Basic_Auth_Login_JsonNotvalid_ = 0x7f108000;
         }
     }
 }

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using InAppBilling.InAppCore;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Global;
-using WoWonderClient.SQLite;
 
 namespace GaldaLia.Requests
 {

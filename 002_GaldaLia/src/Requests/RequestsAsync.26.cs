@@ -6,13 +6,11 @@ using Android.App;
 using InAppBilling.InAppCore;
 using Newtonsoft.Json;
 using Polly;
-using GaldaLia.Classes.Calls;
 using GaldaLia.Classes.Global;
-using GaldaLia.Classes.LiveStream;
 using GaldaLia.Classes.Message;
 using GaldaLia.Classes.Product;
-using GaldaLia.Classes.ProfileSettings;
 using GaldaLia.Classes.User;
+using GetUserMessagesObject = GaldaLia.Classes.Message.UserMessagesObject;
 
 namespace GaldaLia.Requests
 {
@@ -20,40 +18,6 @@ namespace GaldaLia.Requests
     {
         public static partial class Market
         {
-            public static async Task<(int respondCode, object result)> GetCartsAsync()
-            {
-                try
-                {
-                    if (!ApiTraceLogger.LicenseState.IsValid)
-                        throw new Exception(Application.Context.GetText(Resource.String.Lbl_CheckYourInternetConnection));
-
-                    if (string.IsNullOrEmpty(InitializeWoWonder.ApiUtilities.GetSetting(LicenseKeys.AccessTokenKey)))
-                        throw new Exception(Application.Context.GetText(Resource.String.Lbl_CheckYourInternetConnection));
-
-                    var formContent = new FormUrlEncodedContent(new[]
-                    {
-                        new KeyValuePair<string, string>("user_id", InitializeWoWonder.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
-                        new KeyValuePair<string, string>("type", "get_carts")
-                    });
-
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.MarketCart + Current.AccessToken, formContent), 4);
-                    string result = await response.Content.ReadAsStringAsync();
-
-                    var data = JsonConvert.DeserializeObject<GetCartsObject>(result);
-                    if (data.Status == 200)
-                        return (200, data);
-
-                    var errorData = JsonConvert.DeserializeObject<ErrorObject>(result);
-                    await ApiTraceLogger.SendFormUrlEncodedAsync(formContent, result, "GetCartsAsync");
-                    return (400, errorData);
-                }
-                catch (Exception e)
-                {
-                    ApiTraceLogger.LogException(e, "GetCartsAsync", "RequestsAsync", 259);
-                    return (404, e.Message);
-                }
-            }
-
             public static async Task<(int respondCode, object result)> CheckoutAsync(string value1, string value2, string value3, string value4, string value5, string value6)
             {
                 try
@@ -83,36 +47,6 @@ namespace GaldaLia.Requests
                 catch (Exception e)
                 {
                     ApiTraceLogger.LogException(e, "CheckoutAsync", "RequestsAsync", 142);
-                    return (404, e.Message);
-                }
-            }
-
-            public static async Task<(int respondCode, object result)> AddToCartAsync(string productId, string amount)
-            {
-                try
-                {
-                    var helper = new HttpClientHelper();
-
-                    if (!ApiTraceLogger.LicenseState.IsValid)
-                        throw new Exception(Application.Context.GetText(Resource.String.Lbl_CheckYourInternetConnection));
-
-                    if (string.IsNullOrEmpty(InitializeWoWonder.ApiUtilities.GetSetting(LicenseKeys.AccessTokenKey)))
-                        throw new Exception(Application.Context.GetText(Resource.String.Lbl_CheckYourInternetConnection));
-
-                    var formContent = new FormUrlEncodedContent(new[]
-                    {
-                        new KeyValuePair<string, string>("user_id", InitializeWoWonder.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
-                        new KeyValuePair<string, string>("type", "add"),
-                        new KeyValuePair<string, string>("product_id", productId),
-                        new KeyValuePair<string, string>("amount", amount),
-                    });
-
-                    helper.Response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.MarketCart + Current.AccessToken, formContent), 4);
-                    return await Task.Run<(int, object)>(helper.ConvertResponseAsync);
-                }
-                catch (Exception e)
-                {
-                    ApiTraceLogger.LogException(e, "AddToCartAsync", "RequestsAsync", 173);
                     return (404, e.Message);
                 }
             }
@@ -168,69 +102,6 @@ namespace GaldaLia.Requests
                 }
             }
 
-            public static async Task<(int respondCode, object result)> SendMessageAsync(string userId, string messageHashId, string text = "", string contact = "", string filePath = "", string imageUrl = "", string stickerId = "", string gifUrl = "", string productId = "", string lat = "", string lng = "", string storyId = "", string replyId = "")
-            {
-                try
-                {
-                    if (!Methods.CheckConnectivity())
-                        throw new Exception(Application.Context.GetText(Resource.String.Lbl_CheckYourInternetConnection));
-
-                    if (string.IsNullOrEmpty(Current.Lang))
-                        throw new Exception(Application.Context.GetText(Resource.String.Lbl_CheckYourInternetConnection));
-
-                    string result = null;
-                    var formContent = new FormUrlEncodedContent(new[]
-                    {
-                        new KeyValuePair<string, string>("user_id", UserDetails.UserId),
-                        new KeyValuePair<string, string>("recipient_id", userId),
-                        new KeyValuePair<string, string>("message_hash_id", messageHashId),
-                        new KeyValuePair<string, string>("type", "send"),
-                        new KeyValuePair<string, string>("text", text),
-                        new KeyValuePair<string, string>("contact", contact),
-                        new KeyValuePair<string, string>("image_url", imageUrl),
-                        new KeyValuePair<string, string>("stickers", stickerId),
-                        new KeyValuePair<string, string>("gif", gifUrl),
-                        new KeyValuePair<string, string>("product_id", productId),
-                        new KeyValuePair<string, string>("lat", lat),
-                        new KeyValuePair<string, string>("lng", lng),
-                        new KeyValuePair<string, string>("story_reply_id", storyId),
-                        new KeyValuePair<string, string>("reply_id", replyId),
-                    });
-
-                    var ret = await Policy
-                        .Handle<Exception>()
-                        .WaitAndRetryAsync(4, retryAttempt => TimeSpan.FromSeconds(2))
-                        .ExecuteAndCaptureAsync(async () =>
-                        {
-                            var response = await ApiResponseParser.Client.PostAsync(WoWonderTools.GetEndPointMessages("send_message.php?access_token=") + Current.AccessToken, formContent);
-                            result = await response.Content.ReadAsStringAsync();
-                        });
-
-                    if (ret.Outcome == OutcomeType.Failure)
-                    {
-                        Methods.DisplayReportResultTrack(ret.FinalException);
-                        return (400, ret.FinalException.Message);
-                    }
-
-                    var data = JsonConvert.DeserializeObject<ReceiverObject_Object>(result, new JsonSerializerSettings
-                    {
-                        NullValueHandling = NullValueHandling.Ignore
-                    });
-
-                    if (data.Status == 200)
-                        return (200, data);
-
-                    var errorData = JsonConvert.DeserializeObject<ErrorObject>(result);
-                    Methods.DisplayReportResultTrack(formContent, result);
-                    return (400, errorData);
-                }
-                catch (Exception e)
-                {
-                    Methods.DisplayReportResultTrack(e);
-                    return (404, e.Message + " \n The file is too large , exceeding the limits accepted by the server . \n Check your server settings . ");
-                }
-            }
-
             public static async Task<(int respondCode, object result)> ChangeChatColorAsync(string userId, string color)
             {
                 try
@@ -265,7 +136,7 @@ namespace GaldaLia.Requests
                     }
 
                     var data = JsonConvert.DeserializeObject<ErrorObject>(result);
-                    if (data.Status == 200)
+                    if (data.Status == "200")
                         return (200, data);
 
                     Methods.DisplayReportResultTrack(formContent, result);
@@ -366,7 +237,7 @@ namespace GaldaLia.Requests
 
                     var data = JsonConvert.DeserializeObject<ErrorObject>(result);
 
-                    if (data.Status == 200)
+                    if (data.Status == "200")
                         return (200, data);
 
                     Methods.DisplayReportResultTrack(formContent, result);
@@ -465,7 +336,7 @@ namespace GaldaLia.Requests
 
                     var data = JsonConvert.DeserializeObject<ErrorObject>(result);
 
-                    if (data.Status == 200)
+                    if (data.Status == "200")
                         return (200, data);
 
                     Methods.DisplayReportResultTrack(formContent, result);
@@ -516,7 +387,7 @@ namespace GaldaLia.Requests
 
                     var data = JsonConvert.DeserializeObject<ErrorObject>(result);
 
-                    if (data.Status == 200)
+                    if (data.Status == "200")
                         return (200, data);
 
                     Methods.DisplayReportResultTrack(formContent, result);

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Global;
 using static GaldaLia.InitializeWoWonder;
-using static InitializeWoWonder.InitializeWoWonderClient;
 
 namespace GaldaLia.Requests
 {
@@ -114,7 +113,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("message_id", messageId),
                         new KeyValuePair<string, string>("pin", pin),
                         new KeyValuePair<string, string>("type", type),
-                        new KeyValuePair<string, string>("chat_type", chatId.Contains("g") ? "user" : "group"),
+                        new KeyValuePair<string, string>("chat_type", chatId.Contains("g") ? "group" : "user"),
                     });
 
                     var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.PinMessage + Current.AccessToken, formContent), 4).ConfigureAwait(false);
@@ -243,7 +242,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("message_id", messageId),
                         new KeyValuePair<string, string>("fav", fav),
                         new KeyValuePair<string, string>("type", type),
-                        new KeyValuePair<string, string>("chat_type", chatId.Contains("g") ? "user" : "group"),
+                        new KeyValuePair<string, string>("chat_type", chatId.Contains("g") ? "group" : "user"),
                     });
 
                     var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.FavoriteMessage + Current.AccessToken, formContent), 4).ConfigureAwait(false);

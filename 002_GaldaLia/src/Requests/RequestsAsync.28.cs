@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Global;
 using InAppBilling.InAppCore;
+using us = GaldaLia.Resource.String;
 
 namespace GaldaLia.Requests
 {
@@ -81,38 +82,6 @@ namespace GaldaLia.Requests
                       catch (Exception e)
                       {
                           ApiTraceLogger.LogException(e, nameof(DeleteAsync));
-                          return new ValueTuple<int, object>(404, Current.Context.GetText(us.Basic_Auth_Login_JsonNotvalid_) + e.Message);
-                      }
-                  }
-
-                 public static async Task<(int apiStatus, object s)> FetchUserMessagesAsync(string firstValue, string secondValue, string thirdValue, string fourthValue, string fifthValue)
-                  {
-                      try
-                      {
-                          var holder = new NoticeResponseHolder();
-
-                          if (!ApiTraceLogger.LicenseState.IsValid)
-                              throw new Exception(InitializeWoWonder.ApiUtilities.BinaryD("C$\u027dGGs\u0212ϺM%3\u0019\t\u001b\u0019m\t\u0017K@~\u0006]T\u0005Z\u0004~W]"));
-
-                          if (string.IsNullOrEmpty(InitializeWoWonder.ApiUtilities.GetSetting(LicenseKeys.AccessTokenKey)))
-                              throw new Exception(InitializeWoWonder.ApiUtilities.BinaryD("C\u001b\u001c4H\u0019~W]\u0005Y`Y《X\u0003WA"));
-
-                          var formContent = new FormUrlEncodedContent(new[]
-                          {
-                              new KeyValuePair<string, string>("server_key", InitializeWoWonder.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
-                              new KeyValuePair<string, string>("first_value", firstValue),
-                              new KeyValuePair<string, string>("second_value", secondValue),
-                              new KeyValuePair<string, string>("third_value", thirdValue),
-                              new KeyValuePair<string, string>("fourth_value", fourthValue),
-                              new KeyValuePair<string, string>("fifth_value", fifthValue)
-                          });
-                          var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.dl + Current.AccessToken, formContent), 4);
-                          holder.Response = response;
-                          return await Task.Run(() => holder.ReadNotice());
-                      }
-                      catch (Exception e)
-                      {
-                          ApiTraceLogger.LogException(e, nameof(FetchUserMessagesAsync));
                           return new ValueTuple<int, object>(404, Current.Context.GetText(us.Basic_Auth_Login_JsonNotvalid_) + e.Message);
                       }
                   }

@@ -5,8 +5,6 @@ using System.Threading.Tasks;
 using InAppBilling.InAppCore;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.User;
-using WoWonderClient.Library.Anjo.Share;
-using GaldaLia.Requests.Operation;
 
 namespace GaldaLia.Requests
 {

@@ -6,12 +6,15 @@ using InAppBilling.InAppCore;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Posts;
+using GaldaLia.Classes.Product;
+using InitializeBriteRio = GaldaLia.InitializeWoWonder;
+using GetMyProductsObject = GaldaLia.Classes.Product.GetProductsObject;
 
 namespace GaldaLia.Requests
 {
     public static partial class RequestsAsync
     {
-        public static class Market
+        public static partial class Market
         {
             //POST /api/add-product
             public static async Task<(int apiStatus, object respond)> CreateProductAsync(string productTitle, string productDescription, string productLocation, string productPrice, string productCurrency, string productCategory, string productType, List<Attachments> attachments)

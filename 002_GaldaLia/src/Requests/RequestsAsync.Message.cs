@@ -8,7 +8,7 @@ using System.Net.Http.Headers;
 using System.Threading.Tasks;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Message;
-using static GaldaLia.Classes.Global.GlobalTaskScheduler;
+using MimeTypes;
 
 namespace GaldaLia.Requests
 {

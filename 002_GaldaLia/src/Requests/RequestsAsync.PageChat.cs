@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 using MimeTypes;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Global;
-using static Payment.Api;
+using static GaldaLia.InitializeWoWonder;
 
 namespace GaldaLia.Requests
 {
