@@ -78,6 +78,8 @@ namespace GaldaLia {
             public const int NetworkOperationCanceled = 0x7f105000;
 
             public const int ErrorAPIKey = 0x7f105001;
+
+            public const int Basic_Auth_Login_JsonNotvalid_ = 0x7f108000;
         }
     }
 }

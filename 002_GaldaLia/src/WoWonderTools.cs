@@ -3,6 +3,9 @@ using System.Threading.Tasks;
 
 namespace GaldaLia
 {
+    /// <summary>
+    /// Helpers of the requests.
+    /// </summary>
     internal static class WoWonderTools
     {
         public static string GetApiKey() => InitializeWoWonder.ServerKey;
@@ -13,5 +16,10 @@ namespace GaldaLia
         internal static string GetAccountDataByColumn(SqLiteDatabase.TableColumn column) => Current.AccessToken;
 
         internal static Task ResponseCodeAsync(FormUrlEncodedContent content, string respond, string label) => ApiTraceLogger.SendFormUrlEncodedAsync(content, respond, label);
+
+        /// <summary>
+        /// The address of a messages endpoint of the accepted licence's site.
+        /// </summary>
+        internal static string GetEndPointMessages(string endpoint) => InitializeWoWonder.WebsiteUrl + "/api/messages/" + endpoint;
     }
 }

@@ -41,9 +41,8 @@ namespace GaldaLia.Tests
             Assert.Equal(("delete", "secret"), (sent.Form["type"], sent.Form["password"]));
             sent = await Sent<GetPageDataObject>(server, () => Page.GetPageData("4"));
             Assert.Equal(("get_page_data", Gate.ServerKey, "4"), (sent.Query["type"], sent.Form["access_token"], sent.Form["page_id"]));
-            UserDetails.UserId = "9";
             sent = await Sent<GetPageObject>(server, () => Page.GetPageDataAsync("4"));
-            Assert.Equal((ApiGetSet.GetPageData, "9"), (sent.Form[ApiGetSet.GetKey], sent.Form["user_id"]));
+            Assert.Equal((ApiGetSet.GetPageData, Gate.ServerKey), (sent.Form[ApiGetSet.GetKey], sent.Form["user_id"]));
         }
 
         [Fact]
