@@ -13,6 +13,11 @@ namespace GaldaLia
         public static string AccessToken { get; set; }
 
         /// <summary>
+        /// The error object of the last error answer.
+        /// </summary>
+        public static ErrorObject ErrorObject { get; set; }
+
+        /// <summary>
         /// This method retrieves the website's settings.
         /// </summary>
         public static async Task<(int respond, object respondObject)> GetSettingsAsync()

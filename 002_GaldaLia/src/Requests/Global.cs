@@ -7,7 +7,7 @@ using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Group;
 using GaldaLia.Classes.User;
 using Newtonsoft.Json;
-using InitializeWoWonder = WoWonderClient.InitializeWoWonder;
+using InitializeWoWonder = GaldaLia.InitializeWoWonder;
 
 namespace GaldaLia.Requests;
 

@@ -8,13 +8,13 @@ using InAppBilling.InAppCore;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.User;
-using WoWonderClient.Helpers.Utils;
+using InitializeGlobal = GaldaLia.InitializeWoWonder.ApiEndpoints;
 
 namespace GaldaLia.Requests
 {
-    public static class RequestsAsync
+    public static partial class RequestsAsync
     {
-        public static class Global
+        public static partial class Global
         {
             public static async Task<(int respond, object respondObject)> RemovePokeAsync(string pokeId)
             {
@@ -615,41 +615,6 @@ namespace GaldaLia.Requests
                 }
             }
 
-            public static async Task<(int respond, object respondObject)> CreateInvitationCodeAsync()
-            {
-                try
-                {
-                    if (UserDetails.Cookie == null)
-                        throw new Exception(AppTools.GetResources().GetText(Resource.String.Lbl_something_went_wrong));
-
-                    var formContent = new FormUrlEncodedContent(new FormPostUtils(41, UserDetails.AccessToken, AppSettings.Lang).ApiPostArray());
-                    var response = await ApiRequest.PostAsync(InitializeWoWonder.ApiEndpoints.Endpoint + UserDetails.AccessToken, formContent).ConfigureAwait(false);
-                    switch ((int)response.StatusCode)
-                    {
-                        case 200:
-                            {
-                                var stringRespond = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
-                                var respondObject = JsonConvert.DeserializeObject<MessageObject>(stringRespond);
-                                if (respondObject?.Status == 200)
-                                    return (Api_Status.Ok, respondObject);
-                                else
-                                {
-                                    Current.ErrorObject = JsonConvert.DeserializeObject<ErrorObject>(stringRespond);
-                                    await "CreateInvitationCodeAsync".API_DebugPost("41", formContent, stringRespond, DateTime.Now).ConfigureAwait(false);
-                                    return (Api_Status.Error, Current.ErrorObject);
-                                }
-                            }
-                        default:
-                            return await "CreateInvitationCodeAsync".RecallApiAsync((int)response.StatusCode, Api_Status.Error).ConfigureAwait(false);
-                    }
-                }
-                catch (Exception e)
-                {
-                    Methods.DisplayReportResultTrack(e);
-                    return (Api_Status.Error, e.Message);
-                }
-            }
-             
             public static async Task<(int respond, object respondObject)> GetMyActivitiesAsync(string limit = "25" , string offset = "0")
             {
                 try
@@ -824,41 +789,6 @@ namespace GaldaLia.Requests
                 }
             } 
 
-            public static async Task<(int respond, object respondObject)> GetUserDataByUsernameAsync(string username)
-            {
-                try
-                {
-                    if (UserDetails.Cookie == null)
-                        throw new Exception(AppTools.GetResources().GetText(Resource.String.Lbl_something_went_wrong));
-
-                    var formContent = new FormUrlEncodedContent(new FormPostUtils(49, UserDetails.AccessToken, AppSettings.Lang, username: username).ApiPostArray());
-                    var response = await ApiRequest.PostAsync(InitializeWoWonder.ApiEndpoints.Endpoint + UserDetails.AccessToken, formContent).ConfigureAwait(false);
-                    switch ((int)response.StatusCode)
-                    {
-                        case 200:
-                            {
-                                var stringRespond = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
-                                var respondObject = JsonConvert.DeserializeObject<GetUserDataObject>(stringRespond);
-                                if (respondObject?.UserData != null)
-                                    return (Api_Status.Ok, respondObject);
-                                else
-                                {
-                                    Current.ErrorObject = JsonConvert.DeserializeObject<ErrorObject>(stringRespond);
-                                    await "GetUserDataByUsernameAsync".API_DebugPost("49", formContent, stringRespond, DateTime.Now).ConfigureAwait(false);
-                                    return (Api_Status.Error, Current.ErrorObject);
-                                }
-                            }
-                        default:
-                            return await "GetUserDataByUsernameAsync".RecallApiAsync((int)response.StatusCode, Api_Status.Error).ConfigureAwait(false);
-                    }
-                }
-                catch (Exception e)
-                {
-                    Methods.DisplayReportResultTrack(e);
-                    return (Api_Status.Error, e.Message);
-                }
-            }
-
             public static async Task<(int respond, object respondObject)> ReportUserAsync(string userId, string text)
             {
                 try
@@ -962,42 +892,6 @@ namespace GaldaLia.Requests
                     Methods.DisplayReportResultTrack(e);
                     return (Api_Status.Error, e.Message);
                 }
-            }
-             
-            // check type url
-            public static async Task<(int respond, object respondObject)> CheckTypeUrlAsync(string username)
-            {
-                try
-                {
-                    if (UserDetails.Cookie == null)
-                        throw new Exception(AppTools.GetResources().GetText(Resource.String.Lbl_something_went_wrong));
-
-                    var formContent = new FormUrlEncodedContent(new FormPostUtils(64, UserDetails.AccessToken, AppSettings.Lang, username: username).ApiPostArray());
-                    var response = await ApiRequest.PostAsync(InitializeWoWonder.ApiEndpoints.Endpoint + UserDetails.AccessToken, formContent).ConfigureAwait(false);
-                    switch ((int)response.StatusCode)
-                    {
-                        case 200:
-                            {
-                                var stringRespond = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
-                                var respondObject = JsonConvert.DeserializeObject<MessageObject>(stringRespond);
-                                if (respondObject?.Status == 200)
-                                    return (Api_Status.Ok, respondObject);
-                                else
-                                {
-                                    Current.ErrorObject = JsonConvert.DeserializeObject<ErrorObject>(stringRespond);
-                                    await "CheckTypeUrlAsync".API_DebugPost("64", formContent, stringRespond, DateTime.Now).ConfigureAwait(false);
-                                    return (Api_Status.Error, Current.ErrorObject);
-                                }
-                            }
-                        default:
-                            return await "CheckTypeUrlAsync".RecallApiAsync((int)response.StatusCode, Api_Status.Error).ConfigureAwait(false);
-                    }
-                }
-                catch (Exception e)
-                {
-                    Methods.DisplayReportResultTrack(e);
-                    return (Api_Status.Error, e.Message);
-                } 
             }
         }
     }

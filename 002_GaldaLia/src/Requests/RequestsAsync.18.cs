@@ -87,43 +87,6 @@ namespace GaldaLia.Requests
                     return (404, $"Error : " + e.Message);
                 }
             }
-
-            public static async Task<(int apiStatus, object respond)> GetActivitiesAsync(string limit, string offset)
-            {
-                try
-                {
-                    if (!ApiTraceLogger.LicenseState.IsValid)
-                        throw new Exception(InitializeWoWonder.ApiUtilities.BinaryD(ResourceStringDecoder.DecodeString("1F05720F3506030030411E1C2B00451C0E113458021C09347A54171E105D014F06655A03480411020B001B165D151C0450410511020542024E1668160D0016580C151C220E1035425E1B150B04", 58947)));
-                    if (string.IsNullOrEmpty(InitializeWoWonder.ApiUtilities.GetSetting(LicenseKeys.AccessTokenKey)))
-                        throw new Exception(InitializeWoWonder.ApiUtilities.BinaryD(ResourceStringDecoder.DecodeString("1F05720F3506030030411E1C2B00451C0E113458021C09347A541703054643010001313B161F0716120D1C020B4E1C4203430315170E541717185C1250190F050B192A170E050B580D1500115803570F1E180A005811120556413255582813041519360E05595E", 61456)));
-
-                    var body = new FormUrlEncodedContent(new[] {
-                        new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("5FEFD2C5DA3261DDF5D92F48", 57690), InitializeWoWonder.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
-                        new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("5F72254E5D3556", 58081), limit),
-                        new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("4D6C24404B31", 57538), offset)
-                    });
-
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(Current.AccessToken != null ? InitializeWoWonder.ApiEndpoints.dd + Current.AccessToken : InitializeWoWonder.ApiEndpoints.dd, body), 4);
-                    var respond = await response.Content.ReadAsStringAsync();
-                    var task = JsonConvert.DeserializeObject<MyActivitiesObject>(respond);
-                    if (task?.Status == 200)
-                    {
-                        if (!ApiTraceLogger.LicenseState.IsValid)
-                            throw new Exception(InitializeWoWonder.ApiUtilities.BinaryD(ResourceStringDecoder.DecodeString("1F05720F3506030030411E1C2B00451C0E113458021C09347A54171E105D014F06655A03480411020B001B165D151C0450410511020542024E1668160D0016580C151C220E1035425E1B150B04", 58947)));
-
-                        return (200, task);
-                    }
-
-                    var error = JsonConvert.DeserializeObject<ErrorObject>(respond);
-                    await ApiTraceLogger.SendFormUrlEncodedAsync(body, respond, ResourceStringDecoder.DecodeString("41625055506151155844511F8099A95C1A4D4F094C1F5E4F16564E2B06160816", 62533));
-                    return (400, error);
-                }
-                catch (Exception e)
-                {
-                    ApiTraceLogger.LogException(e, ResourceStringDecoder.DecodeString("41625055506151155844511F8099A95C1A4D4F094C1F5E4F16564E2B06160816", 62533), ResourceStringDecoder.DecodeString("45434F05042C03462E171E8095BD627F", 59244), 1620);
-                    return (404, e.Message);
-                }
-            }
         }
     }
 }

@@ -46,7 +46,7 @@ namespace GaldaLia.Requests
 
                         // Handle error
                         await ApiTraceLogger.SendFormUrlEncodedAsync(formContent, respond, "Send_Request_Join_Group");
-                        return (404, ex1);
+                        return (400, ex1);
                     }
                 }
                 catch (Exception e)
@@ -54,7 +54,7 @@ namespace GaldaLia.Requests
                     // Handle error
                     ApiTraceLogger.LogException(e, "Send_Request_Join_Group", "RequestsAsync", 1073);
 
-                    return (400, e.Message);
+                    return (404, e.Message);
                 }
             }
 

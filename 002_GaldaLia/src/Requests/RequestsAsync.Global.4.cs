@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using InAppBilling.InAppCore;
 using Newtonsoft.Json;
-using WoWonderClient.Library;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.User;
 using GaldaLia;
@@ -17,41 +16,6 @@ namespace GaldaLia.Requests
     {
         public static partial class Global
         {
-            /// <summary>
-            /// The get user data async.
-            /// </summary>
-            /// <param name="userId"></param>
-            /// <param name="limit"></param>
-            public static async Task<(int Code, object Data)> GetUserDataAsync(string userId, string limit)
-            {
-                try
-                {
-                    var capture = new FourthResponseCapture();
-
-                    if (!ApiTraceLogger.LicenseState.IsValid)
-                        throw new Exception(InitializeWoWonder.ApiUtilities.BinaryD(ResourceStringDecoder.DecodeString("", 58270)));
-
-                    if (string.IsNullOrEmpty(InitializeWoWonder.ApiUtilities.GetSetting(LicenseKeys.AccessTokenKey)))
-                        throw new Exception(InitializeWoWonder.ApiUtilities.BinaryD(ResourceStringDecoder.DecodeString("", 61479)));
-
-                    FormUrlEncodedContent dataContent = new FormUrlEncodedContent(new[]
-                    {
-                        new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("", 59955), InitializeWoWonder.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
-                        new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("", 59560), userId),
-                        new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("", 60470), limit),
-                    });
-                    var respond = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetUserData + Current.AccessToken, dataContent), 4);
-                    capture.Response = respond;
-
-                    return await Task.Run<(int, object)>(capture.Continue);
-                }
-                catch (Exception e)
-                {
-                    ApiTraceLogger.LogException(e, ResourceStringDecoder.DecodeString("", 57410), ResourceStringDecoder.DecodeString("", 59025), 219);
-                    return (404, ResourceStringDecoder.DecodeString("", 58362) + e.Message);
-                }
-            }
-
             /// <summary>
             /// The get user data by username async.
             /// </summary>
@@ -92,43 +56,6 @@ namespace GaldaLia.Requests
                 {
                     ApiTraceLogger.LogException(e, ResourceStringDecoder.DecodeString("", 62718), ResourceStringDecoder.DecodeString("", 58984), 1847);
                     return (404, ResourceStringDecoder.DecodeString("", 57839) + e.Message);
-                }
-            }
-
-            /// <summary>
-            /// The suggestions async.
-            /// </summary>
-            /// <param name="type"></param>
-            public static async Task<(int Code, object Data)> GetUserSuggestionsAsync(string type)
-            {
-                try
-                {
-                    if (!ApiTraceLogger.LicenseState.IsValid)
-                        throw new Exception(InitializeWoWonder.ApiUtilities.BinaryD(ResourceStringDecoder.DecodeString("", 63183)));
-
-                    if (string.IsNullOrEmpty(InitializeWoWonder.ApiUtilities.GetSetting(LicenseKeys.AccessTokenKey)))
-                        throw new Exception(InitializeWoWonder.ApiUtilities.BinaryD("AccessToken_is_null"));
-
-                    FormUrlEncodedContent dataContent = new FormUrlEncodedContent(new[]
-                    {
-                        new KeyValuePair<string, string>("server_key", InitializeWoWonder.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
-                        new KeyValuePair<string, string>("type", type),
-                    });
-                    var respond = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetSuggestions + Current.AccessToken, dataContent), 4);
-
-                    var stringContent = await respond.Content.ReadAsStringAsync();
-                    var data = JsonConvert.DeserializeObject<GetUserSuggestionsObject>(stringContent);
-                    if (data?.Status == 200)
-                        return (200, data);
-
-                    var error = JsonConvert.DeserializeObject<ErrorObject>(stringContent);
-                    await ApiTraceLogger.SendFormUrlEncodedAsync(dataContent, stringContent, ResourceStringDecoder.DecodeString("", 62769));
-                    return (400, error);
-                }
-                catch (Exception e)
-                {
-                    ApiTraceLogger.LogException(e, ResourceStringDecoder.DecodeString("", 62769), ResourceStringDecoder.DecodeString("", 61500), 591);
-                    return (404, "Error " + e.Message);
                 }
             }
         }

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using InAppBilling.InAppCore;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Global;
+using InitializeBriteRio = GaldaLia.InitializeWoWonder;
 
 namespace GaldaLia.Requests
 {

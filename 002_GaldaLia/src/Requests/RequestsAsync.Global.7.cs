@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using InAppBilling.InAppCore;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Global;
+using MimeTypes;
 
 namespace GaldaLia.Requests
 {
@@ -73,7 +74,7 @@ namespace GaldaLia.Requests
                     };
 
                     var fileStream = File.OpenRead(filePath);
-                    var filename = filePath.Split('\\').Last();
+                    var filename = filePath.Split('\\', '/').Last();
                     var ext = filePath.Split('.').Last();
 
                     var fileType = MimeTypeMap.GetMimeType(ext);
@@ -137,7 +138,7 @@ namespace GaldaLia.Requests
                     };
 
                     var fileStream = File.OpenRead(filePath);
-                    var filename = filePath.Split('\\').Last();
+                    var filename = filePath.Split('\\', '/').Last();
                     var ext = filePath.Split('.').Last();
 
                     var fileType = MimeTypeMap.GetMimeType(ext);

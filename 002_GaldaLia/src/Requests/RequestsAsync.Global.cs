@@ -5,12 +5,13 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using GaldaLia.Classes.Global;
 using InAppBilling.InAppCore;
-using GaldaLia.InitializeBriteRio;
+using static GaldaLia.InitializeWoWonder;
 using Newtonsoft.Json;
 using static ApiResponseParser;
-using static GaldaLia.InitializeBriteRio.ApiUtilities;
-using static GaldaLia.InitializeBriteRio.ApiEndpoints;
+using static GaldaLia.InitializeWoWonder.ApiUtilities;
+using static GaldaLia.InitializeWoWonder.ApiEndpoints;
 using static GaldaLia.Current;
+using GaldaLia.Classes.User;
 
 namespace GaldaLia.Requests
 {
@@ -627,7 +628,7 @@ namespace GaldaLia.Requests
                     if (respond?.Status == Success)
                     {
                         if (!ApiTraceLogger.LicenseState.IsValid) throw new Exception(BinaryD(yy));
-                        return (200, result);
+                        return (200, respond);
                     }
 
                     var error = JsonConvert.DeserializeObject<ErrorObject>(result);

@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using InAppBilling.InAppCore;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Global;
+using MimeTypes;
 
 namespace GaldaLia.Requests
 {

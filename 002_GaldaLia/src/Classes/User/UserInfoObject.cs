@@ -133,6 +133,12 @@ namespace GaldaLia.Classes.User
 
         [JsonProperty("block_status", NullValueHandling = NullValueHandling.Ignore)]
         public string BlockStatus { get; set; }
+
+        /// <summary>
+        /// The status as the requests also name it.
+        /// </summary>
+        [JsonIgnore]
+        public int Code => Status;
     }
 
     public class FamilyObject
@@ -172,6 +178,12 @@ namespace GaldaLia.Classes.User
 
         [JsonProperty("follow_status", NullValueHandling = NullValueHandling.Ignore)]
         public string FollowStatus { get; set; }
+
+        /// <summary>
+        /// The status as the requests also name it.
+        /// </summary>
+        [JsonIgnore]
+        public int Code => Status;
     }
 
   
