@@ -47,6 +47,10 @@ namespace GaldaLia
             return ((int)response.StatusCode, await response.Content.ReadAsStringAsync().ConfigureAwait(false));
         }
 
+        internal static Task<HttpResponseMessage> PostAsync(string url, HttpContent content) => ApiResponseParser.Client.PostAsync(url, content);
+
+        internal static Task<HttpResponseMessage> GetAsync(string url) => ApiResponseParser.Client.GetAsync(url);
+
         internal static T GetResponseData<T>(string json) => JsonConvert.DeserializeObject<T>(json);
 
         internal static T GetErrorResponseData<T>(string json) => JsonConvert.DeserializeObject<T>(json);

@@ -13,5 +13,7 @@ namespace GaldaLia
         public static string Lang { get; set; } = "en";
 
         internal static bool ShowOfferPostTab = true;
+
+        public static string LastCommonKey { get; set; }
     }
 }

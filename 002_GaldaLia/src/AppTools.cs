@@ -7,6 +7,11 @@ namespace GaldaLia
 {
     internal static class AppTools
     {
+        /// <summary>
+        /// The application's resources: Application.Context.Resources.
+        /// </summary>
+        public static Android.Content.Res.Resources GetResources() => Application.Context.Resources;
+
         internal static string NoInternetConnection => Application.Context.GetText(Resource.String.Lbl_No_Internet_Connection);
 
         internal static string ApiKeysNotSet => Application.Context.GetText(Resource.String.Lbl_YouNeedAPIKey);

@@ -13,6 +13,11 @@ namespace GaldaLia
         public static string AccessToken { get; set; }
 
         /// <summary>
+        /// The error object of the last error answer.
+        /// </summary>
+        public static ErrorObject ErrorObject { get; set; }
+
+        /// <summary>
         /// The API client as the article requests name it: the paths they add to the site address, and a post through ApiResponseParser.Client that hands back the answer or the exception.
         /// </summary>
         internal static class Client

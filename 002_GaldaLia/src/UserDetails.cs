@@ -13,6 +13,13 @@ namespace GaldaLia
         public static string AccessToken => Current.AccessToken;
 
         /// <summary>
+        /// The login of the accepted licence (its site setting), null when there is none.
+        /// </summary>
+        public static string Cookie => InitializeWoWonder.ApiUtilities.GetSetting(LicenseKeys.AccessTokenKey);
+
+        public static string TwoFactorVerificationType { get; set; }
+
+        /// <summary>
         /// The "user_id" the requests send: the server key of the accepted licence, as the requests beside them send it.
         /// </summary>
         internal static string UserId => InitializeWoWonder.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey);
