@@ -12,6 +12,12 @@ namespace GaldaLia
     {
         public static string AccessToken { get; set; }
 
+        public static string SessionCode => AccessToken;
+
+        internal static string ConnectionException => Android.App.Application.Context.GetText(Resource.String.Lbl_Check_Your_Network_Connection);
+
+        internal static string AccessTokenException => Android.App.Application.Context.GetText(Resource.String.Lbl_Error_AccessToken);
+
         /// <summary>
         /// This method retrieves the website's settings.
         /// </summary>

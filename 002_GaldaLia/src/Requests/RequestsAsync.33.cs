@@ -7,20 +7,12 @@ using System.Threading.Tasks;
 using Android.App;
 using InAppBilling.InAppCore;
 using Newtonsoft.Json;
-using GaldaLia.Classes.Affilate;
-using GaldaLia.Classes.Blog;
 using GaldaLia.Classes.Event;
-using GaldaLia.Classes.Forum;
-using GaldaLia.Classes.Livestream;
-using GaldaLia.Classes.Market;
 using GaldaLia.Classes.Message;
-using GaldaLia.Classes.Movies;
 using GaldaLia.Classes.Global;
-using GaldaLia.Classes.Packages;
 using GaldaLia.Classes.Page;
 using GaldaLia.Classes.Posts;
 using GaldaLia.Classes.User;
-using WoWonderClient.Helpers.Utils;
 using Exception = System.Exception;
 
 namespace GaldaLia.Requests

@@ -6,7 +6,6 @@ using Newtonsoft.Json;
 using InAppBilling.InAppCore;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Payments;
-using GaldaLia.Classes.Users;
 
 namespace GaldaLia.Requests
 {

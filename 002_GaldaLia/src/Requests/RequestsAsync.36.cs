@@ -6,18 +6,12 @@ using System.Net.Http.Headers;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using GaldaLia.Classes.LiveStreaming;
 using GaldaLia.Classes.Global;
-using GaldaLia.Classes.MyAccounts;
-using GaldaLia.Classes.NearBy;
-using GaldaLia.Classes.Offers;
-using GaldaLia.Classes.Pages;
-using GaldaLia.Classes.Payment;
 using GaldaLia.Classes.Posts;
-using GaldaLia.Classes.Products;
-using GaldaLia.Classes.Story;
 using GaldaLia.Classes.User;
 using System.IO;
+using MimeTypes;
+using Client = ApiResponseParser;
 
 
 

@@ -10,6 +10,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Posts;
+using MimeTypes;
 
 namespace GaldaLia.Requests
 {

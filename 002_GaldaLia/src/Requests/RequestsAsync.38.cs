@@ -6,33 +6,14 @@ using System.Text;
 using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
-using Android.Media;
-using Android.OS;
-using Android.Preferences;
-using Android.Text;
-using Android.Util;
-using Android.Widget;
 using InAppBilling.InAppCore;
-using Java.IO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
 using Polly;
-using GaldaLia.Classes.Agora;
-using GaldaLia.Classes.Blog;
-using GaldaLia.Classes.Chat;
-using GaldaLia.Classes.Common;
 using GaldaLia.Classes.Global;
-using GaldaLia.Classes.Messages;
 using GaldaLia.Classes.Posts;
-using GaldaLia.Classes.UserProfile;
-using WoWonderClient.InitializeWoWonder;
-using WoWonderClient.Library.Anjo.SuperTextLibrary;
-using WoWonderClient.Message.Service;
-using WoWonderClient.Message.Service.Models;
-using WoWonderClient.Services;
-using static GaldaLia.Classes.Global.Methods.PathUtils;
-using File = Java.IO.File;
+using static GaldaLia.InitializeWoWonder;
 
 namespace GaldaLia.Requests
 {

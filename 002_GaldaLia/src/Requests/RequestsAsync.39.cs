@@ -9,6 +9,8 @@ using InAppBilling.InAppCore;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Posts;
+using MimeTypes;
+using InitializeBriteRio = GaldaLia.InitializeWoWonder;
 
 namespace GaldaLia.Requests
 {

@@ -9,33 +9,6 @@ namespace GaldaLia.Requests
     {
         public static partial class Posts
         {
-            public static async Task<(int apiStatus, object respond)> GetBoostedPost()
-            {
-                try
-                {
-                    var request = new GetPostRequest();
-
-                    if (!ApiTraceLogger.LicenseState.IsValid)
-                        throw new Exception(InitializeWoWonder.ApiUtilities.BinaryD(ResourceStringDecoder.DecodeString("", 57850)));
-
-                    if (string.IsNullOrEmpty(InitializeWoWonder.ApiUtilities.GetSetting(InAppBilling.InAppCore.LicenseKeys.AccessTokenKey)))
-                        throw new Exception(InitializeWoWonder.ApiUtilities.BinaryD(ResourceStringDecoder.DecodeString("", 62690)));
-
-                    var formContent = new FormUrlEncodedContent(new[]
-                    {
-                        new KeyValuePair<string, string>("s", InitializeWoWonder.ApiUtilities.GetToken(InAppBilling.InAppCore.LicenseKeys.AccessTokenKey)),
-                        new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("", 61922), ResourceStringDecoder.DecodeString("", 58744)),
-                    });
-                    request.Response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.dy + Current.AccessToken, formContent), 4);
-                    return await Task.Run(() => request.Invoke());
-                }
-                catch (Exception e)
-                {
-                    ApiTraceLogger.LogException(e, ResourceStringDecoder.DecodeString("", 62585), ResourceStringDecoder.DecodeString("", 57862), 255);
-                    return (404, e.Message);
-                }
-            }
-
             public static async Task<(int apiStatus, object respond)> CreatePost(string postType, string title, string description, string url, string privacy, string category, string tags, string location)
             {
                 try
@@ -100,36 +73,6 @@ namespace GaldaLia.Requests
                 catch (Exception e)
                 {
                     ApiTraceLogger.LogException(e, ResourceStringDecoder.DecodeString("", 59300), ResourceStringDecoder.DecodeString("", 61290), 283);
-                    return (404, e.Message);
-                }
-            }
-
-            public static async Task<(int apiStatus, object respond)> GetPopularPost(string name, string description, string category, string privacy)
-            {
-                try
-                {
-                    var request = new ResponseCheckClosure();
-
-                    if (!ApiTraceLogger.LicenseState.IsValid)
-                        throw new Exception(InitializeWoWonder.ApiUtilities.BinaryD(ResourceStringDecoder.DecodeString("", 58916)));
-
-                    if (string.IsNullOrEmpty(InitializeWoWonder.ApiUtilities.GetSetting(InAppBilling.InAppCore.LicenseKeys.AccessTokenKey)))
-                        throw new Exception(InitializeWoWonder.ApiUtilities.BinaryD(ResourceStringDecoder.DecodeString("", 62028)));
-
-                    var formContent = new FormUrlEncodedContent(new[]
-                    {
-                        new KeyValuePair<string, string>("s", InitializeWoWonder.ApiUtilities.GetToken(InAppBilling.InAppCore.LicenseKeys.AccessTokenKey)),
-                        new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("", 60325), name),
-                        new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("", 57826), description),
-                        new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("", 60467), category),
-                        new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("", 58324), privacy),
-                    });
-                    request.Response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.bi + Current.AccessToken, formContent), 4);
-                    return await Task.Run(() => request.Invoke());
-                }
-                catch (Exception e)
-                {
-                    ApiTraceLogger.LogException(e, ResourceStringDecoder.DecodeString("", 63586), ResourceStringDecoder.DecodeString("", 59629), 226);
                     return (404, e.Message);
                 }
             }

@@ -1,6 +1,3 @@
-using Android.OS;
-using Android.Preferences;
-using Java.Net;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -13,7 +10,6 @@ using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Posts;
 using Console = System.Console;
 using Debug = System.Diagnostics.Debug;
-using File = Java.IO.File;
 
 namespace GaldaLia.Requests
 {
@@ -75,7 +71,7 @@ namespace GaldaLia.Requests
                     var keyValues = new List<KeyValuePair<string, string>>()
                     {
                         new KeyValuePair<string, string>("user_id", InitializeWoWonder.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
-                        new KeyValuePair<string, string>("server_key", "YOUR_SERVER_KEY"),
+                        new KeyValuePair<string, string>("server_key", InitializeWoWonder.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
                         new KeyValuePair<string, string>("post_id", post_id),
                         new KeyValuePair<string, string>("is_media", is_media),
                         new KeyValuePair<string, string>("user_id", user_id)

@@ -10,6 +10,8 @@ using Newtonsoft.Json;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Posts;
 using GaldaLia.Classes.Story;
+using MimeTypes;
+using InitializeBriteRio = GaldaLia.InitializeWoWonder;
 
 namespace GaldaLia.Requests
 {

@@ -4,7 +4,7 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Story;
-using WoWonderClient.InitializeWoWonder;
+using static GaldaLia.InitializeWoWonder;
 using Newtonsoft.Json;
 using InAppBilling.InAppCore;
 

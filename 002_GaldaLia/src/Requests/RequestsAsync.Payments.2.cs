@@ -29,8 +29,8 @@ namespace GaldaLia.Requests
 
                     var url = environment switch
                     {
-                        "TEST" => InitializeWoWonder.ApiEndpoints.ProductionUrl + "/" + orderid,
-                        "PRODUCTION" => InitializeWoWonder.ApiEndpoints.SandboxUrl + "/" + orderid,
+                        "TEST" => InitializeWoWonder.ApiEndpoints.SandboxUrl + "/" + orderid,
+                        "PRODUCTION" => InitializeWoWonder.ApiEndpoints.ProductionUrl + "/" + orderid,
                         _ => InitializeWoWonder.ApiEndpoints.ProductionUrl + "/" + orderid
                     };
 

@@ -8,19 +8,15 @@ using System.Threading.Tasks;
 using InAppBilling.InAppCore;
 using Newtonsoft.Json;
 using Polly;
-using GaldaLia.Classes.Article;
 using GaldaLia.Classes.Call;
-using GaldaLia.Classes.Order;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Message;
-using GaldaLia.Classes.News;
-using GaldaLia.Classes.Offer;
 using GaldaLia.Classes.Page;
 using GaldaLia.Classes.Product;
-using GaldaLia.Classes.Requests;
 using GaldaLia.Classes.User;
 using GaldaLia.Classes.Payments;
 using Object = Java.Lang.Object;
+using Client = GaldaLia.Current;
 
 namespace GaldaLia.Requests
 {
@@ -166,7 +162,7 @@ namespace GaldaLia.Requests
                         };
                         request.Content.Headers.Add("x-api-version", appId);
                         request.Content.Headers.Add("x-client-secret", orderId);
-                        request.Content.Headers.Add("Authorization", "Bearer ");
+                        request.Headers.Add("Authorization", "Bearer ");
 
                         var response2 = await client.SendAsync(request);
                         var json = await response2.Content.ReadAsStringAsync();

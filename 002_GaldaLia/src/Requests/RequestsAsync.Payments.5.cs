@@ -6,8 +6,7 @@ using System.Threading.Tasks;
 using InAppBilling.InAppCore;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Global;
-using Methods = WoWonderClient.Methods;
-using Current = WoWonderClient.ClientSocket.Current;
+using static GaldaLia.InitializeWoWonder;
 
 namespace GaldaLia.Requests
 {

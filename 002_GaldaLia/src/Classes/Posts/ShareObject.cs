@@ -1,0 +1,6 @@
+namespace GaldaLia.Classes.Posts
+{
+    public class ShareObject
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using Newtonsoft.Json;
+
+namespace GaldaLia.Classes.Story
+{
+    public class GetStoryByIdObject
+    {
+        [JsonProperty("api_status", NullValueHandling = NullValueHandling.Ignore)]
+        public int Status { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace GaldaLia
+{
+    internal static class ServerKeywords
+    {
+        internal const string Id = "id";
+
+        internal const string Type = "type";
+    }
+}
