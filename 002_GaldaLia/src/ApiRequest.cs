@@ -14,6 +14,8 @@ namespace GaldaLia
 {
     internal static class ApiRequest
     {
+        internal static string ErrorMessage => Android.App.Application.Context.GetText(Resource.String.Lbl_Error);
+
         /// <summary>
         /// Posts the fields and the file as multipart form data; gives back the answer's text, the HTTP status code of an unsuccessful answer, or "Exception Error".
         /// </summary>

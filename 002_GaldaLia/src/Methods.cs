@@ -33,5 +33,15 @@ namespace GaldaLia
         {
             internal static string ApiLangKey => AppSettings.Lang;
         }
+
+        public static class GetApiUrl
+        {
+            public static string GetUrlType(string type) => InitializeWoWonder.WebsiteUrl + "/app_api.php?application=phone&type=" + type + "&access_token=" + Current.AccessToken;
+        }
+
+        public static class Phone
+        {
+            public const string PhoneCheck = nameof(PhoneCheck);
+        }
     }
 }

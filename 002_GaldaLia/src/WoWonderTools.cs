@@ -1,4 +1,7 @@
+using System;
+using System.Net;
 using System.Net.Http;
+using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 
 namespace GaldaLia
@@ -21,5 +24,11 @@ namespace GaldaLia
         /// The address of a messages endpoint of the accepted licence's site.
         /// </summary>
         internal static string GetEndPointMessages(string endpoint) => InitializeWoWonder.WebsiteUrl + "/api/messages/" + endpoint;
+
+        internal static string UrlDecode(string text) => WebUtility.UrlDecode(text);
+
+        internal static string GetNameFinal(string name) => name;
+
+        internal static void LogException(this Exception exception, [CallerMemberName] string callerName = "") => ApiTraceLogger.LogException(exception, callerName);
     }
 }
