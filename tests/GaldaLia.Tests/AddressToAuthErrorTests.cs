@@ -25,7 +25,7 @@ namespace GaldaLia.Tests
 
         private static List<Func<Task<(int, object)>>> Calls()
         {
-            var image = Path.Combine(Path.GetTempPath(), "error-3.jpg");
+            var image = Path.Combine(Gate.TempFolder, "error-3.jpg");
             File.WriteAllBytes(image, new byte[] { 7 });
             var attachments = new ObservableCollection<Attachments> { new Attachments { FileUrl = image, TypeAttachment = "postPhotos" } };
             return new List<Func<Task<(int, object)>>>

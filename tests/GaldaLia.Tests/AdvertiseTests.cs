@@ -16,7 +16,7 @@ namespace GaldaLia.Tests
             using var server = Gate.Open();
             Current.AccessToken = RequestSent.Token;
             var endpoint = InitializeWoWonder.ApiEndpoints.AdsApi;
-            var image = Path.Combine(Path.GetTempPath(), "ad-3.png");
+            var image = Path.Combine(Gate.TempFolder, "ad-3.png");
             File.WriteAllBytes(image, new byte[] { 1, 2, 3 });
             server.Answer(Gate.PathOf(endpoint), "{\"api_status\":200,\"data\":{\"post_id\":\"12\"}}");
 

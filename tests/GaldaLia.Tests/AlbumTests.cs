@@ -16,7 +16,7 @@ namespace GaldaLia.Tests
             using var server = Gate.Open();
             Current.AccessToken = RequestSent.Token;
             var endpoint = InitializeWoWonder.ApiEndpoints.bf;
-            var image = Path.Combine(Path.GetTempPath(), "album-3.jpg");
+            var image = Path.Combine(Gate.TempFolder, "album-3.jpg");
             File.WriteAllBytes(image, new byte[] { 4, 5, 6 });
             var attachments = new ObservableCollection<Attachments> { new Attachments { FileUrl = image, TypeAttachment = "postPhotos" } };
             server.Answer(Gate.PathOf(endpoint), "{\"api_status\":200,\"data\":{\"post_id\":\"21\"}}");

@@ -20,7 +20,7 @@ namespace GaldaLia.Tests
         {
             using var server = Gate.Open();
             Current.AccessToken = "user-token";
-            var image = Path.Combine(Path.GetTempPath(), "comment-image.png");
+            var image = Path.Combine(Gate.TempFolder, "comment-image.png");
             File.WriteAllBytes(image, new byte[] { 1, 2, 3 });
 
             var (result, sent) = await Send(server, InitializeWoWonder.ApiEndpoints.AddCommentApi, Ok, () => RequestsAsync.Comment.AddComment("p1", "Hi", "text", "", "insert", "a.png"));

@@ -17,7 +17,7 @@ namespace GaldaLia.Tests
         public async Task Events_CreateEditListFilterAndGetById()
         {
             using var server = Gate.Open();
-            var cover = Path.Combine(Path.GetTempPath(), "event-cover.jpg");
+            var cover = Path.Combine(Gate.TempFolder, "event-cover.jpg");
             File.WriteAllBytes(cover, new byte[] { 4, 5, 6 });
 
             var (result, sent) = await Send(server, InitializeWoWonder.ApiEndpoints.CreateEvent, "{\"api_status\":200,\"event_id\":12}", () => RequestsAsync.Event.CreateEvent("Fair", "Books", "Park", "2030-01-02", "2030-01-03", "10:00", "18:00", cover));

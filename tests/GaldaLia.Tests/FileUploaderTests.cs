@@ -71,6 +71,7 @@ namespace GaldaLia.Tests
             server.Answer(Gate.PathOf(InitializeWoWonder.ApiEndpoints.SendMessage), Answer);
             var view = new View();
 
+            SynchronizationContext.SetSynchronizationContext(null); // no main-thread loop: the view hears the upload on its own thread, in order
             new FileUploaderPresenter(view, new FileUploaderModel()).OnFileSelected(typePage, FilePath, Message());
 
             Assert.Equal(Answer, await view.Done.Task.WaitAsync(TimeSpan.FromSeconds(30)));

@@ -18,7 +18,7 @@ namespace GaldaLia.Tests
     {
         internal const string Token = "user-access-token";
         internal static readonly byte[] Photo = { 137, 80, 78, 71 };
-        internal static readonly string PhotoPath = Path.Combine(Path.GetTempPath(), "galdalia-group-photo.png");
+        internal static readonly string PhotoPath = Path.Combine(Gate.TempFolder, "galdalia-group-photo.png");
 
         internal static string Inline(string type) => WebsiteUrl + "/app_api.php?application=phone&type=" + type + "&access_token=";
 

@@ -17,7 +17,7 @@ namespace GaldaLia.Tests
         public async Task Pages_AreCreatedEditedGivenAvatarAndCoverDeletedAndRead()
         {
             using var server = Open();
-            var file = Path.Combine(Path.GetTempPath(), "page-picture.png");
+            var file = Path.Combine(Gate.TempFolder, "page-picture.png");
             File.WriteAllBytes(file, new byte[] { 1, 2, 3 });
 
             var sent = await Sent<CreatePageObject>(server, () => Page.CreateAPage("shop", "Shop", "about", "2"));
@@ -126,7 +126,7 @@ namespace GaldaLia.Tests
         public async Task PageRequests_GiveTheErrorObjectOfAnErrorAnswer()
         {
             using var server = Open(Error);
-            var file = Path.Combine(Path.GetTempPath(), "page-picture.png");
+            var file = Path.Combine(Gate.TempFolder, "page-picture.png");
             File.WriteAllBytes(file, new byte[] { 1 });
 
             foreach (var call in new Func<Task<(int, object)>>[] { () => Page.GetMyPages("0", "20"), () => Page.GetMyPages(), () => Page.GetInviteLikedPage("4", "20", "0"), () => Page.UpdatePageAvatarAsync("4", file), () => Page.UpdatePageCoverAsync("4", file), () => Page.LikePageAsync("4"), () => Page.CreatePageRatingAsync("4", "x") })
