@@ -337,7 +337,7 @@ namespace GaldaLia
             public static string GroupChat => WebsiteUrl + "/app_api.php?application=phone&type=group_chat&access_token=";
             public static string bp => WebsiteUrl + "/app_api.php?application=phone&type=group_chat&access_token=";
             public static string bx => WebsiteUrl + "/app_api.php?application=phone&type=leave_group_chat&access_token=";
-            public static string ApiPageSend => WebsiteUrl + "/app_api.php?application=phone&type=send_message&access_token=";
+            public static string ApiPageSend => WebsiteUrl + "/app_api.php?application=phone&access_token=";
 
             // Market, Message, PageChat
             public static string Api_V2_Url => WebsiteUrl + "/api/v2/?access_token=";

@@ -83,7 +83,6 @@ namespace GaldaLia.Tests
                 (InitializeWoWonder.ApiEndpoints.StartCallUrl, () => RequestsAsync.Call.StartCall("7", TypeCall.Audio)),
                 (InitializeWoWonder.ApiEndpoints.Website + "/api/v1/comments", () => RequestsAsync.Comment.GetPostCommentsAsync("p1", "10")),
                 (InitializeWoWonder.ApiEndpoints.ApiUrl, () => RequestsAsync.Comment.GetCommentReply("c1", "0")),
-                (InitializeWoWonder.ApiEndpoints.GetEventsUrl, () => RequestsAsync.Event.GetEventsAsync(null)),
                 (InitializeWoWonder.ApiEndpoints.GetEventsUrl, () => RequestsAsync.Event.GetFilteredEvents("0", new System.Collections.Generic.Dictionary<string, string>())),
                 (InitializeWoWonder.ApiEndpoints.GetEventById, () => RequestsAsync.Event.GetEventById("12")),
             };

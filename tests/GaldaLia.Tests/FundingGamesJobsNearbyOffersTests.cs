@@ -146,6 +146,7 @@ namespace GaldaLia.Tests
             await Ok<GetJobObject>(server, ApiEndpoints.ApiPageSend, Done, () => RequestsAsync.Jobs.SearchJobAsync("cook", "2", "full_time", "", "10", "0"));
             Assert.Equal(("search_jobs", "cook", "2", "full_time"), (server.Last.Form["type"], server.Last.Form["keyword"], server.Last.Form["category"], server.Last.Form["job_type"]));
             Assert.False(server.Last.Form.ContainsKey("length"));
+            Assert.False(server.Last.Query.ContainsKey("type"));
 
             await Ok<GetJobObject>(server, ApiEndpoints.ApiPageSend, Done, () => RequestsAsync.Jobs.JobByPageAsync("9", "10", "0"));
             Assert.Equal(("get_page_jobs", "9"), (server.Last.Form["type"], server.Last.Form["page_id"]));

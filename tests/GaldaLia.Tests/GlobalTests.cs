@@ -68,8 +68,11 @@ namespace GaldaLia.Tests
             Sent(server, ApiEndpoints.GetUserDataByUsername, D(61184), Key, D(63648), D(58677), D(61733), "ann");
             await Answered<GetProfileUserObject>(Global.GetManyUsersDataAsync("7,8"));
             Sent(server, ApiEndpoints.BriteRio_Endpoints_List, xx, Key, xy, BH, yx, "7,8", BI, BJ);
-            Assert.Equal(200, (await Answered<GetManyUsersDataObject>(Global.GetManyUsers("happy"))).Status);
-            Sent(server, ApiEndpoints.GetManyUsersUrl, "server_key", Key, "subs", "happy");
+            // This answer reads its status from "status".
+            server.Answer(Gate.PathOf(ApiEndpoints.GetManyUsersUrl), "{\"status\":200,\"users\":[{\"user_id\":\"2001\"},{\"user_id\":\"2002\"}]}");
+            Assert.Equal(2, (await Answered<GetManyUsersDataObject>(Global.GetManyUsers("2001,2002"))).Users.Count);
+            Sent(server, ApiEndpoints.GetManyUsersUrl, "server_key", Key, "subs", "2001,2002");
+            server.Answer(Gate.PathOf(ApiEndpoints.Endpoint), Ok);
             await Answered<ListUsersObject>(Global.FetchUsers("10", "20"));
             Sent(server, ApiEndpoints.ct, ResourceStringDecoder.DecodeString("5FEFD2C5DA3261DDF5D92F48", 58043), Key, ResourceStringDecoder.DecodeString("5F72254E5D3556", 58351), "10", ResourceStringDecoder.DecodeString("4D6C24404B31", 57436), "20");
             await Answered<GetGeneralDataObject>(Global.GetGeneralDataAsync(true, false, "device-1"));
@@ -271,9 +274,11 @@ namespace GaldaLia.Tests
         {
             using var server = Open();
 
-            await Answered<UserContactsObject>(Global.Send_Request_Join_Group("page", "join", "7"));
+            server.Answer(Gate.PathOf(ApiEndpoints.RequestJoinGroupUrl), "{\"status\":200,\"text\":\"sent\"}");
+            Assert.Equal("sent", (await Answered<UserContactsObject>(Global.Send_Request_Join_Group("page", "join", "7"))).Text);
             Assert.Equal((Gate.PathOf(ApiEndpoints.RequestJoinGroupUrl), "request_join_group", Token, "page", "join", "7", "member"),
                 (server.Last.Path, server.Last.Query["type"], server.Last.Form["access_token"], server.Last.Form["page_name"], server.Last.Form["request_type"], server.Last.Form["user"], server.Last.Form["role"]));
+            server.Answer(Gate.PathOf(ApiEndpoints.Endpoint), Ok);
             await Answered<InvitationObject>(Global.Send_Request_Join_Group_v2());
             Sent(server, ApiEndpoints.InvitationUrl, "access_token", Key, "join_new_request", "submit");
             await Answered<GetCommunityObject>(Global.AddGroupAdmins("3", "7,8"));

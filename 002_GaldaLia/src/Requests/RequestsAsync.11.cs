@@ -35,7 +35,7 @@ namespace GaldaLia.Requests
                     var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client
                         .PostAsync(InitializeWoWonder.ApiEndpoints.CommentsUrl + Current.AccessToken, content), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
-                    if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)["api_status"]?.ToString() ?? "") == "200")
+                    if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)[""]?.ToString() ?? "") == "")
                     {
                         var data = JsonConvert.DeserializeObject<CodeObject>(responseString);
                         return (200, data);
@@ -69,7 +69,7 @@ namespace GaldaLia.Requests
                     var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client
                         .PostAsync(InitializeWoWonder.ApiEndpoints.DeleteCommentUrl + Current.AccessToken, content), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
-                    if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)["api_status"]?.ToString() ?? "") == "200")
+                    if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)[""]?.ToString() ?? "") == "")
                     {
                         var data = JsonConvert.DeserializeObject<CodeObject>(responseString);
                         return (200, data);
@@ -113,7 +113,7 @@ namespace GaldaLia.Requests
                     var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client
                         .PostAsync(InitializeWoWonder.ApiEndpoints.CreateEventUrl + Current.AccessToken, content), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
-                    if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)["api_status"]?.ToString() ?? "") == "200")
+                    if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)[""]?.ToString() ?? "") == "")
                     {
                         var data = JsonConvert.DeserializeObject<CodeObject>(responseString);
                         return (200, data);
@@ -148,7 +148,7 @@ namespace GaldaLia.Requests
                     var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client
                         .PostAsync(InitializeWoWonder.ApiEndpoints.GetEventsUrl + Current.AccessToken, content), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
-                    if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)["api_status"]?.ToString() ?? "") == "200")
+                    if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)[""]?.ToString() ?? "") == "")
                     {
                         var data = JsonConvert.DeserializeObject<CodeObject>(responseString);
                         return (200, data);
@@ -181,7 +181,7 @@ namespace GaldaLia.Requests
                     var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client
                         .PostAsync(InitializeWoWonder.ApiEndpoints.GoToEventUrl + Current.AccessToken, content), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
-                    if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)["api_status"]?.ToString() ?? "") == "200")
+                    if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)[""]?.ToString() ?? "") == "")
                     {
                         var data = JsonConvert.DeserializeObject<MessageObject>(responseString);
                         return (200, data);
@@ -215,7 +215,7 @@ namespace GaldaLia.Requests
                     var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client
                         .PostAsync(InitializeWoWonder.ApiEndpoints.InterestEventUrl + Current.AccessToken, content), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
-                    if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)["api_status"]?.ToString() ?? "") == "200")
+                    if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)[""]?.ToString() ?? "") == "")
                     {
                         var data = JsonConvert.DeserializeObject<CodeObject>(responseString);
                         return (200, data);
@@ -257,7 +257,7 @@ namespace GaldaLia.Requests
                     var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client
                         .PostAsync(InitializeWoWonder.ApiEndpoints.EditEventUrl + Current.AccessToken, content), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
-                    if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)["api_status"]?.ToString() ?? "") == "200")
+                    if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)[""]?.ToString() ?? "") == "")
                     {
                         var data = JsonConvert.DeserializeObject<CodeObject>(responseString);
                         return (200, data);

@@ -1,13 +1,13 @@
-using System;
 using System.Collections.Generic;
-using Newtonsoft.Json;
 using GaldaLia.Classes.Global;
 
 namespace GaldaLia.Classes.User
 {
+    /// <summary>
+    /// No JsonProperty names here, so serializers match these members by their own names.
+    /// </summary>
     public class UserContactsObject
     {
-        [JsonProperty("api_status", NullValueHandling = NullValueHandling.Ignore)]
         public int Status { get; set; }
         public string Text { get; set; }
         public string Version { get; set; }
