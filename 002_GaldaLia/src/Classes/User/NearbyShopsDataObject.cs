@@ -19,9 +19,9 @@ namespace GaldaLia.Classes.User
         public PageDataObject PageData { get; set; }
 
         /// <summary>
-        /// Filled from the "job" key through ProductUnionConverter. Null when absent or null.
+        /// Filled from the "product" key through ProductUnionConverter. Null when absent or null.
         /// </summary>
-        [JsonProperty("job", NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty("product", NullValueHandling = NullValueHandling.Ignore)]
         [JsonConverter(typeof(ProductUnionConverter))]
         public ProductUnion? Product { get; set; }
     }
