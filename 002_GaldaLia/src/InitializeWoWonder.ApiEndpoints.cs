@@ -167,17 +167,17 @@ namespace GaldaLia
             public static string SendGroupMessage => WebsiteUrl + "/app_api.php?application=phone&type=send_group_message&access_token=";
 
             // Address, Advertise, Album, Article, Auth
-            public static string fe => WebsiteUrl + "/api/address?access_token=";
+            public static string AddressUrl => WebsiteUrl + "/api/address?access_token=";
             public static string AdsApi => WebsiteUrl + "/api/ads?access_token=";
-            public static string bf => WebsiteUrl + "/api/album?access_token=";
+            public static string AlbumUrl => WebsiteUrl + "/api/album?access_token=";
             public static string Albums => WebsiteUrl + "/api/albums?access_token=";
-            public static string cq => WebsiteUrl + "/api/comments?access_token=";
-            public static string v => WebsiteUrl + "/api/get-user-articles?access_token=";
-            public static string cu => WebsiteUrl + "/api/get-articles?access_token=";
+            public static string ArticleCommentsUrl => WebsiteUrl + "/api/comments?access_token=";
+            public static string UserArticlesUrl => WebsiteUrl + "/api/get-user-articles?access_token=";
+            public static string ArticlesUrl => WebsiteUrl + "/api/get-articles?access_token=";
             public static string PostArticles => WebsiteUrl + "/api/post-articles?access_token=";
-            public static string a => WebsiteUrl + "/api/";
-            public static string bd => WebsiteUrl + "/api/delete-user?access_token=";
-            public static string dj => WebsiteUrl + "/api/is-active-user";
+            public static string ApiRoot => WebsiteUrl + "/api/";
+            public static string DeleteUserUrl => WebsiteUrl + "/api/delete-user?access_token=";
+            public static string IsActiveUserUrl => WebsiteUrl + "/api/is-active-user";
             public static string AuthenticationWoWonderUrl => WebsiteUrl + "/api/auth";
             public static string CreateNewAccountWoWonderUrl => WebsiteUrl + "/api/create-account";
 
@@ -192,8 +192,7 @@ namespace GaldaLia
             public static string DeleteCallUrl => WebsiteUrl + "/app_api.php?application=phone&type=delete_call&access_token=";
             public static string AnswerCallAgoraUrl => WebsiteUrl + "/app_api.php?application=phone&type=answer_call_agora&access_token=";
             public static string CallUserAgoraUrl => WebsiteUrl + "/app_api.php?application=phone&type=call_user_agora&access_token=";
-            public static string eq => WebsiteUrl + "/app_api.php?application=phone&type=call_type&access_token=";
-            public static string er => WebsiteUrl + "/app_api.php?application=phone&type=call_type&access_token=";
+            public static string CallTypeUrl => WebsiteUrl + "/app_api.php?application=phone&type=call_type&access_token=";
             public static string ApiUrl => WebsiteUrl + "/app_api.php?application=phone&access_token=";
             public static string AddCommentApi => WebsiteUrl + "/app_api.php?application=phone&type=add_comment&access_token=";
             public static string LikeCommentApi => WebsiteUrl + "/app_api.php?application=phone&type=like_comment&access_token=";
@@ -209,26 +208,22 @@ namespace GaldaLia
             public static string GoToEventUrl => WebsiteUrl + "/app_api.php?application=phone&type=go_to_event&access_token=";
             public static string GetGoToEventUrl => WebsiteUrl + "/app_api.php?application=phone&type=go_to_event&access_token=";
             public static string InterestEventUrl => WebsiteUrl + "/app_api.php?application=phone&type=interest_event&access_token=";
-            public static string j => WebsiteUrl + "/app_api.php?application=phone&type=update_event&access_token=";
+            public static string UpdateEventUrl => WebsiteUrl + "/app_api.php?application=phone&type=update_event&access_token=";
 
             // Funding, Games, Jobs, Nearby, Offers
             public static string FundingUrl => WebsiteUrl + "/api/funding?access_token=";
 
-            public static string bt => WebsiteUrl + "/api/crowdfunding?access_token=";
+            public static string CrowdfundingUrl => WebsiteUrl + "/api/crowdfunding?access_token=";
 
             public static string WRequest => WebsiteUrl + "/api/request?access_token=";
 
-            public static string cd => WebsiteUrl + "/api/games?access_token=";
-
+            public static string GamesUrl => WebsiteUrl + "/api/games?access_token=";
 
             public static string RequestJobs => WebsiteUrl + "/api/jobs?access_token=";
 
             public static string JobsUrl => WebsiteUrl + "/api/job?access_token=";
 
-
-
             public static string BusinessMapAsync => WebsiteUrl + "/api/nearby-business?access_token=";
-
 
             public static string FunctionUpdateGalleryPost => WebsiteUrl + "/api/update-offer?access_token=";
 
@@ -267,11 +262,9 @@ namespace GaldaLia
 
             public static string GeneralData => WebsiteUrl + "/app_api.php?application=phone&type=general_data&access_token=";
 
-            public static string du => WebsiteUrl + "/app_api.php?application=phone&type=send_code&access_token=";
+            public static string SendCodeUrl => WebsiteUrl + "/app_api.php?application=phone&type=send_code&access_token=";
 
-            public static string bg => WebsiteUrl + "/app_api.php?application=phone&access_token=";
-
-            public static string bb => WebsiteUrl + "/app_api.php?application=phone&type=report_post&access_token=";
+            public static string ReportPostUrl => WebsiteUrl + "/app_api.php?application=phone&type=report_post&access_token=";
 
             public static string GetRequestConfig => WebsiteUrl + "/app_api.php?application=phone&type=fetch&access_token=";
 
@@ -281,11 +274,9 @@ namespace GaldaLia
 
             public static string Upload => WebsiteUrl + "/app_api.php?application=phone&type=upload&access_token=";
 
-            public static string n => WebsiteUrl + "/app_api.php?application=phone&type=block_user&access_token=";
+            public static string BlockUserUrl => WebsiteUrl + "/app_api.php?application=phone&type=block_user&access_token=";
 
-            public static string ew => WebsiteUrl + "/app_api.php?application=phone&type=check_url_type&access_token=";
-
-            public static string dc => WebsiteUrl + "/app_api.php?application=phone&access_token=";
+            public static string CheckUrlTypeUrl => WebsiteUrl + "/app_api.php?application=phone&type=check_url_type&access_token=";
 
             public static string PocksApi => WebsiteUrl + "/app_api.php?application=phone&type=pocks&access_token=";
 
@@ -299,9 +290,9 @@ namespace GaldaLia
 
             public static string Pokes => WebsiteUrl + "/app_api.php?application=phone&type=pokes&access_token=";
 
-            public static string ce => WebsiteUrl + "/app_api.php?application=phone&type=sessions&access_token=";
+            public static string SessionsUrl => WebsiteUrl + "/app_api.php?application=phone&type=sessions&access_token=";
 
-            public static string ct => WebsiteUrl + "/app_api.php?application=phone&type=users&access_token=";
+            public static string UsersUrl => WebsiteUrl + "/app_api.php?application=phone&type=users&access_token=";
 
             public static string BackupZalnoriaAi => WebsiteUrl + "/app_api.php?application=phone&type=sessions&access_token=";
 
@@ -316,27 +307,25 @@ namespace GaldaLia
             public static string RequestJoinGroupUrl => WebsiteUrl + "/app_api.php?application=phone&type=request_join_group";
 
             // Group, GroupChat
-            public static string ad => WebsiteUrl + "/app_api.php?application=phone&type=create_group&access_token=";
             public static string CreateGroup => WebsiteUrl + "/app_api.php?application=phone&type=create_group&access_token=";
-            public static string cm => WebsiteUrl + "/app_api.php?application=phone&type=delete_group&access_token=";
+            public static string DeleteGroupUrl => WebsiteUrl + "/app_api.php?application=phone&type=delete_group&access_token=";
             public static string ChangeUserData => WebsiteUrl + "/app_api.php?application=phone&type=delete_group&access_token=";
-            public static string w => WebsiteUrl + "/app_api.php?application=phone&type=get_group_data&access_token=";
-            public static string aa => WebsiteUrl + "/app_api.php?application=phone&type=update_group_data&access_token=";
+            public static string GetGroupDataUrl => WebsiteUrl + "/app_api.php?application=phone&type=get_group_data&access_token=";
+            public static string UpdateGroupDataUrl => WebsiteUrl + "/app_api.php?application=phone&type=update_group_data&access_token=";
             public static string JoinGroupUrl => WebsiteUrl + "/app_api.php?application=phone&type=join_group&access_token=";
             public static string LeaveGroupUrl => WebsiteUrl + "/app_api.php?application=phone&type=leave_group&access_token=";
             public static string GroupSearchUrl => WebsiteUrl + "/app_api.php?application=phone&type=search_groups&access_token=";
             public static string GetGroupsByCategoryApi => WebsiteUrl + "/app_api.php?application=phone&type=get_groups_by_category&access_token=";
             public static string GetGroupMembersApi => WebsiteUrl + "/app_api.php?application=phone&type=get_group_members&access_token=";
-            public static string cs => WebsiteUrl + "/app_api.php?application=phone&type=group_members&access_token=";
-            public static string cj => WebsiteUrl + "/app_api.php?application=phone&type=group_admins&access_token=";
+            public static string GroupMembersUrl => WebsiteUrl + "/app_api.php?application=phone&type=group_members&access_token=";
+            public static string GroupAdminsUrl => WebsiteUrl + "/app_api.php?application=phone&type=group_admins&access_token=";
             public static string GetGroupJoinRequestsApi => WebsiteUrl + "/app_api.php?application=phone&type=group_join_requests&access_token=";
             public static string GetPendingGroupMembers => WebsiteUrl + "/app_api.php?application=phone&type=pending_group_members&access_token=";
             public static string AcceptOrRejectGroupJoinRequest => WebsiteUrl + "/app_api.php?application=phone&type=accept_reject_group_join_request&access_token=";
             public static string GroupCodeRequest => WebsiteUrl + "/app_api.php?application=phone&type=group_code_request&access_token=";
             public static string GroupChatUrl => WebsiteUrl + "/app_api.php?application=phone&type=group_chat&access_token=";
             public static string GroupChat => WebsiteUrl + "/app_api.php?application=phone&type=group_chat&access_token=";
-            public static string bp => WebsiteUrl + "/app_api.php?application=phone&type=group_chat&access_token=";
-            public static string bx => WebsiteUrl + "/app_api.php?application=phone&type=leave_group_chat&access_token=";
+            public static string LeaveGroupChatUrl => WebsiteUrl + "/app_api.php?application=phone&type=leave_group_chat&access_token=";
             public static string ApiPageSend => WebsiteUrl + "/app_api.php?application=phone&access_token=";
 
             // Market, Message, PageChat
@@ -352,11 +341,11 @@ namespace GaldaLia
             public static string GetFavoriteMessage => WebsiteUrl + "/api/get-fav-message?access_token=";
             public static string ForwardMessage => WebsiteUrl + "/api/forward-message?access_token=";
             public static string ListeningMessage => WebsiteUrl + "/api/listening-message?access_token=";
-            public static string di => WebsiteUrl + "/api/send-message?access_token=";
-            public static string es => WebsiteUrl + "/api/delete-messages?access_token=";
-            public static string eu => WebsiteUrl + "/api/delete-message-for-me?access_token=";
-            public static string el => WebsiteUrl + "/api/get-archived-chats?access_token=";
-            public static string cv => WebsiteUrl + "/api/get-chats?access_token=";
+            public static string ApiSendMessageUrl => WebsiteUrl + "/api/send-message?access_token=";
+            public static string DeleteMessagesUrl => WebsiteUrl + "/api/delete-messages?access_token=";
+            public static string DeleteMessageForMeUrl => WebsiteUrl + "/api/delete-message-for-me?access_token=";
+            public static string ArchivedChatsUrl => WebsiteUrl + "/api/get-archived-chats?access_token=";
+            public static string GetChatsUrl => WebsiteUrl + "/api/get-chats?access_token=";
             public static string LoadMessages => WebsiteUrl + "/api/load-messages?access_token=";
             public static string CheckForNewMessages => WebsiteUrl + "/api/check-for-new-messages?access_token=";
             public static string LoadMoreMessages => WebsiteUrl + "/api/load-more-messages?access_token=";
@@ -376,9 +365,9 @@ namespace GaldaLia
             public static string create_movie_repliesV2 => WebsiteUrl + "/app_api.php?application=phone&type=create_movie_replies&access_token=";
             public static string manage_movie_commentV2 => WebsiteUrl + "/app_api.php?application=phone&type=manage_movie_comment&access_token=";
             public static string GetPostMovies => WebsiteUrl + "/app_api.php?application=phone&type=get_post_movies&access_token=";
-            public static string ds => WebsiteUrl + "/app_api.php?application=phone&type=my_pages&access_token=";
-            public static string x => WebsiteUrl + "/app_api.php?application=phone&type=get_page_data&access_token=";
-            public static string ck => WebsiteUrl + "/app_api.php?application=phone&type=get_page_members&access_token=";
+            public static string MyPagesUrl => WebsiteUrl + "/app_api.php?application=phone&type=my_pages&access_token=";
+            public static string GetPageDataUrl => WebsiteUrl + "/app_api.php?application=phone&type=get_page_data&access_token=";
+            public static string GetPageMembersUrl => WebsiteUrl + "/app_api.php?application=phone&type=get_page_members&access_token=";
             public static string PageRatingsGet => WebsiteUrl + "/app_api.php?application=phone&type=get_page_ratings&access_token=";
             public static string PagesInvite => WebsiteUrl + "/app_api.php?application=phone&type=page_invite_list&access_token=";
             public static string PagesInviteSearch => WebsiteUrl + "/app_api.php?application=phone&type=page_invite_list&access_token=";
@@ -389,14 +378,14 @@ namespace GaldaLia
             public static string DeletePage => WebsiteUrl + "/app_api.php?application=phone&type=delete_page&access_token=";
             public static string PostPages => WebsiteUrl + "/app_api.php?application=phone&type=create_page&access_token=";
             public static string LikePage => WebsiteUrl + "/app_api.php?application=phone&type=like_page&access_token=";
-            public static string by => WebsiteUrl + "/app_api.php?application=phone&type=rate_page&access_token=";
-            public static string dz => WebsiteUrl + "/app_api.php?application=phone&type=report_page&access_token=";
-            public static string ab => WebsiteUrl + "/app_api.php?application=phone&type=update_page_data&access_token=";
-            public static string cl => WebsiteUrl + "/app_api.php?application=phone&type=create_page_rating&access_token=";
-            public static string cp => WebsiteUrl + "/app_api.php?application=phone&type=get_page_rating&access_token=";
+            public static string RatePageUrl => WebsiteUrl + "/app_api.php?application=phone&type=rate_page&access_token=";
+            public static string ReportPageUrl => WebsiteUrl + "/app_api.php?application=phone&type=report_page&access_token=";
+            public static string UpdatePageDataUrl => WebsiteUrl + "/app_api.php?application=phone&type=update_page_data&access_token=";
+            public static string CreatePageRatingUrl => WebsiteUrl + "/app_api.php?application=phone&type=create_page_rating&access_token=";
+            public static string GetPageRatingUrl => WebsiteUrl + "/app_api.php?application=phone&type=get_page_rating&access_token=";
 
             // Payments, Posts, Story
-            public static string fc => WebsiteUrl + "/app_api.php?application=phone&type=payment&access_token=";
+            public static string PaymentUrl => WebsiteUrl + "/app_api.php?application=phone&type=payment&access_token=";
 
             public static string SecurionOrderUrl => WebsiteUrl + "/app_api.php?application=phone&type=securionpay&access_token=";
 
@@ -411,7 +400,6 @@ namespace GaldaLia
             public static string OrderUrl => WebsiteUrl + "/app_api.php?application=phone&type=order&access_token=";
 
             public static string PaymentApiUrl => WebsiteUrl + "/app_api.php?application=phone&type=create_order&access_token=";
-
 
             public static string FollowG => WebsiteUrl + "/app_api.php?application=phone&type=purchased&access_token=";
 
@@ -447,13 +435,13 @@ namespace GaldaLia
 
             public static string WatchAdsUrl => WebsiteUrl + "/app_api.php?application=phone&type=watch_ads&access_token=";
 
-            public static string dm => WebsiteUrl + "/app_api.php?application=phone&type=comments_live&access_token=";
+            public static string CommentsLiveUrl => WebsiteUrl + "/app_api.php?application=phone&type=comments_live&access_token=";
 
-            public static string cz => WebsiteUrl + "/app_api.php?application=phone&type=gif_categories&access_token=";
+            public static string GifCategoriesUrl => WebsiteUrl + "/app_api.php?application=phone&type=gif_categories&access_token=";
 
-            public static string bh => WebsiteUrl + "/app_api.php?application=phone&type=create_post&access_token=";
+            public static string CreatePostUrl => WebsiteUrl + "/app_api.php?application=phone&type=create_post&access_token=";
 
-            public static string ex => WebsiteUrl + "/app_api.php?application=phone&type=delete_post&access_token=";
+            public static string DeletePostUrl => WebsiteUrl + "/app_api.php?application=phone&type=delete_post&access_token=";
 
             public static string PostActions => WebsiteUrl + "/app_api.php?application=phone&type=post_actions&access_token=";
 
@@ -461,7 +449,7 @@ namespace GaldaLia
 
             public static string LikePosts => WebsiteUrl + "/app_api.php?application=phone&type=post_action&access_token=";
 
-            public static string df => WebsiteUrl + "/app_api.php?application=phone&type=send_post_data&access_token=";
+            public static string SendPostDataUrl => WebsiteUrl + "/app_api.php?application=phone&type=send_post_data&access_token=";
 
             public static string SearchPostsUrl => WebsiteUrl + "/app_api.php?application=phone&type=search_posts&access_token=";
 

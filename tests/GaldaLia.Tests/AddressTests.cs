@@ -13,7 +13,7 @@ namespace GaldaLia.Tests
         {
             using var server = Gate.Open();
             Current.AccessToken = RequestSent.Token;
-            var endpoint = InitializeWoWonder.ApiEndpoints.fe;
+            var endpoint = InitializeWoWonder.ApiEndpoints.AddressUrl;
             server.Answer(Gate.PathOf(endpoint), "{\"api_status\":200,\"message\":\"done\",\"data\":[{\"id\":\"7\",\"name\":\"Home\"}]}");
 
             var list = await RequestSent.Answered<AddressObject>(server, RequestsAsync.Address.GetAddressListAsync("10", "5"), endpoint,

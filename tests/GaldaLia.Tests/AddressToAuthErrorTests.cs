@@ -18,8 +18,8 @@ namespace GaldaLia.Tests
     {
         private static string[] Endpoints() => new[]
         {
-            InitializeWoWonder.ApiEndpoints.fe, InitializeWoWonder.ApiEndpoints.AdsApi, InitializeWoWonder.ApiEndpoints.bf, InitializeWoWonder.ApiEndpoints.Albums,
-            InitializeWoWonder.ApiEndpoints.cq, InitializeWoWonder.ApiEndpoints.cu, InitializeWoWonder.ApiEndpoints.PostArticles, InitializeWoWonder.ApiEndpoints.bd,
+            InitializeWoWonder.ApiEndpoints.AddressUrl, InitializeWoWonder.ApiEndpoints.AdsApi, InitializeWoWonder.ApiEndpoints.AlbumUrl, InitializeWoWonder.ApiEndpoints.Albums,
+            InitializeWoWonder.ApiEndpoints.ArticleCommentsUrl, InitializeWoWonder.ApiEndpoints.ArticlesUrl, InitializeWoWonder.ApiEndpoints.PostArticles, InitializeWoWonder.ApiEndpoints.DeleteUserUrl,
             InitializeWoWonder.ApiEndpoints.CreateNewAccountWoWonderUrl, InitializeWoWonder.WebsiteUrl + Current.Client.GetArticles,
         };
 

@@ -15,7 +15,7 @@ namespace GaldaLia.Tests
         {
             using var server = Gate.Open();
             Current.AccessToken = RequestSent.Token;
-            var endpoint = InitializeWoWonder.ApiEndpoints.bf;
+            var endpoint = InitializeWoWonder.ApiEndpoints.AlbumUrl;
             var image = Path.Combine(Gate.TempFolder, "album-3.jpg");
             File.WriteAllBytes(image, new byte[] { 4, 5, 6 });
             var attachments = new ObservableCollection<Attachments> { new Attachments { FileUrl = image, TypeAttachment = "postPhotos" } };

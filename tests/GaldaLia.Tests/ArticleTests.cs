@@ -16,18 +16,18 @@ namespace GaldaLia.Tests
         {
             using var server = Gate.Open();
             Current.AccessToken = RequestSent.Token;
-            foreach (var endpoint in new[] { InitializeWoWonder.ApiEndpoints.cq, InitializeWoWonder.ApiEndpoints.cu, InitializeWoWonder.ApiEndpoints.v, Site(Current.Client.GetArticles), Site(Current.Client.GetBlogById) })
+            foreach (var endpoint in new[] { InitializeWoWonder.ApiEndpoints.ArticleCommentsUrl, InitializeWoWonder.ApiEndpoints.ArticlesUrl, InitializeWoWonder.ApiEndpoints.UserArticlesUrl, Site(Current.Client.GetArticles), Site(Current.Client.GetBlogById) })
                 server.Answer(Gate.PathOf(endpoint), "{\"api_status\":200,\"data\":{},\"articles\":[{},{}]}");
 
-            await RequestSent.Answered<TypeCodeObject>(server, RequestsAsync.Article.CreateArticle("5", "Story", "9"), InitializeWoWonder.ApiEndpoints.cq,
+            await RequestSent.Answered<TypeCodeObject>(server, RequestsAsync.Article.CreateArticle("5", "Story", "9"), InitializeWoWonder.ApiEndpoints.ArticleCommentsUrl,
                 "server_key", Gate.ServerKey, "id", "5", "text", "Story", "content_id", "9", "bool", DecodeString("", 59039));
-            await RequestSent.Answered<GetArticlesObject>(server, RequestsAsync.Article.GetArticles("20"), InitializeWoWonder.ApiEndpoints.cu,
+            await RequestSent.Answered<GetArticlesObject>(server, RequestsAsync.Article.GetArticles("20"), InitializeWoWonder.ApiEndpoints.ArticlesUrl,
                 "server_key", Gate.ServerKey, "offset", "20");
             await RequestSent.Answered<GetArticlesObject>(server, RequestsAsync.Article.GetArticlesAsync("5", "10", "2", "8", "3"), Site(Current.Client.GetArticles),
                 "server_key", Gate.ServerKey, "limit", "5", "offset", "10", "category", "2", "user_id", "8", "article_id", "3");
             await RequestSent.Answered<GetArticlesObject>(server, RequestsAsync.Article.GetBlogByIdAsync("3"), Site(Current.Client.GetBlogById),
                 "server_key", Gate.ServerKey, "article_id", "3");
-            var users = await RequestSent.Answered<GetUsersArticlesObject>(server, RequestsAsync.Article.GetUsersArticles("8", "15", "0", "all"), InitializeWoWonder.ApiEndpoints.v,
+            var users = await RequestSent.Answered<GetUsersArticlesObject>(server, RequestsAsync.Article.GetUsersArticles("8", "15", "0", "all"), InitializeWoWonder.ApiEndpoints.UserArticlesUrl,
                 "server_key", Gate.ServerKey, "id", "8", "limit", "15", "offset", "0", "filter", "all", "fetch", "user_data");
             Assert.Equal(2, users.Articles.Count);
         }
@@ -37,7 +37,7 @@ namespace GaldaLia.Tests
         {
             using var server = Gate.Open();
             Current.AccessToken = RequestSent.Token;
-            var cq = InitializeWoWonder.ApiEndpoints.cq;
+            var cq = InitializeWoWonder.ApiEndpoints.ArticleCommentsUrl;
             var posts = InitializeWoWonder.ApiEndpoints.PostArticles;
             foreach (var endpoint in new[] { cq, posts, Site(Current.Client.GetArticleComments), Site(Current.Client.GetCommentReplies), Site(Current.Client.CreateArticleComment), Site(Current.Client.CreateArticleReplyComment),
                          Site(Current.Client.DeleteArticleComment), Site(Current.Client.ArticleCommentLikes), Site(Current.Client.ArticleCommentDislikes), Site(Current.Client.ReactionArticle) })

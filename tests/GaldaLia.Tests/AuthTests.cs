@@ -50,18 +50,18 @@ namespace GaldaLia.Tests
         {
             using var server = Gate.Open();
             Current.AccessToken = RequestSent.Token;
-            var signOut = InitializeWoWonder.ApiEndpoints.a + "delete-access-token?access_token=token-3";
-            foreach (var endpoint in new[] { signOut, InitializeWoWonder.ApiEndpoints.bd, InitializeWoWonder.ApiEndpoints.dj })
+            var signOut = InitializeWoWonder.ApiEndpoints.ApiRoot + "delete-access-token?access_token=token-3";
+            foreach (var endpoint in new[] { signOut, InitializeWoWonder.ApiEndpoints.DeleteUserUrl, InitializeWoWonder.ApiEndpoints.IsActiveUserUrl })
                 server.Answer(Gate.PathOf(endpoint), "{\"api_status\":200}");
 
-            await RequestSent.Answered<MessageObject>(server, RequestsAsync.Auth.IsActiveUserAsync("ann"), InitializeWoWonder.ApiEndpoints.dj,
+            await RequestSent.Answered<MessageObject>(server, RequestsAsync.Auth.IsActiveUserAsync("ann"), InitializeWoWonder.ApiEndpoints.IsActiveUserUrl,
                 "app_id", Gate.ServerKey, DecodeString("", 58203), "ann");
             await RequestSent.Answered<MessageObject>(server, RequestsAsync.Auth.DeleteTokenAsync("delete-access-token?access_token=token-3"), signOut, "app_id", Gate.ServerKey);
             Assert.Equal("token-3", server.Last.Query["access_token"]);
             Assert.Null(Current.AccessToken);
 
             Current.AccessToken = RequestSent.Token;
-            await RequestSent.Answered<MessageObject>(server, RequestsAsync.Auth.DeleteUserAsync("secret"), InitializeWoWonder.ApiEndpoints.bd,
+            await RequestSent.Answered<MessageObject>(server, RequestsAsync.Auth.DeleteUserAsync("secret"), InitializeWoWonder.ApiEndpoints.DeleteUserUrl,
                 "app_id", Gate.ServerKey, DecodeString("", 58942), "secret");
             Assert.Null(Current.AccessToken);
         }

@@ -52,11 +52,11 @@ namespace GaldaLia.Tests
             Assert.IsType<CheckForAnswerAgoraObject>(result);
             Assert.Equal((Gate.ServerKey, "accepted", "7", "audio"), (sent.Form["s"], sent.Form["call_action"], sent.Form["recipient_id"], sent.Form["type"]));
 
-            (result, sent) = await Send(server, InitializeWoWonder.ApiEndpoints.eq, "{\"debug_data\":\"no_table\"}", () => RequestsAsync.Call.Close_Call_Agora("7"));
+            (result, sent) = await Send(server, InitializeWoWonder.ApiEndpoints.CallTypeUrl, "{\"debug_data\":\"no_table\"}", () => RequestsAsync.Call.Close_Call_Agora("7"));
             Assert.Equal("", result);
             Assert.Equal((Gate.ServerKey, "call_type", "make", "7"), (sent.Form["server_key"], sent.Form["type"], sent.Form["call_type"], sent.Form["recipient_id"]));
 
-            (result, sent) = await Send(server, InitializeWoWonder.ApiEndpoints.er, "{\"debug_data\":\"no_table\"}", () => RequestsAsync.Call.Close_Call_Twilio("c1", TypeCall.Video));
+            (result, sent) = await Send(server, InitializeWoWonder.ApiEndpoints.CallTypeUrl, "{\"debug_data\":\"no_table\"}", () => RequestsAsync.Call.Close_Call_Twilio("c1", TypeCall.Video));
             Assert.Equal("", result);
             Assert.Equal((Gate.ServerKey, "call_type", "close", "c1", "video"), (sent.Form["server_key"], sent.Form["type"], sent.Form["call_type"], sent.Form["call_id"], sent.Form["call_kind"]));
 

@@ -73,7 +73,7 @@ namespace GaldaLia.Tests
             Assert.IsType<CodeObject>(result);
             Assert.Equal("12", sent.Form[""]);
 
-            (result, sent) = await Send(server, InitializeWoWonder.ApiEndpoints.j, Ok, () => RequestsAsync.Event.EventInterestedAsync("12"));
+            (result, sent) = await Send(server, InitializeWoWonder.ApiEndpoints.UpdateEventUrl, Ok, () => RequestsAsync.Event.EventInterestedAsync("12"));
             Assert.Equal(200, Assert.IsType<InterestEventObject>(result).Status);
             Assert.Equal((Gate.ServerKey, "12"), (sent.Form["server_key"], sent.Form["event_id"]));
         }

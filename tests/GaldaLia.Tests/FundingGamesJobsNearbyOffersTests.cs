@@ -44,28 +44,28 @@ namespace GaldaLia.Tests
             using var server = Gate.Open();
             var image = TempFile(".png", "poster bytes");
 
-            await Ok<CreateFundingObject>(server, ApiEndpoints.bt, Done, () => RequestsAsync.Funding.CreateFundingAsync("Roof", "A new roof", "500", image));
+            await Ok<CreateFundingObject>(server, ApiEndpoints.CrowdfundingUrl, Done, () => RequestsAsync.Funding.CreateFundingAsync("Roof", "A new roof", "500", image));
             Assert.Equal(("create", "Roof", "500", Gate.ServerKey), (server.Last.Form["type"], server.Last.Form["title"], server.Last.Form["amount"], server.Last.Form["server_key"]));
             Assert.Equal(("poster", "image/png", "poster bytes"), (server.Last.Files[0].Field, server.Last.Files[0].ContentType, System.Text.Encoding.UTF8.GetString(server.Last.Files[0].Content)));
 
-            await Ok<CreateFundingObject>(server, ApiEndpoints.bt, Done, () => RequestsAsync.Funding.EditFundingAsync("7", "Roof", "Tiles", "600"));
+            await Ok<CreateFundingObject>(server, ApiEndpoints.CrowdfundingUrl, Done, () => RequestsAsync.Funding.EditFundingAsync("7", "Roof", "Tiles", "600"));
             Assert.Equal(("edit", "7", "600"), (server.Last.Form["type"], server.Last.Form["id"], server.Last.Form["amount"]));
             await Ok<MessageObject>(server, ApiEndpoints.FundingUrl, Done, () => RequestsAsync.Funding.EditFunding("Tiles", "600", "Roof", "1000"));
             Assert.Equal(("public", Gate.ServerKey, "1000"), (server.Last.Form["fund_type"], server.Last.Form["access_token"], server.Last.Form["fundraise_goal"]));
 
-            await Ok<FundingObject>(server, ApiEndpoints.bt, Done, () => RequestsAsync.Funding.DeleteFundingAsync("7"));
+            await Ok<FundingObject>(server, ApiEndpoints.CrowdfundingUrl, Done, () => RequestsAsync.Funding.DeleteFundingAsync("7"));
             Assert.Equal(("delete", "7"), (server.Last.Form["type"], server.Last.Form["id"]));
             await Ok<MessageObject>(server, ApiEndpoints.FundingUrl, Done, () => RequestsAsync.Funding.DeleteFunding("7"));
             Assert.Equal(("delete", "7"), (server.Last.Form["fund_type"], server.Last.Form["fund_id"]));
 
             const string list = "{\"api_status\":200,\"data\":[{\"id\":\"7\",\"title\":\"Roof\"}]}";
-            var all = await Ok<FetchFundingObject>(server, ApiEndpoints.bt, list, () => RequestsAsync.Funding.FetchFundingAsync("10", "0"));
+            var all = await Ok<FetchFundingObject>(server, ApiEndpoints.CrowdfundingUrl, list, () => RequestsAsync.Funding.FetchFundingAsync("10", "0"));
             Assert.Equal("Roof", all.Data[0].Title);
             Assert.Equal(("10", Gate.ServerKey), (server.Last.Form["limit"], server.Last.Form["server_key"]));
-            await Ok<FetchFundingObject>(server, ApiEndpoints.bt, list, () => RequestsAsync.Funding.FetchMyFundingAsync("3", "10", "0"));
+            await Ok<FetchFundingObject>(server, ApiEndpoints.CrowdfundingUrl, list, () => RequestsAsync.Funding.FetchMyFundingAsync("3", "10", "0"));
             Assert.Equal(("my_crowdfunding", "3"), (server.Last.Form["type"], server.Last.Form["user_id"]));
 
-            await Ok<FundingObject>(server, ApiEndpoints.bt, Done, () => RequestsAsync.Funding.GetFundingByIdAsync("7"));
+            await Ok<FundingObject>(server, ApiEndpoints.CrowdfundingUrl, Done, () => RequestsAsync.Funding.GetFundingByIdAsync("7"));
             Assert.Equal(("get_specefic_crowdfunding", "7"), (server.Last.Form["type"], server.Last.Form["id"]));
             var one = await Ok<GetFundingByIdObject>(server, ApiEndpoints.WRequest, "{\"api_status\":200,\"data\":{\"id\":\"7\",\"raised\":\"120\"}}", () => RequestsAsync.Funding.FetchFundingByIDAsync("7"));
             Assert.Equal("120", one.Data.Raised);
@@ -82,7 +82,7 @@ namespace GaldaLia.Tests
             Assert.Equal("5", donations.Data[0].RecentDonations[0].Amount);
             Assert.Equal(("7", "5", "a@b.c", Gate.ServerKey), (server.Last.Form["post_id"], server.Last.Form["notification_price"], server.Last.Form["email"], server.Last.Form["server_key"]));
 
-            await Ok<CreateFundingObject>(server, ApiEndpoints.bt, Done, () => RequestsAsync.Funding.FundingPayAsync("7", "5"));
+            await Ok<CreateFundingObject>(server, ApiEndpoints.CrowdfundingUrl, Done, () => RequestsAsync.Funding.FundingPayAsync("7", "5"));
             Assert.Equal(("pay_crowdfunding_amount", "7", "5"), (server.Last.Form["type"], server.Last.Form["id"], server.Last.Form["amount"]));
 
             await Ok<FetchFundingObject>(server, ApiEndpoints.FundingUrl, list, () => RequestsAsync.Funding.InsertFundsRequest("Rent", "Please"));
@@ -100,9 +100,9 @@ namespace GaldaLia.Tests
 
             await Ok<LongObject>(server, ApiEndpoints.WRequest, Done, () => RequestsAsync.Games.FetchGamesAsync("10", "0"));
             Assert.Equal(("games", "all", "10", Gate.ServerKey), (server.Last.Form["fetch"], server.Last.Form["type"], server.Last.Form["limit"], server.Last.Form["server_key"]));
-            Assert.Equal("Chess", (await Ok<FetchGamesObject>(server, ApiEndpoints.cd, games, () => RequestsAsync.Games.GetGameListAsync("10", "0"))).Data[0].GameName);
+            Assert.Equal("Chess", (await Ok<FetchGamesObject>(server, ApiEndpoints.GamesUrl, games, () => RequestsAsync.Games.GetGameListAsync("10", "0"))).Data[0].GameName);
             Assert.Equal(("get_game_list", Gate.ServerKey), (server.Last.Form["type"], server.Last.Form["server_key"]));
-            await Ok<FetchGamesObject>(server, ApiEndpoints.cd, games, () => RequestsAsync.Games.GetGameBatchListAsync("4", "10"));
+            await Ok<FetchGamesObject>(server, ApiEndpoints.GamesUrl, games, () => RequestsAsync.Games.GetGameBatchListAsync("4", "10"));
             Assert.Equal(("get_game_batch", "4"), (server.Last.Form["type"], server.Last.Form["last"]));
             await Ok<FetchGamesObject>(server, ApiEndpoints.BriteRio_Endpoints_List, games, () => RequestsAsync.Games.FetchTheGameAsync("chess", "en"));
             Assert.Equal((yw, "chess", "en", Gate.ServerKey), (server.Last.Form[xy], server.Last.Form[yx], server.Last.Form[xz], server.Last.Form[xx]));
@@ -114,9 +114,9 @@ namespace GaldaLia.Tests
 
             await Ok<FetchGamesObject>(server, ApiEndpoints.BriteRio_Endpoints_List, games, () => RequestsAsync.Games.GetGamesByCategoryAsync("puzzle", "2", "en"));
             Assert.Equal((Jb, "puzzle", "2"), (server.Last.Form[xy], server.Last.Form[JJ], server.Last.Form[JE]));
-            await Ok<MessageObject>(server, ApiEndpoints.cd, Done, () => RequestsAsync.Games.SearchGamesAsync("chess", "10", "0"));
+            await Ok<MessageObject>(server, ApiEndpoints.GamesUrl, Done, () => RequestsAsync.Games.SearchGamesAsync("chess", "10", "0"));
             Assert.Equal(("spot_a_game", "chess"), (server.Last.Form["type"], server.Last.Form["game"]));
-            await Ok<MessageObject>(server, ApiEndpoints.cd, Done, () => RequestsAsync.Games.FetchGamesInfoAsync("bot"));
+            await Ok<MessageObject>(server, ApiEndpoints.GamesUrl, Done, () => RequestsAsync.Games.FetchGamesInfoAsync("bot"));
             Assert.Equal(("fetch_game_info", "bot"), (server.Last.Form["type"], server.Last.Form["fetch_bot"]));
             await Ok<MessageObject>(server, ApiEndpoints.WRequest, Done, () => RequestsAsync.Games.AddToMyGamesAsync("4"));
             Assert.Equal(("add_my", "4"), (server.Last.Form["type"], server.Last.Form["game_id"]));
@@ -217,8 +217,8 @@ namespace GaldaLia.Tests
             const string error = "{\"api_status\":\"400\",\"errors\":{\"error_id\":\"3\",\"error_text\":\"Not found\"}}";
             var calls = new (string Endpoint, Func<Task<(int, object)>> Call)[]
             {
-                (ApiEndpoints.bt, () => RequestsAsync.Funding.FetchFundingAsync("10", "0")),
-                (ApiEndpoints.cd, () => RequestsAsync.Games.SearchGamesAsync("chess", "10", "0")),
+                (ApiEndpoints.CrowdfundingUrl, () => RequestsAsync.Funding.FetchFundingAsync("10", "0")),
+                (ApiEndpoints.GamesUrl, () => RequestsAsync.Games.SearchGamesAsync("chess", "10", "0")),
                 (ApiEndpoints.ApiPageSend, () => RequestsAsync.Jobs.JobByPageAsync("9", "10", "0")),
                 (ApiEndpoints.WRequest, () => RequestsAsync.Offers.FetchOffersPostAsync()),
             };

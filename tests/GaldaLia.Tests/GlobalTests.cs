@@ -74,7 +74,7 @@ namespace GaldaLia.Tests
             Sent(server, ApiEndpoints.GetManyUsersUrl, "server_key", Key, "subs", "2001,2002");
             server.Answer(Gate.PathOf(ApiEndpoints.Endpoint), Ok);
             await Answered<ListUsersObject>(Global.FetchUsers("10", "20"));
-            Sent(server, ApiEndpoints.ct, ResourceStringDecoder.DecodeString("5FEFD2C5DA3261DDF5D92F48", 58043), Key, ResourceStringDecoder.DecodeString("5F72254E5D3556", 58351), "10", ResourceStringDecoder.DecodeString("4D6C24404B31", 57436), "20");
+            Sent(server, ApiEndpoints.UsersUrl, ResourceStringDecoder.DecodeString("5FEFD2C5DA3261DDF5D92F48", 58043), Key, ResourceStringDecoder.DecodeString("5F72254E5D3556", 58351), "10", ResourceStringDecoder.DecodeString("4D6C24404B31", 57436), "20");
             await Answered<GetGeneralDataObject>(Global.GetGeneralDataAsync(true, false, "device-1"));
             Sent(server, ApiEndpoints.GeneralData, "server_key", Key, "seen", "1", "online_enabled", "0", "device_id", "device-1", "offset", "0");
         }
@@ -134,7 +134,7 @@ namespace GaldaLia.Tests
             await Answered<BlockUserObject>(Global.BlockUserAsync("7", true));
             Sent(server, ApiEndpoints.BriteRio_Endpoints_List, xx, Key, xy, Cf, yx, "7", bO, "True");
             await Answered<BlockUserObject>(Global.BlockUserAccountAsync(true, "7"));
-            Sent(server, ApiEndpoints.n, "user_id", Key, "recipient_id", "7", "block", "true");
+            Sent(server, ApiEndpoints.BlockUserUrl, "user_id", Key, "recipient_id", "7", "block", "true");
             await Answered<BlockedUsersObject>(Global.GetBlockedUsersAsync());
             Sent(server, ApiEndpoints.BriteRio_Endpoints_List, xx, Key, xy, Cr);
             await Answered<GetBlockedUsersObject>(Global.BlockedUser());
@@ -185,15 +185,15 @@ namespace GaldaLia.Tests
             await Answered<MessageObject>(Global.UpdateTwoFactorAsync("email", "1234"));
             Sent(server, ApiEndpoints.Endpoint, "request", "94", "type", "email", "code", "1234");
             await Answered<CodeObject>(Global.GetCodeFromEmail_OrSMS_AsyncResult("ann@example.com", "email"));
-            Sent(server, ApiEndpoints.du, "s", Key, "phone_number_or_email_key", "ann@example.com", "send_type", "email");
+            Sent(server, ApiEndpoints.SendCodeUrl, "s", Key, "phone_number_or_email_key", "ann@example.com", "send_type", "email");
             await Answered<MessageObject>(Global.VerificationAsync("Ann", "me", File("me.png"), File("passport.png")));
             Sent(server, ApiEndpoints.Endpoint, "request", "32", "name", "Ann", "message", "me");
             Assert.Equal(new[] { ("your_image", "me.png", "content of me.png"), ("passport_image", "passport.png", "content of passport.png") },
                 server.Last.Files.Select(file => (file.Field, file.FileName, System.Text.Encoding.UTF8.GetString(file.Content))));
 
-            server.Answer(Gate.PathOf(ApiEndpoints.ce), "{\"api_status\":\"" + ResourceStringDecoder.DecodeString("B6ABB7CEAE6334", 61456) + "\"}");
+            server.Answer(Gate.PathOf(ApiEndpoints.SessionsUrl), "{\"api_status\":\"" + ResourceStringDecoder.DecodeString("B6ABB7CEAE6334", 61456) + "\"}");
             await Answered<FetchSessionsObject>(Global.FetchSessions());
-            Sent(server, ApiEndpoints.ce, ResourceStringDecoder.DecodeString("5FEFD2C5DA3261DDF5D92F48", 60060), Key, ResourceStringDecoder.DecodeString("4C655F0A", 62994), ResourceStringDecoder.DecodeString("4A68245F6534722B1B90A2DF9DCFFA", 58085));
+            Sent(server, ApiEndpoints.SessionsUrl, ResourceStringDecoder.DecodeString("5FEFD2C5DA3261DDF5D92F48", 60060), Key, ResourceStringDecoder.DecodeString("4C655F0A", 62994), ResourceStringDecoder.DecodeString("4A68245F6534722B1B90A2DF9DCFFA", 58085));
         }
 
         [Fact]
@@ -239,7 +239,7 @@ namespace GaldaLia.Tests
             await Answered<PostsActivitiesFetch>(Global.GetMyActivitiesAsync("10", "3"));
             Sent(server, ApiEndpoints.Endpoint, "request", "42", "limit", "10", "offset", "3", "after_post_id", "3", "before_post_id", "3");
             await Answered<CreateInvitationCodeObject>(Global.CreateInvitationCodeAsync());
-            Sent(server, ApiEndpoints.dc, "user_id", Key, "type", "create_new_code");
+            Sent(server, ApiEndpoints.ApiUrl, "user_id", Key, "type", "create_new_code");
             await Answered<MessageObject>(Global.InvitationAsync());
             Sent(server, ApiEndpoints.Endpoint, "server_key", Key, "request", "33");
             await Answered<PostsActivitiesFetch>(Global.ReportUserAsync("7", "spam"));
@@ -249,9 +249,9 @@ namespace GaldaLia.Tests
             await Answered<MessageObject>(Global.Report("7"));
             Sent(server, ApiEndpoints.ReportUrl, "access_token", Key, "reason", "Report", "user_id", "7");
             await Answered<MessageObject>(Global.ReportPost_AsyncResult("11", "spam"));
-            Sent(server, ApiEndpoints.bg, "s", Key, "type", D(62593), "id", "11", "text", "spam");
+            Sent(server, ApiEndpoints.ApiUrl, "s", Key, "type", D(62593), "id", "11", "text", "spam");
             await Answered<MessageObject>(Global.ReportPost_Api(new Dictionary<string, string> { ["post_id"] = "11" }));
-            Sent(server, ApiEndpoints.bb, "s", Key, "post_id", "11");
+            Sent(server, ApiEndpoints.ReportPostUrl, "s", Key, "post_id", "11");
         }
 
         [Fact]
@@ -298,7 +298,7 @@ namespace GaldaLia.Tests
             await Answered<MessageObject>(Global.DownloadInfoAsync("all"));
             Sent(server, ApiEndpoints.Endpoint, "request", "34", "data", "all");
             await Answered<TypeUrlObject>(Global.CheckTypeUrlAsync("https://example.com/ann"));
-            Sent(server, ApiEndpoints.ew, "user_id", Key, "url", "https://example.com/ann");
+            Sent(server, ApiEndpoints.CheckUrlTypeUrl, "user_id", Key, "url", "https://example.com/ann");
         }
 
         // One request of each of the files' ways, with the code of its refusal.

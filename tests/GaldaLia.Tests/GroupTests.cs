@@ -68,13 +68,13 @@ namespace GaldaLia.Tests
             using var server = Open();
             var sk = Gate.ServerKey;
 
-            await Sent<CreateGroupObject>(server, RequestsAsync.Group.CreateGroupAsync("cats", "Cats", "3", "about", "1"), ApiEndpoints.ad, "access_token", sk, "group_name", "cats", "group_title", "Cats", "category", "3", "about", "about", "privacy", "1");
+            await Sent<CreateGroupObject>(server, RequestsAsync.Group.CreateGroupAsync("cats", "Cats", "3", "about", "1"), ApiEndpoints.CreateGroup, "access_token", sk, "group_name", "cats", "group_title", "Cats", "category", "3", "about", "about", "privacy", "1");
             HasPhoto(await Sent<MessageObject>(server, RequestsAsync.Group.CreateGroup_Async("cats", PhotoPath), ApiEndpoints.CreateGroup, "type", sk, "group_name", "cats"), "img");
             HasPhoto(await Sent<MessageObject>(server, RequestsAsync.Group.CreateGroupWithImage_Async("dogs", PhotoPath), ApiEndpoints.CreateGroup, "type", sk, "group_name", "dogs"), "img");
-            await Sent<MessageObject>(server, RequestsAsync.Group.PostGroupFormAsync(new Dictionary<string, string> { ["group_title"] = "Cats!" }, "7"), ApiEndpoints.aa, "group_title", "Cats!", Hidden(61183), sk, Hidden(61606), "7");
-            await Sent<MessageObject>(server, RequestsAsync.Group.DeleteGroupAsync("7", "bye"), ApiEndpoints.cm, "access_token", sk, "group_id", "7", "text", "bye");
+            await Sent<MessageObject>(server, RequestsAsync.Group.PostGroupFormAsync(new Dictionary<string, string> { ["group_title"] = "Cats!" }, "7"), ApiEndpoints.UpdateGroupDataUrl, "group_title", "Cats!", Hidden(61183), sk, Hidden(61606), "7");
+            await Sent<MessageObject>(server, RequestsAsync.Group.DeleteGroupAsync("7", "bye"), ApiEndpoints.DeleteGroupUrl, "access_token", sk, "group_id", "7", "text", "bye");
             await Sent<CodeObject>(server, RequestsAsync.Group.Delete_Group_Async("7", "42"), ApiEndpoints.ChangeUserData, "type", sk, "group_id", "7", "user_id", "42");
-            await Sent<GetGroupDataObject>(server, RequestsAsync.Group.GetGroupDataAsync("7"), ApiEndpoints.w, "access_token", sk, "group_id", "7");
+            await Sent<GetGroupDataObject>(server, RequestsAsync.Group.GetGroupDataAsync("7"), ApiEndpoints.GetGroupDataUrl, "access_token", sk, "group_id", "7");
         }
 
         [Fact]
@@ -99,9 +99,9 @@ namespace GaldaLia.Tests
             await Sent<JoinGroupObject>(server, RequestsAsync.Group.JoinGroupAsync("7"), ApiEndpoints.JoinGroupUrl, "user_id", sk, "group_id", "7");
             await Sent<MessageObject>(server, RequestsAsync.Group.LeaveGroupAsync("7", "leave"), ApiEndpoints.LeaveGroupUrl, "user_id", sk, "group_id", "7", "type", "leave");
             await Sent<GetGroupMembersObject>(server, RequestsAsync.Group.GetGroupMembersAsync("7", "10", "5"), ApiEndpoints.GetGroupMembersApi, "server_key", sk, "group_id", "7", "limit", "10");
-            await Sent<GetGroupMembersObject>(server, RequestsAsync.Group.GroupMembers("7", "10"), ApiEndpoints.cs, Hidden(58153), sk, Hidden(59927), Hidden(63371), Hidden(61739), "7", Hidden(59401), "10");
-            await Sent<GetGroupMembersObject>(server, RequestsAsync.Group.GroupMembersByCategory("7", "3", "5"), ApiEndpoints.cs, Hidden(63241), sk, Hidden(57344), Hidden(63159), Hidden(61635), "7", Hidden(57669), "3");
-            await Sent<GetGroupMembersObject>(server, RequestsAsync.Group.GetGroupAdminsOnly("7"), ApiEndpoints.cj, Hidden(57439), sk, Hidden(61367), "7");
+            await Sent<GetGroupMembersObject>(server, RequestsAsync.Group.GroupMembers("7", "10"), ApiEndpoints.GroupMembersUrl, Hidden(58153), sk, Hidden(59927), Hidden(63371), Hidden(61739), "7", Hidden(59401), "10");
+            await Sent<GetGroupMembersObject>(server, RequestsAsync.Group.GroupMembersByCategory("7", "3", "5"), ApiEndpoints.GroupMembersUrl, Hidden(63241), sk, Hidden(57344), Hidden(63159), Hidden(61635), "7", Hidden(57669), "3");
+            await Sent<GetGroupMembersObject>(server, RequestsAsync.Group.GetGroupAdminsOnly("7"), ApiEndpoints.GroupAdminsUrl, Hidden(57439), sk, Hidden(61367), "7");
             await Sent<GetGroupJoinRequestsObject>(server, RequestsAsync.Group.GetGroupJoinRequests("7", "10", true), ApiEndpoints.GetPendingGroupMembers, "user_id", sk, "group_id", "7", "type", "pending");
             await Sent<GetGroupJoinRequestsObject>(server, RequestsAsync.Group.GetGroupJoinRequestsToJoinAsync("7", "10", "5"), ApiEndpoints.GetGroupJoinRequestsApi, "server_key", sk, "type", "get", "group_id", "7");
             await Sent<MessageObject>(server, RequestsAsync.Group.AcceptOrRejectJoinRequest("9", "accept"), ApiEndpoints.AcceptOrRejectGroupJoinRequest, "user_id", sk, "request_id", "9", "action", "accept");

@@ -130,11 +130,11 @@ namespace GaldaLia.Tests
         public async Task SendingMessages_TextFieldsFileSeenAndTyping()
         {
             var typing = Messages("message_typing.php");
-            using var server = Open(ApiEndpoints.di, ApiEndpoints.SendMessageMultiMediaFilesV2, ApiEndpoints.PostMessageBasicEndpoint, ApiEndpoints.PostMessageWithFieldsEndpoint, ApiEndpoints.SendMessageSeenV2, typing);
+            using var server = Open(ApiEndpoints.ApiSendMessageUrl, ApiEndpoints.SendMessageMultiMediaFilesV2, ApiEndpoints.PostMessageBasicEndpoint, ApiEndpoints.PostMessageWithFieldsEndpoint, ApiEndpoints.SendMessageSeenV2, typing);
             var file = TempFile(".txt", new byte[] { 4, 5 });
 
             Got<MessageObject>(await RequestsAsync.Message.SendAsync("Hi"));
-            Assert.Equal(new[] { "Hi", Gate.ServerKey }, new[] { Sent(server, ApiEndpoints.di).Form["text"], server.Last.Form["recipient_id"] });
+            Assert.Equal(new[] { "Hi", Gate.ServerKey }, new[] { Sent(server, ApiEndpoints.ApiSendMessageUrl).Form["text"], server.Last.Form["recipient_id"] });
 
             Got<SendMessageObject>(await RequestsAsync.Message.SendMessageAsync("chat", "9", "Hello", lng: "31.2", lat: "30.0"));
             var sent = Sent(server, ApiEndpoints.SendMessageMultiMediaFilesV2);
@@ -163,20 +163,20 @@ namespace GaldaLia.Tests
         public async Task Conversations_ChatsArchivedPinnedUserMessagesWorldChatAndNew()
         {
             var (chats, archived, pinned, userMessages) = (Messages("system_chat_data.php"), Messages("archive_chat.php"), Messages("pin_chat.php"), Messages("fetch_user_msg.php"));
-            using var server = Open(chats, archived, pinned, userMessages, ApiEndpoints.el, ApiEndpoints.LoadChats, ApiEndpoints.LoadMessages, ApiEndpoints.LoadMoreMessages, ApiEndpoints.CheckForNewMessages);
-            server.Answer(Gate.PathOf(ApiEndpoints.cv), "{\"recaptcha_lang\":\"en\"}");
+            using var server = Open(chats, archived, pinned, userMessages, ApiEndpoints.ArchivedChatsUrl, ApiEndpoints.LoadChats, ApiEndpoints.LoadMessages, ApiEndpoints.LoadMoreMessages, ApiEndpoints.CheckForNewMessages);
+            server.Answer(Gate.PathOf(ApiEndpoints.GetChatsUrl), "{\"recaptcha_lang\":\"en\"}");
 
             Got<GetChatsObject>(await RequestsAsync.Message.GetChatAsync(userLimit: "5"));
             Assert.Equal(new[] { "all,users,pages,groups", "5" }, new[] { Sent(server, chats).Form["data"], server.Last.Form["user_limit"] });
 
             Assert.Equal("en", Got<StatusResponse>(await RequestsAsync.Message.GetChat("1", "2", "3", "4", "5", "6", "7", "8")).recaptcha_lang);
-            Assert.Equal(new[] { Gate.ServerKey, "1", "8" }, new[] { Sent(server, ApiEndpoints.cv).Form[D(61681)], server.Last.Form[D(58404)], server.Last.Form[D(63575)] });
+            Assert.Equal(new[] { Gate.ServerKey, "1", "8" }, new[] { Sent(server, ApiEndpoints.GetChatsUrl).Form[D(61681)], server.Last.Form[D(58404)], server.Last.Form[D(63575)] });
 
             Got<MessageObject>(await RequestsAsync.Message.GetConversations("12"));
             Assert.Equal(new[] { "12", "1" }, new[] { Sent(server, ApiEndpoints.LoadChats).Form["before_message_id"], server.Last.Form["new_conversations"] });
 
             Got<UserMessagesObject>(await RequestsAsync.Message.GetArchivedChats());
-            Assert.Equal(Gate.ServerKey, Sent(server, ApiEndpoints.el).Form[D(57509)]);
+            Assert.Equal(Gate.ServerKey, Sent(server, ApiEndpoints.ArchivedChatsUrl).Form[D(57509)]);
 
             Got<GetChatsObject>(await RequestsAsync.Message.GetArchivedChatsAsync());
             Assert.Equal("get", Sent(server, archived).Form["type"]);
@@ -205,9 +205,9 @@ namespace GaldaLia.Tests
             {
                 (Messages("delete_message.php"), async () => await RequestsAsync.Message.DeleteMessageAsync("44"), typeof(ErrorObject), "id", "44"),
                 (ApiEndpoints.DeleteMessageEndpoint, async () => await RequestsAsync.Message.Delete_Message(new Dictionary<string, string> { ["chat"] = "9" }, "44", "1"), typeof(MessageObject), "for_everyone", "1"),
-                (ApiEndpoints.es, async () => await RequestsAsync.Message.DeleteAsync("1", "44", "all", "x"), typeof(MessageObject), "delete_multi", "1"),
+                (ApiEndpoints.DeleteMessagesUrl, async () => await RequestsAsync.Message.DeleteAsync("1", "44", "all", "x"), typeof(MessageObject), "delete_multi", "1"),
                 (Messages("delete_user_messages.php"), async () => await RequestsAsync.Message.DeleteConversationAsync("9"), typeof(ErrorObject), "recipient_id", "9"),
-                (ApiEndpoints.eu, async () => await RequestsAsync.Message.Message_Deleteforme("44", "9"), typeof(MessageObject), D(63042), "44"),
+                (ApiEndpoints.DeleteMessageForMeUrl, async () => await RequestsAsync.Message.Message_Deleteforme("44", "9"), typeof(MessageObject), D(63042), "44"),
                 (ApiEndpoints.FavoriteMessage, async () => await RequestsAsync.Message.FavoriteMessageAsync("44", "g5", "yes", "text"), typeof(MessageObject), "chat_type", "group"),
                 (ApiEndpoints.GetFavoriteMessage, async () => await RequestsAsync.Message.GetFavoriteMessageAsync("9"), typeof(FavoriteMessagesObject), "id", "9"),
                 (ApiEndpoints.PinMessage, async () => await RequestsAsync.Message.PinMessageAsync("44", "9", "yes", "text"), typeof(MessageObject), "chat_type", "user"),
@@ -267,11 +267,11 @@ namespace GaldaLia.Tests
             yield return (ApiEndpoints.MarketCheckout, async () => await RequestsAsync.Market.CheckoutAsync("a", "b", "c", "d", "e", "f"));
             yield return (Messages("fetch_user_msg.php"), async () => await RequestsAsync.Message.FetchUserMessagesAsync("9"));
             yield return (ApiEndpoints.ReactMessage, async () => await RequestsAsync.Message.ReactMessageAsync("44", "Like"));
-            yield return (ApiEndpoints.di, async () => await RequestsAsync.Message.SendAsync("Hi"));
+            yield return (ApiEndpoints.ApiSendMessageUrl, async () => await RequestsAsync.Message.SendAsync("Hi"));
             yield return (ApiEndpoints.LoadMessages, async () => await RequestsAsync.Message.GetWorldChat("33"));
             yield return (ApiEndpoints.DeleteMessageEndpoint, async () => await RequestsAsync.Message.Delete_Message(new Dictionary<string, string>(), "44", "1"));
-            yield return (ApiEndpoints.el, async () => await RequestsAsync.Message.GetArchivedChats());
-            yield return (ApiEndpoints.cv, async () => await RequestsAsync.Message.GetChat("1", "2", "3", "4", "5", "6", "7", "8"));
+            yield return (ApiEndpoints.ArchivedChatsUrl, async () => await RequestsAsync.Message.GetArchivedChats());
+            yield return (ApiEndpoints.GetChatsUrl, async () => await RequestsAsync.Message.GetChat("1", "2", "3", "4", "5", "6", "7", "8"));
             yield return (ApiEndpoints.SendMessageMultiMediaFilesV2, async () => await RequestsAsync.Message.SendMessageAsync("chat", "9", "Hello"));
             yield return (WebsiteUrl + "/api/get-page-messages-data", async () => await RequestsAsync.PageChat.FetchPageChatMessagesAsync("3", "9"));
             yield return (WebsiteUrl + "/api/delete-page-chat", async () => await RequestsAsync.PageChat.DeletePageChatAsync("3", "9"));

@@ -41,7 +41,7 @@ namespace GaldaLia.Tests
         public async Task AnErrorAnswer_GivesTheErrorObject()
         {
             using var server = Open();
-            server.Answer(Gate.PathOf(ApiEndpoints.fc), ErrorJson, 400);
+            server.Answer(Gate.PathOf(ApiEndpoints.PaymentUrl), ErrorJson, 400);
 
             foreach (var request in Requests)
             {

@@ -26,7 +26,7 @@ namespace GaldaLia.Tests
         {
             var server = Gate.Open();
             Current.AccessToken = Token;
-            server.Answer(Gate.PathOf(ApiEndpoints.fc), OkJson);
+            server.Answer(Gate.PathOf(ApiEndpoints.PaymentUrl), OkJson);
             return server;
         }
 
@@ -78,17 +78,17 @@ namespace GaldaLia.Tests
             Assert.Equal("pi_secret", Ok<StripeCreatePaymentObject>(await RequestsAsync.Payments.CreatePaymentIntentAsync("sk", "500", "card")).ClientSecret);
             Sent(server, ApiEndpoints.API_Stripe_Secret_Key, ("amount", "500"), ("payment_method_type", "card"), ("currency", "USD"));
             Assert.Equal(200, Ok<MessageObject>(await RequestsAsync.Payments.StripeCreatePaymentIntentsAsync("pk", "500", "usd")).Status);
-            Sent(server, ApiEndpoints.fc, ("access_token", Gate.ServerKey), ("type", "stripe_create_payment_intents"), ("amount", "500"), ("currency", "usd"));
+            Sent(server, ApiEndpoints.PaymentUrl, ("access_token", Gate.ServerKey), ("type", "stripe_create_payment_intents"), ("amount", "500"), ("currency", "usd"));
             Ok<MessageObject>(await RequestsAsync.Payments.StripeAddCard("tok_card"));
             Sent(server, ApiEndpoints.PaymentRequestUrl, ("user_id", Gate.ServerKey), ("token", "tok_card"));
             Ok<MessageObject>(await RequestsAsync.Payments.StripeAsync("tok_pay", "5"));
-            Sent(server, ApiEndpoints.fc, ("type", "stripe"), ("token", "tok_pay"), ("amount", "5"));
+            Sent(server, ApiEndpoints.PaymentUrl, ("type", "stripe"), ("token", "tok_pay"), ("amount", "5"));
             Ok<MessageObject>(await RequestsAsync.Payments.Insert_Stripe_PaymentAsync("tok_pay", "5", "pay", "usd", "card"));
             Sent(server, ApiEndpoints.API_Set_Stripe_Payment, ("s_hash", Gate.ServerKey), (D(63179), "tok_pay"), (D(63258), "5"), (D(58328), "usd"));
             Ok<MessageObject>(await RequestsAsync.Payments.SendStripe("stripe", new Dictionary<string, string> { ["amount"] = "5" }));
             Sent(server, ApiEndpoints.OrderUrl, ("access_token", Gate.ServerKey), ("request_type", "stripe"), ("amount", "5"));
             Ok<MessageObject>(await RequestsAsync.Payments.TopWalletAuthorizeNetAsync("4111", "12", "30", "123", "5"));
-            Sent(server, ApiEndpoints.fc, ("type", "authorize"), ("card_number", "4111"), ("card_cvc", "123"));
+            Sent(server, ApiEndpoints.PaymentUrl, ("type", "authorize"), ("card_number", "4111"), ("card_cvc", "123"));
             Ok<MessageObject>(await RequestsAsync.Payments.PaymentWithAuthorizeNetAsync("5", "pay-1"));
             Sent(server, ApiEndpoints.PaymentAuthorizeApi, ("server_key", Gate.ServerKey), ("type", "authorize"), ("payid", "pay-1"));
             Ok<MessageObject>(await RequestsAsync.Payments.PaymentWithCoinbaseAsync("5"));
@@ -109,26 +109,26 @@ namespace GaldaLia.Tests
             Ok<MessageObject>(await RequestsAsync.Payments.FetchPayPalLink("5", "go_pro"));
             Sent(server, ApiEndpoints.PaymentRequestUrl, ("s", "callback"), ("type", "go_pro"));
             Ok<MessageObject>(await RequestsAsync.Payments.AamarPaySuccessAsync("5", "txn-1", "7", "Successful"));
-            Sent(server, ApiEndpoints.fc, ("type", "aamarpay"), ("aamarpay_id", "txn-1"), ("aamarpay_status", "Successful"));
+            Sent(server, ApiEndpoints.PaymentUrl, ("type", "aamarpay"), ("aamarpay_id", "txn-1"), ("aamarpay_status", "Successful"));
             Ok<MessageObject>(await RequestsAsync.Payments.InitializeFlutteWaveAsync("a@b.c", "5"));
-            Sent(server, ApiEndpoints.fc, ("payment", "flutterwave"), ("email", "a@b.c"));
+            Sent(server, ApiEndpoints.PaymentUrl, ("payment", "flutterwave"), ("email", "a@b.c"));
             Ok<MessageObject>(await RequestsAsync.Payments.FlutteWaveSuccessAsync("tx-2"));
-            Sent(server, ApiEndpoints.fc, ("type", "flutter"), ("transaction_id", "tx-2"));
+            Sent(server, ApiEndpoints.PaymentUrl, ("type", "flutter"), ("transaction_id", "tx-2"));
             Ok<MessageObject>(await RequestsAsync.Payments.AuthorCreateOrder("request-3"));
             Sent(server, ApiEndpoints.PaymentApiUrl, ("payment_type", "flutterwave"), ("request_token", "request-3"));
             Ok<MessageObject>(await RequestsAsync.Payments.IyziPayAsync("5"));
-            Sent(server, ApiEndpoints.fc, ("type", "iyzipay"), ("amount", "5"));
+            Sent(server, ApiEndpoints.PaymentUrl, ("type", "iyzipay"), ("amount", "5"));
             Ok<MessageObject>(await RequestsAsync.Payments.IyziPaySuccessAsync("conversation-4", "tok"));
-            Sent(server, ApiEndpoints.fc, ("payment_type", "iyzipay"), ("conversation_id", "conversation-4"));
+            Sent(server, ApiEndpoints.PaymentUrl, ("payment_type", "iyzipay"), ("conversation_id", "conversation-4"));
             Ok<MessageObject>(await RequestsAsync.Payments.InitializePaySeraAsync("paysera", "5"));
-            Sent(server, ApiEndpoints.fc, ("amount", "5"));
+            Sent(server, ApiEndpoints.PaymentUrl, ("amount", "5"));
             Ok<MessageObject>(await RequestsAsync.Payments.PaySeraAsync("https://pay.example/callback/data-5", new Dictionary<string, string> { ["status"] = "1", ["orderid"] = "6" }));
-            Sent(server, ApiEndpoints.fc, ("type", "paysera"), ("data", "data-5"), ("status", "1"), ("orderid", "6"));
+            Sent(server, ApiEndpoints.PaymentUrl, ("type", "paysera"), ("data", "data-5"), ("status", "1"), ("orderid", "6"));
             Assert.Equal("a b", Ok<string>(await RequestsAsync.Payments.PaySeraAsync("a%20b", new Dictionary<string, string>())));
             Ok<MessageObject>(await RequestsAsync.Payments.InitializeSecurionPayAsync("5"));
-            Sent(server, ApiEndpoints.fc, ("type", "securionpay"), ("amount", "5"));
+            Sent(server, ApiEndpoints.PaymentUrl, ("type", "securionpay"), ("amount", "5"));
             Ok<MessageObject>(await RequestsAsync.Payments.SecurionPayAsync("charge-7"));
-            Sent(server, ApiEndpoints.fc, ("payment_type", "securionpay"), ("charge_id", "charge-7"));
+            Sent(server, ApiEndpoints.PaymentUrl, ("payment_type", "securionpay"), ("charge_id", "charge-7"));
             Assert.Equal("200", Ok<InitializeSecurionPayObject>(await RequestsAsync.Payments.FetchSecurionPayResultObject("tok")).ApiStatus);
             Sent(server, ApiEndpoints.SecurionOrderUrl, ("user_id", Gate.ServerKey), ("token", "tok"));
             Ok<InitializePaymentObject>(await RequestsAsync.Payments.InitializePaymentAsync("paypal"));
@@ -155,7 +155,7 @@ namespace GaldaLia.Tests
             Assert.Equal("PAID", Ok<string>(await RequestsAsync.Payments.CashFreeGetStatusAsync("app", "secret", "o-1", "LIVE")));
             server.Answer("/app_api.php", "[{\"order_status\":\"PAID\"}]");
             Assert.Equal("PAID", Ok<string>(await RequestsAsync.Payments.CashFreeGetStatusAsyncV2("app", "secret", "o-1", "TEST")));
-            Sent(server, ApiEndpoints.fc, ("type", "cashfree_status"), ("cf_order_id", "o-1"));
+            Sent(server, ApiEndpoints.PaymentUrl, ("type", "cashfree_status"), ("cf_order_id", "o-1"));
 
             server.Answer(Gate.PathOf(ApiEndpoints.SandboxUrl + GetAPI_BankTransfer_CashFree), "{\"status\":\"success\"}");
             Assert.Equal("success", Ok<CashFreeGetStatusObject>(await RequestsAsync.Payments.CashFreeGetStatus("app", "o-1", "bank", "bank_transfer")).Status);
@@ -171,7 +171,7 @@ namespace GaldaLia.Tests
             var receipt = TempFile(".jpg", new byte[] { 1, 2, 3 });
 
             Ok<MessageObject>(await RequestsAsync.Payments.UpgradeAsync("2"));
-            Sent(server, ApiEndpoints.fc, ("type", "upgrade"), ("pro_type", "2"));
+            Sent(server, ApiEndpoints.PaymentUrl, ("type", "upgrade"), ("pro_type", "2"));
             Ok<MessageObject>(await RequestsAsync.Payments.Go_Pro("pro", "5"));
             Sent(server, ApiEndpoints.ApiBaseUrl, ("access_token", Gate.ServerKey), ("s", Token), ("payment_type", "go_pro"), ("type", "pro"));
             Ok<MessageObject>(await RequestsAsync.Payments.SetPayInvoiceAsync("9"));

@@ -24,9 +24,9 @@ namespace GaldaLia.Tests
             Ok<AddPostObject>(await RequestsAsync.Posts.AddPost("Hi"));
             Sent(server, ApiEndpoints.WatchAdsUrl, ("user_id", Gate.ServerKey), ("postText", "Hi"));
             Ok<AddPostObject>(await RequestsAsync.Posts.CreatePost("article", "Title", "Text", "https://a.example", "0", "", "", ""));
-            Sent(server, ApiEndpoints.bh, ("s", Gate.ServerKey), (D(62351), "article"), (D(58545), "Title"));
+            Sent(server, ApiEndpoints.CreatePostUrl, ("s", Gate.ServerKey), (D(62351), "article"), (D(58545), "Title"));
             Ok<AddPostObject>(await RequestsAsync.Posts.SendPostData("Text", "a", "b", "c", "d"));
-            Sent(server, ApiEndpoints.df, ("hash", Gate.ServerKey), ("text", "Text"), ("field4", "d"));
+            Sent(server, ApiEndpoints.SendPostDataUrl, ("hash", Gate.ServerKey), ("text", "Text"), ("field4", "d"));
             Ok<AddPollPostObject>(await RequestsAsync.Posts.AddPoll("Which one?"));
             Sent(server, ApiEndpoints.PolePostUrl, ("user_id", Gate.ServerKey), ("poll_text", "Which one?"));
             Ok<GetPostReactionsObject>(await RequestsAsync.Posts.AddPollPostAsync("11"));
@@ -61,7 +61,7 @@ namespace GaldaLia.Tests
             Ok<GetGlobalPostsObject>(await RequestsAsync.Posts.SearchForPosts("10", "0", "1", "cats"));
             Sent(server, ApiEndpoints.SearchPostsUrl, ("server_key", Gate.ServerKey), ("search_query", "cats"), ("type", "user,page,group"));
             Ok<GetGifCategoriesObject>(await RequestsAsync.Posts.GetGifCategories2("payload"));
-            Sent(server, ApiEndpoints.cz, (D(62132), Gate.ServerKey), (D(60122), "payload"));
+            Sent(server, ApiEndpoints.GifCategoriesUrl, (D(62132), Gate.ServerKey), (D(60122), "payload"));
         }
 
         [Fact]
@@ -85,15 +85,15 @@ namespace GaldaLia.Tests
             Ok<MessageObject>(await RequestsAsync.Posts.HidePostAsync("5"));
             Sent(server, ApiEndpoints.HidePostUrl, ("server_key", Gate.ServerKey), ("post_id", "5"));
             Ok<MessageObject>(await RequestsAsync.Posts.DeletePost());
-            Sent(server, ApiEndpoints.ex, ("s", Gate.ServerKey));
+            Sent(server, ApiEndpoints.DeletePostUrl, ("s", Gate.ServerKey));
             Ok<MessageObject>(await RequestsAsync.Posts.DeleteLiveAsync("5"));
             Sent(server, ApiEndpoints.DeleteLiveUrl, ("post_id", "5"));
             Ok<CheckCommentsLiveObject>(await RequestsAsync.Posts.CheckCommentsLive("photo", "hash", "comment", "k", "9", "user", "album"));
             Sent(server, ApiEndpoints.WatchAdsUrl, ("page", "photo"), ("live_comment", "comment"), ("comment_id", "9"), ("album_id", "album"));
             Ok<CheckCommentsLiveObject>(await RequestsAsync.Posts.CheckCommentsLive("Nice", clip));
-            Uploaded(Sent(server, ApiEndpoints.dm, (D(57628), Gate.ServerKey), (D(63085), "Nice")), D(57406), clip);
+            Uploaded(Sent(server, ApiEndpoints.CommentsLiveUrl, (D(57628), Gate.ServerKey), (D(63085), "Nice")), D(57406), clip);
             Ok<CheckCommentsLiveObject>(await RequestsAsync.Posts.CheckCommentsLive22("Nice"));
-            Sent(server, ApiEndpoints.dm, (D(58301), Gate.ServerKey), (D(59808), "Nice"));
+            Sent(server, ApiEndpoints.CommentsLiveUrl, (D(58301), Gate.ServerKey), (D(59808), "Nice"));
             Ok<CheckCommentsLiveObject>(await RequestsAsync.Posts.CheckCommentsLiveAsync("5", "1", "10", "0"));
             Sent(server, ApiEndpoints.LiveCommentsUrl, ("post_id", "5"), ("page", "1"), ("limit", "10"));
         }

@@ -115,7 +115,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("field4", field4)
                     });
 
-                    context.Response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.df + Current.AccessToken, formContent), 4);
+                    context.Response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.SendPostDataUrl + Current.AccessToken, formContent), 4);
                     return await Task.Run(() => context.Invoke());
                 }
                 catch (Exception e)

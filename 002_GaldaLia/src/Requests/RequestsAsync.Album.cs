@@ -50,7 +50,7 @@ namespace GaldaLia.Requests
 
                     var client = new HttpRequestMessage
                     {
-                        RequestUri = new Uri(InitializeWoWonder.ApiEndpoints.bf + Current.AccessToken),
+                        RequestUri = new Uri(InitializeWoWonder.ApiEndpoints.AlbumUrl + Current.AccessToken),
                         Method = HttpMethod.Post,
                         Content = values
                     };
@@ -95,7 +95,7 @@ namespace GaldaLia.Requests
 
                     var client = new HttpRequestMessage
                     {
-                        RequestUri = new Uri(InitializeWoWonder.ApiEndpoints.bf + Current.AccessToken),
+                        RequestUri = new Uri(InitializeWoWonder.ApiEndpoints.AlbumUrl + Current.AccessToken),
                         Method = HttpMethod.Post,
                         Content = values
                     };
@@ -162,7 +162,7 @@ namespace GaldaLia.Requests
 
                     var client = new HttpRequestMessage
                     {
-                        RequestUri = new Uri(InitializeWoWonder.ApiEndpoints.bf + Current.AccessToken),
+                        RequestUri = new Uri(InitializeWoWonder.ApiEndpoints.AlbumUrl + Current.AccessToken),
                         Method = HttpMethod.Post,
                         Content = values
                     };
@@ -229,7 +229,7 @@ namespace GaldaLia.Requests
 
                     var client = new HttpRequestMessage
                     {
-                        RequestUri = new Uri(InitializeWoWonder.ApiEndpoints.bf + Current.AccessToken),
+                        RequestUri = new Uri(InitializeWoWonder.ApiEndpoints.AlbumUrl + Current.AccessToken),
                         Method = HttpMethod.Post,
                         Content = values
                     };

@@ -39,7 +39,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("review", reviewText),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.by + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.RatePageUrl + Current.AccessToken, formContent), 4);
                     var stringResponse = await response.Content.ReadAsStringAsync();
 
                     var result = JsonConvert.DeserializeObject<RatePageObject>(stringResponse);
@@ -75,7 +75,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("text", text),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.dz + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.ReportPageUrl + Current.AccessToken, formContent), 4);
                     var stringResponse = await response.Content.ReadAsStringAsync();
 
                     var result = JsonConvert.DeserializeObject<CodeObject>(stringResponse);
@@ -136,7 +136,7 @@ namespace GaldaLia.Requests
 
                     var request = new HttpRequestMessage
                     {
-                        RequestUri = new Uri(ApiEndpoints.ab + Current.AccessToken),
+                        RequestUri = new Uri(ApiEndpoints.UpdatePageDataUrl + Current.AccessToken),
                         Method = HttpMethod.Post,
                         Content = multipartContent
                     };

@@ -51,7 +51,7 @@ namespace GaldaLia.Requests
 
                     var request = new HttpRequestMessage()
                     {
-                        RequestUri = new Uri(InitializeWoWonder.ApiEndpoints.ab + Current.AccessToken),
+                        RequestUri = new Uri(InitializeWoWonder.ApiEndpoints.UpdatePageDataUrl + Current.AccessToken),
                         Method = HttpMethod.Post,
                         Content = multiPartContent
                     };
@@ -89,7 +89,7 @@ namespace GaldaLia.Requests
                     dataMultiPartDic.Add(new KeyValuePair<string, string>("page_id", pageId));
 
                     var content = new FormUrlEncodedContent(dataMultiPartDic);
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ab + Current.AccessToken, content), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.UpdatePageDataUrl + Current.AccessToken, content), 4);
 
                     //Get Respond result  
                     var respond = await response.Content.ReadAsStringAsync();
