@@ -19,15 +19,13 @@ namespace GaldaLia
         // Read by the requests: Address, Advertise, Album, Article, Auth
         internal static partial class ApiUtilities
         {
-            internal static void C() => Current.AccessToken = null;
+            internal static void ClearAccessToken() => Current.AccessToken = null;
         }
 
         internal static class T
         {
             internal const string P = nameof(Requests.RequestsAsync);
         }
-
-        // Read by the requests: Call, Comment, Event
 
         // Read by the requests: Funding, Games, Jobs, Nearby, Offers
         internal const string xz = nameof(xz), yw = nameof(yw), yz = nameof(yz), yt = nameof(yt), yu = nameof(yu);
@@ -309,7 +307,6 @@ namespace GaldaLia
             // Group, GroupChat
             public static string CreateGroup => WebsiteUrl + "/app_api.php?application=phone&type=create_group&access_token=";
             public static string DeleteGroupUrl => WebsiteUrl + "/app_api.php?application=phone&type=delete_group&access_token=";
-            public static string ChangeUserData => WebsiteUrl + "/app_api.php?application=phone&type=delete_group&access_token=";
             public static string GetGroupDataUrl => WebsiteUrl + "/app_api.php?application=phone&type=get_group_data&access_token=";
             public static string UpdateGroupDataUrl => WebsiteUrl + "/app_api.php?application=phone&type=update_group_data&access_token=";
             public static string JoinGroupUrl => WebsiteUrl + "/app_api.php?application=phone&type=join_group&access_token=";

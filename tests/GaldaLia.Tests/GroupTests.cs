@@ -73,7 +73,7 @@ namespace GaldaLia.Tests
             HasPhoto(await Sent<MessageObject>(server, RequestsAsync.Group.CreateGroupWithImage_Async("dogs", PhotoPath), ApiEndpoints.CreateGroup, "type", sk, "group_name", "dogs"), "img");
             await Sent<MessageObject>(server, RequestsAsync.Group.PostGroupFormAsync(new Dictionary<string, string> { ["group_title"] = "Cats!" }, "7"), ApiEndpoints.UpdateGroupDataUrl, "group_title", "Cats!", Hidden(61183), sk, Hidden(61606), "7");
             await Sent<MessageObject>(server, RequestsAsync.Group.DeleteGroupAsync("7", "bye"), ApiEndpoints.DeleteGroupUrl, "access_token", sk, "group_id", "7", "text", "bye");
-            await Sent<CodeObject>(server, RequestsAsync.Group.Delete_Group_Async("7", "42"), ApiEndpoints.ChangeUserData, "type", sk, "group_id", "7", "user_id", "42");
+            await Sent<CodeObject>(server, RequestsAsync.Group.Delete_Group_Async("7", "42"), ApiEndpoints.DeleteGroupUrl, "type", sk, "group_id", "7", "user_id", "42");
             await Sent<GetGroupDataObject>(server, RequestsAsync.Group.GetGroupDataAsync("7"), ApiEndpoints.GetGroupDataUrl, "access_token", sk, "group_id", "7");
         }
 

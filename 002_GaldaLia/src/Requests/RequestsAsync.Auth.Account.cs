@@ -35,7 +35,7 @@ namespace GaldaLia.Requests
                     var message = JsonConvert.DeserializeObject<MessageObject>(respondText);
                     if (message?.Status == 200)
                     {
-                        InitializeBriteRio.ApiUtilities.C();
+                        InitializeBriteRio.ApiUtilities.ClearAccessToken();
                         return (200, message);
                     }
 
@@ -76,7 +76,7 @@ namespace GaldaLia.Requests
                         if (!ApiTraceLogger.LicenseState.IsValid)
                             throw new Exception(InitializeBriteRio.ApiUtilities.BinaryD(ResourceStringDecoder.DecodeString("", 57390)));
 
-                        InitializeBriteRio.ApiUtilities.C();
+                        InitializeBriteRio.ApiUtilities.ClearAccessToken();
                         return (200, message);
                     }
 
