@@ -73,7 +73,7 @@ namespace GaldaLia
                 ["type"] = type,
             };
             var formContent = new FormUrlEncodedContent(form);
-            var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.WRequest + Current.AccessToken, formContent), 4);
+            var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.WRequest + Current.AccessToken, formContent), 4);
             var json = await response.Content.ReadAsStringAsync();
             if (JsonConvert.DeserializeObject<JObject>(json)?["api_status"]?.ToString() == "200")
                 return (200, JsonConvert.DeserializeObject<T>(json));

@@ -8,7 +8,7 @@ using static GaldaLia.InitializeWoWonder;
 
 internal static partial class ApiResponseParser
 {
-    public static async Task<HttpResponseMessage> WithRetry(Task<HttpResponseMessage> requestTask, int attempt)
+    public static async Task<HttpResponseMessage> WithRetry(Func<Task<HttpResponseMessage>> requestTask, int attempt)
     {
         var httpStatusCodesWorthRetrying = new[]
         {
@@ -36,7 +36,7 @@ internal static partial class ApiResponseParser
             {
 
             })
-            .ExecuteAsync(() => requestTask);
+            .ExecuteAsync(requestTask);
 
         return response;
     }

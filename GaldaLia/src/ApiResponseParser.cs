@@ -64,7 +64,10 @@ internal static partial class ApiResponseParser
 
     internal static int TimeoutMinutes = 5; // 5 Minutes default
 
-    internal static async Task<HttpResponseMessage> ExecuteWithRetry(Task<HttpResponseMessage> func, int retryCount = 4)
+    // A request message that is already sent can't be sent again: retries await its one answer.
+    internal static Task<HttpResponseMessage> ExecuteWithRetry(Task<HttpResponseMessage> sent, int retryCount = 4) => ExecuteWithRetry(() => sent, retryCount);
+
+    internal static async Task<HttpResponseMessage> ExecuteWithRetry(Func<Task<HttpResponseMessage>> func, int retryCount = 4)
     {
         HttpStatusCode[] statusCodes =
         {
@@ -83,7 +86,7 @@ internal static partial class ApiResponseParser
                 ApiTraceLogger.LogException(outcome.Exception);
             });
 
-        return await policy.ExecuteAsync(() => func);
+        return await policy.ExecuteAsync(func);
     }
 
     internal static async Task<(int Code, object Results)> ParseMessageDetailsResponse(HttpResponseMessage request)

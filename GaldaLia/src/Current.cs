@@ -84,7 +84,7 @@ namespace GaldaLia
                     new System.Collections.Generic.KeyValuePair<string, string>("data", InitializeWoWonder.Billing.GetToken(LicenseKeys.AccessTokenKey)),
                 });
 
-                var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.Options.LookupText41 + AccessToken, formContent), 4);
+                var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.Options.LookupText41 + AccessToken, formContent), 4);
                 var respond = await response.Content.ReadAsStringAsync();
 
                 var getSiteSettingsObject = JsonConvert.DeserializeObject<GetSiteSettingsObject>(respond);

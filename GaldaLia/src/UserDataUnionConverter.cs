@@ -41,6 +41,11 @@ internal class UserDataUnionConverter : JsonConverter
     public override void WriteJson(JsonWriter writer, object untypedValue, JsonSerializer serializer)
     {
         var value = (UserDataUnion) untypedValue;
+        if (value.Bool != null)
+        {
+            serializer.Serialize(writer, value.Bool.Value);
+            return;
+        }
         if (value.AnythingArray != null)
         {
             serializer.Serialize(writer, value.AnythingArray);
@@ -51,7 +56,7 @@ internal class UserDataUnionConverter : JsonConverter
             serializer.Serialize(writer, value.UserDataClass);
             return;
         }
-        throw new Exception("Cannot marshal type UserDataUnion");
+        serializer.Serialize(writer, null);
     }
 
     public static readonly UserDataUnionConverter Instance = new UserDataUnionConverter();

@@ -58,7 +58,7 @@ namespace GaldaLia
                 if (string.IsNullOrEmpty(ApiUtilities.GetSetting(LicenseKeys.AccessTokenKey)))
                     throw new Exception(Key);
 
-                var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(endpoint + Current.AccessToken, content()), 4);
+                var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(endpoint + Current.AccessToken, content()), 4);
                 return await new PostResponseParser<T> { Response = response }.Invoke();
             }
             catch (Exception e)

@@ -28,6 +28,8 @@ namespace ReactiveX
         void OnSuccess(Object value);
 
         void OnError(Throwable error);
+
+        bool TryOnError(Throwable error);
     }
 
     public interface IFlowableOnSubscribe

@@ -48,8 +48,9 @@ namespace GaldaLia.Tests
             Assert.Equal("Nice", comments.Data[0].Text);
             await RequestSent.Answered<GetCommentsArticlesObject>(server, RequestsAsync.Article.GetPostCommentAsync("3", "0", "10"), cq,
                 DecodeString("", 57494), Gate.ServerKey, "page_type", "post", "post_id", "3", "offset", "0", "limit", "10");
-            await RequestSent.Answered<TypeCodeObject>(server, RequestsAsync.Article.GetArticleRepliesAsync("31", "0", "10"), cq,
+            var replies = await RequestSent.Answered<GetCommentsArticlesObject>(server, RequestsAsync.Article.GetArticleRepliesAsync("31", "0", "10"), cq,
                 DecodeString("", 57500), Gate.ServerKey, "comment_id", "31", "offset", "0", "limit", "10", "page_type", "article");
+            Assert.Equal("Nice", replies.Data[0].Text);
 
             await RequestSent.Answered<MessageObject>(server, RequestsAsync.Article.AddCommentAsync("article", "3", "Nice"), posts,
                 DecodeString("", 63063), Gate.ServerKey, DecodeString("", 62578), "article", DecodeString("", 57736), "3", DecodeString("", 62035), "Nice");

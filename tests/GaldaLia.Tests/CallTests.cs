@@ -1,4 +1,7 @@
 using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text.RegularExpressions;
 using System.Linq;
 using System.Threading.Tasks;
 using GaldaLia.Classes.Call;
@@ -71,6 +74,37 @@ namespace GaldaLia.Tests
             (result, sent) = await Send(server, InitializeWoWonder.ApiEndpoints.SendCallsUrl, ok, () => RequestsAsync.Call.SendSGCalls("room-3"));
             Assert.Equal("", result);
             Assert.Equal((Gate.ServerKey, "start_calls", "send", "room-3"), (sent.Form["access_token"], sent.Form["action"], sent.Form["start_calls"], sent.Form["room_id"]));
+        }
+
+        [Fact]
+        public async Task FailedCalls_TraceTheirFormsWithoutTheServerKey()
+        {
+            using var server = Gate.Open();
+            var trace = new StringWriter();
+            var listener = new TextWriterTraceListener(trace);
+            Trace.Listeners.Add(listener);
+            InitializeWoWonder.SetApisReportMode = true;
+            try
+            {
+                foreach (var (endpoint, request) in new (string, Func<Task<(int, object)>>)[]
+                {
+                    (InitializeWoWonder.ApiEndpoints.Website + "/api/v1/create-call", () => RequestsAsync.Call.CreateNewCallAgoraAsync("7", TypeCall.Video, "c1", "calling", "user-token")),
+                    (InitializeWoWonder.ApiEndpoints.AnswerCallAgoraUrl, () => RequestsAsync.Call.AnswerCall("7", TypeCall.Audio)),
+                    (InitializeWoWonder.ApiEndpoints.CallUserAgoraUrl, () => RequestsAsync.Call.CallUser("7", TypeCall.Video)),
+                })
+                {
+                    server.Answer(Gate.PathOf(endpoint), "{\"api_status\":\"400\"}", 400);
+                    Assert.Equal(400, (await request()).Item1);
+                }
+            }
+            finally
+            {
+                InitializeWoWonder.SetApisReportMode = false;
+                Trace.Listeners.Remove(listener);
+            }
+
+            Assert.Equal(3, Regex.Matches(trace.ToString(), "recipient_id=7").Count);
+            Assert.DoesNotContain(Gate.ServerKey, trace.ToString());
         }
 
         [Fact]

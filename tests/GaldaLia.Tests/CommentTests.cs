@@ -51,7 +51,7 @@ namespace GaldaLia.Tests
 
             (result, sent) = await Send(server, InitializeWoWonder.ApiEndpoints.ApiUrl, Ok, () => RequestsAsync.Comment.GetCommentReply("c1", "5"));
             Assert.IsType<CodeObject>(result);
-            Assert.Equal((Gate.ServerKey, "c1"), (sent.Form["user_id"], sent.Form["comment_id"]));
+            Assert.Equal((Gate.ServerKey, "c1", "5"), (sent.Form["user_id"], sent.Form["comment_id"], sent.Form["offset"]));
 
             (result, sent) = await Send(server, Comments, Ok, () => RequestsAsync.Comment.EditCommentAsync("c1", "Edited"));
             Assert.IsType<EditComment>(result);

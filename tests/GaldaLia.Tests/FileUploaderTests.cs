@@ -123,6 +123,10 @@ namespace GaldaLia.Tests
             Assert.Equal("error: {\"api_status\":\"400\"}", await refused.Done.Task.WaitAsync(TimeSpan.FromSeconds(30)));
 
             server.Answer(path, Answer);
+            var unread = new View();
+            new FileUploaderPresenter(unread, new FileUploaderModel()).OnFileSelected("Chat", FilePath + ".gone.png", Message());
+            Assert.StartsWith("error: ", await unread.Done.Task.WaitAsync(TimeSpan.FromSeconds(30)));
+
             var cancelled = new View();
             var mainThread = new MainThread();
             var presenter = new FileUploaderPresenter(cancelled, new FileUploaderModel());

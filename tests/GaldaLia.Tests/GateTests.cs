@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
 using InAppBilling.InAppCore;
@@ -31,11 +32,24 @@ namespace GaldaLia.Tests
             LicenseKeys.AccessTokenKey = "";
 
             var (code, _) = await Current.GetSettingsAsync();
-            await Assert.ThrowsAsync<Exception>(() => ApiResponseParser.WithRetry(ApiResponseParser.Client.GetAsync(server.Address), 1));
+            await Assert.ThrowsAsync<Exception>(() => ApiResponseParser.WithRetry(() => ApiResponseParser.Client.GetAsync(server.Address), 1));
 
             Assert.Equal(404, code);
             Assert.False(ApiTraceLogger.LicenseState.IsLoggedIn);
             Assert.DoesNotContain(server.Requests, request => request.Path == path);
+        }
+
+        [Fact]
+        public async Task Requests_AnsweredWithARetryableStatusAreSentAgain()
+        {
+            using var server = Gate.Open();
+            var path = Gate.PathOf(InitializeWoWonder.Options.LookupText41);
+            server.Answer(path, "{}", 503);
+
+            await Current.GetSettingsAsync();
+            await ApiResponseParser.WithRetry(() => ApiResponseParser.Client.GetAsync(server.Address + path.TrimStart('/')), 1);
+
+            Assert.Equal(5 + 2, server.Requests.Count(request => request.Path == path));
         }
 
         [Theory]
@@ -87,15 +101,20 @@ namespace GaldaLia.Tests
         [InlineData("OfferUnionConverter", "[]", "AnythingArray")]
         [InlineData("BlogUnionConverter", "{}", "BlogClass")]
         [InlineData("BlogUnionConverter", "true", "Bool")]
-        public void UnionConverters_ReadEachOfTheirShapes(string converterName, string json, string field)
+        public void UnionConverters_ReadAndWriteEachOfTheirShapes(string converterName, string json, string field)
         {
             var converter = (JsonConverter)typeof(ApiResponseParser).Assembly.GetType(converterName, true).GetField("Instance").GetValue(null);
             var reader = new JsonTextReader(new StringReader(json));
             reader.Read();
 
             var union = converter.ReadJson(reader, typeof(object), null, JsonSerializer.CreateDefault());
+            var written = new StringWriter();
+            converter.WriteJson(new JsonTextWriter(written), union, JsonSerializer.CreateDefault());
+            var writtenReader = new JsonTextReader(new StringReader(written.ToString()));
+            writtenReader.Read();
 
             Assert.NotNull(union.GetType().GetField(field).GetValue(union));
+            Assert.Equal(union.GetType().GetField(field).GetValue(union)?.GetType(), union.GetType().GetField(field).GetValue(converter.ReadJson(writtenReader, typeof(object), null, JsonSerializer.CreateDefault()))?.GetType());
         }
     }
 }

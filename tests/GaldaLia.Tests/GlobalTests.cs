@@ -153,7 +153,7 @@ namespace GaldaLia.Tests
             await Answered<FetchPokeObject>(Global.FetchPokeAsync());
             Sent(server, ApiEndpoints.BriteRio_Endpoints_List, xx, Key, xy, Dg);
             await Answered<PokeObject>(Global.GetPokes());
-            Sent(server, ApiEndpoints.Pokes, "user_id", Key, "method", "fetch_pokes");
+            Sent(server, ApiEndpoints.Pokes, "server_key", Key, "method", "fetch_pokes");
             await Answered<DownloadInfoObject>(Global.ShowPocks("11"));
             Sent(server, ApiEndpoints.DownloadInfoApi, "server_key", Key, "post_id", "11");
             await Answered<MessageObject>(Global.RemovePokeAsync("3"));

@@ -78,7 +78,7 @@ namespace GaldaLia.Tests
             var sent = await Sent<MessageObject>(server, () => Page.LikePage("4", "like"));
             Assert.Equal(("like_page", "like", Gate.ServerKey), (sent.Query["type"], sent.Form["type"], sent.Form["server_key"]));
             sent = await Sent<LikePageObject>(server, () => Page.LikePageAsync("4"));
-            Assert.Equal((ApiGetSet.PostPageActions, "4"), (sent.Form[ApiGetSet.GetKey], sent.Form["page_id"]));
+            Assert.Equal((ApiGetSet.PostPageActions, "like", "4"), (sent.Form[ApiGetSet.GetKey], sent.Form[Constant.Type], sent.Form["page_id"]));
             sent = await Sent<GetPageMembersObject>(server, () => Page.GetPageMembers("4"));
             Assert.Equal(("get_page_members", "4"), (sent.Query["type"], sent.Form["page_id"]));
             sent = await Sent<GetNotInPageMembersObject>(server, () => Page.GetNotInPageMembersAsync("4"));

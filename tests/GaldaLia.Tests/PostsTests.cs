@@ -22,7 +22,7 @@ namespace GaldaLia.Tests
             Uploaded(Sent(server, ApiEndpoints.PostsUrl, ("time", Gate.ServerKey), ("postText", "Hello"), ("postPrivacy", "0")), "postPhotos", photo);
             Assert.Equal("image/jpeg", server.Last.Files[0].ContentType);
             Ok<AddPostObject>(await RequestsAsync.Posts.AddPost("Hi"));
-            Sent(server, ApiEndpoints.WatchAdsUrl, ("user_id", Gate.ServerKey), ("postText", "Hi"));
+            Sent(server, ApiEndpoints.PostsUrl, ("user_id", Gate.ServerKey), ("postText", "Hi"));
             Ok<AddPostObject>(await RequestsAsync.Posts.CreatePost("article", "Title", "Text", "https://a.example", "0", "", "", ""));
             Sent(server, ApiEndpoints.CreatePostUrl, ("s", Gate.ServerKey), (D(62351), "article"), (D(58545), "Title"));
             Ok<AddPostObject>(await RequestsAsync.Posts.SendPostData("Text", "a", "b", "c", "d"));
@@ -77,7 +77,7 @@ namespace GaldaLia.Tests
             Ok<PostActionsObject>(await RequestsAsync.Posts.PostAction("5", "like", "1", "post", "data"));
             Sent(server, ApiEndpoints.LikePosts, ("hash", Gate.ServerKey), ("type", "like"), ("target", "post"));
             Ok<PostReactionsObject>(await RequestsAsync.Posts.Reaction("5", "0", "1", "Like", "1"));
-            Sent(server, ApiEndpoints.PostActions, ("server_key", Gate.ServerKey), ("user_id", "1"), ("reaction", "1"));
+            Sent(server, ApiEndpoints.PostActions, ("server_key", Gate.ServerKey), ("access_token", Gate.ServerKey), ("user_id", "1"), ("reaction", "1"));
             Ok<GetPostReactionsObject>(await RequestsAsync.Posts.GetPostReactionsAsync("5", typeReaction: "love"));
             Sent(server, ApiEndpoints.PostReactionsUrl, ("post_id", "5"), ("type", "love"), ("fetch", "1,2,3,4,5,6"));
             Ok<MessageObject>(await RequestsAsync.Posts.AddPinPost("5"));

@@ -49,6 +49,7 @@ namespace GaldaLia.JobWorker
             catch (Exception exception)
             {
                 ApiTraceLogger.LogException(exception, nameof(WriteTo), nameof(CountingRequestBody), 58);
+                throw;
             }
         }
 
@@ -86,6 +87,7 @@ namespace GaldaLia.JobWorker
                 catch (Exception exception)
                 {
                     ApiTraceLogger.LogException(exception, nameof(Write), nameof(CountingRequestBody), 91);
+                    throw;
                 }
             }
         }

@@ -498,7 +498,7 @@ namespace GaldaLia.JobWorker
                 }
                 catch (Exception e)
                 {
-                    emitter.OnError(Java.Lang.Throwable.FromException(e));
+                    emitter.TryOnError(Java.Lang.Throwable.FromException(e));
                     ApiTraceLogger.LogException(e, ResourceStringDecoder.DecodeString("", 60204), ResourceStringDecoder.DecodeString("", 58888), 664);
                 } 
             }

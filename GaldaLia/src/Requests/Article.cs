@@ -40,7 +40,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("bool", ResourceStringDecoder.DecodeString("", 59039)),
                     });
 
-                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.ArticleCommentsUrl + Current.AccessToken, formContent), 4);
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.ArticleCommentsUrl + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<TypeCodeObject>(respond);
                     if (data != null && data.Status == 200)
@@ -79,7 +79,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("fetch", fetch),
                     });
 
-                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.UserArticlesUrl + Current.AccessToken, formContent), 4);
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.UserArticlesUrl + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<GetUsersArticlesObject>(respond);
                     if (data?.Status == 200)
@@ -116,7 +116,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset)
                     });
 
-                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.ArticlesUrl + Current.AccessToken, formContent), 4);
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.ArticlesUrl + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<GetArticlesObject>(respond);
                     if (data?.Status == 200)

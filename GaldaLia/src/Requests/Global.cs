@@ -28,7 +28,7 @@ public static partial class RequestsAsync
                     new KeyValuePair<string, string>("server_key", InitializeWoWonder.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
                 });
 
-                var request = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.BlockedUsers + Current.AccessToken, formContent), 4);
+                var request = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.BlockedUsers + Current.AccessToken, formContent), 4);
 
                 var response = await request.Content.ReadAsStringAsync();
                 var parser = JsonConvert.DeserializeObject<GetBlockedUsersObject>(response);
@@ -67,7 +67,7 @@ public static partial class RequestsAsync
                     new KeyValuePair<string, string>("user_id", usersIds)
                 });
 
-                var request = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.AddGroupAdmins + Current.AccessToken, formContent), 4);
+                var request = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.AddGroupAdmins + Current.AccessToken, formContent), 4);
 
                 var response = await request.Content.ReadAsStringAsync();
                 var parser = JsonConvert.DeserializeObject<GetCommunityObject>(response);
@@ -111,7 +111,7 @@ public static partial class RequestsAsync
                     new KeyValuePair<string, string>("", fifthValue)
                 });
 
-                gateway.Response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetFriends + Current.AccessToken, formContent), 4);
+                gateway.Response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetFriends + Current.AccessToken, formContent), 4);
 
                 return await Task.Run<(int Code, object Data)>(gateway.Continue);
             }

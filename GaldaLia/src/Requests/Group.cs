@@ -36,7 +36,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("", 60518), offset),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupMembersUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupMembersUrl + Current.AccessToken, formContent), 4);
                     worker.Response = response;
 
                     var (apiStatus, respond) = await Task.Run<(int, object)>(worker.GetResponseTask);
@@ -71,7 +71,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("", 59401), limit),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupMembersUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupMembersUrl + Current.AccessToken, formContent), 4);
                     worker.Response = response;
 
                     var (apiStatus, respond) = await Task.Run<(int, object)>(worker.GetResponseTask);
@@ -103,7 +103,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("", 61367), groupId)
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupAdminsUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupAdminsUrl + Current.AccessToken, formContent), 4);
 
                     string result = await response.Content.ReadAsStringAsync();
 

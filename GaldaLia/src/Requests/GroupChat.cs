@@ -118,7 +118,7 @@ public static partial class RequestsAsync
                 }
                 else
                 {
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ApiPageSend + Current.AccessToken, multi), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ApiPageSend + Current.AccessToken, multi), 4);
                     var contentResult = await response.Content.ReadAsStringAsync();
                     var respondGif = JsonConvert.DeserializeObject<GroupSendMessageObject>(contentResult);
                     if (respondGif?.Status == 200)

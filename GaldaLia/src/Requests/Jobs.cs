@@ -35,7 +35,7 @@ namespace GaldaLia.Requests
                             multi.Add(new StringContent(contentItem.Value), contentItem.Key);
                         }
 
-                        var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ApiPageSend + Current.AccessToken, multi), 4);
+                        var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ApiPageSend + Current.AccessToken, multi), 4);
                         if (response != null)
                         {
                             var contentResult = await response.Content.ReadAsStringAsync();
@@ -165,7 +165,7 @@ namespace GaldaLia.Requests
                     if (!string.IsNullOrEmpty(category))
                         multi.Add(new StringContent(category), "category");
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client
                         .PostAsync(InitializeWoWonder.ApiEndpoints.ApiPageSend + Current.AccessToken, multi), 4);
 
                     if (response != null)
@@ -217,7 +217,7 @@ namespace GaldaLia.Requests
                     if (!string.IsNullOrEmpty(offset))
                         multi.Add(new StringContent(offset), "offset");
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ApiPageSend + Current.AccessToken, multi), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ApiPageSend + Current.AccessToken, multi), 4);
                     if (response != null)
                     {
                         var contentResult = await response.Content.ReadAsStringAsync();
@@ -276,7 +276,7 @@ namespace GaldaLia.Requests
                     if (!string.IsNullOrEmpty(offset))
                         multi.Add(new StringContent(offset), "offset");
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ApiPageSend + Current.AccessToken, multi), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ApiPageSend + Current.AccessToken, multi), 4);
                     if (response != null)
                     {
                         var contentResult = await response.Content.ReadAsStringAsync();
@@ -312,7 +312,7 @@ namespace GaldaLia.Requests
                 try
                 {
                     var formContent = new FormUrlEncodedContent(dict);
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ApiPageSend + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ApiPageSend + Current.AccessToken, formContent), 4);
                     if (response != null)
                     {
                         string contentResult = await response.Content.ReadAsStringAsync();
@@ -361,7 +361,7 @@ namespace GaldaLia.Requests
                     if (!string.IsNullOrEmpty(offset))
                         multi.Add(new StringContent(offset), "offset");
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ApiPageSend + Current.AccessToken, multi), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ApiPageSend + Current.AccessToken, multi), 4);
                     if (response != null)
                     {
                         var contentResult = await response.Content.ReadAsStringAsync();

@@ -28,7 +28,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("", 63042), deleteFrom),
                         new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("", 63234), userId),
                     });
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.DeleteMessageForMeUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.DeleteMessageForMeUrl + Current.AccessToken, formContent), 4);
                     var sResponse = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<MessageObject>(sResponse);
                     switch (data?.Status)
@@ -65,7 +65,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("", 57509), InitializeWoWonder.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ArchivedChatsUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ArchivedChatsUrl + Current.AccessToken, formContent), 4);
                     holder.Response = response;
 
                     return await Task.Run(holder.ReadList);
@@ -102,7 +102,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("", 63575), eighthValue),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetChatsUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetChatsUrl + Current.AccessToken, formContent), 4);
                     holder.Response = response;
 
                     return await Task.Run(holder.ReadStatus);

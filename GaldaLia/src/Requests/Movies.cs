@@ -40,7 +40,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("after_comment_id", after_comment_id),
                         new KeyValuePair<string, string>("comment_limit", comment_limit)
                     });
-                    var respond = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.BaseUrl + Current.AccessToken, formContent), 4);
+                    var respond = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.BaseUrl + Current.AccessToken, formContent), 4);
 
                     var result = await respond.Content.ReadAsStringAsync();
 
@@ -90,7 +90,7 @@ namespace GaldaLia.Requests
                     };
 
                     FormUrlEncodedContent formContent = new FormUrlEncodedContent(formList);
-                    var respond = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.BaseUrl + Current.AccessToken, formContent), 4);
+                    var respond = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.BaseUrl + Current.AccessToken, formContent), 4);
 
                     var result = await respond.Content.ReadAsStringAsync();
 

@@ -42,7 +42,7 @@ namespace GaldaLia.Requests
                     }
 
                     FormUrlEncodedContent formContent = new FormUrlEncodedContent(formList);
-                    var respond = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.BaseUrl + Current.AccessToken, formContent), 4);
+                    var respond = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.BaseUrl + Current.AccessToken, formContent), 4);
 
                     var result = await respond.Content.ReadAsStringAsync();
 
@@ -96,7 +96,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("distance", distance)
                     });
 
-                    var respond = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.BaseUrl + Current.AccessToken, formContent), 4);
+                    var respond = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.BaseUrl + Current.AccessToken, formContent), 4);
 
                     var result = await respond.Content.ReadAsStringAsync();
 
@@ -146,7 +146,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("distance", distance)
                     });
 
-                    var respond = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.BaseUrl + Current.AccessToken, formContent), 4);
+                    var respond = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.BaseUrl + Current.AccessToken, formContent), 4);
 
                     var result = await respond.Content.ReadAsStringAsync();
 

@@ -28,7 +28,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("post_id", postId)
                     });
 
-                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.SetPinPost + Current.AccessToken, formContent), 4);
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.SetPinPost + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<MessageObject>(respond);
                     if (data?.Status == 200)
@@ -70,7 +70,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("data", data)
                     });
 
-                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.LikePosts + Current.AccessToken, formContent), 4);
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.LikePosts + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var result = JsonConvert.DeserializeObject<PostActionsObject>(respond);
 
@@ -115,7 +115,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("field4", field4)
                     });
 
-                    context.Response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.SendPostDataUrl + Current.AccessToken, formContent), 4);
+                    context.Response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.SendPostDataUrl + Current.AccessToken, formContent), 4);
                     return await Task.Run(() => context.Invoke());
                 }
                 catch (Exception e)

@@ -98,7 +98,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset)
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.AdsApi + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.AdsApi + Current.AccessToken, formContent), 4);
                     return await Task.Run(() => ApiResponseParser.ParseLoginResponse(response));
                 }
                 catch (Exception e)

@@ -38,7 +38,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("privacy", privacy),
                         new KeyValuePair<string, string>("access_token", accessToken),
                     });
-                    responseHolder.Response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.Albums + Current.AccessToken, formContent), 4);
+                    responseHolder.Response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.Albums + Current.AccessToken, formContent), 4);
 
                     return await Task.Run<(int, object)>(responseHolder.ParseResponseAsync);
                 }

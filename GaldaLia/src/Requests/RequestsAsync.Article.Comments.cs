@@ -35,7 +35,7 @@ public static partial class RequestsAsync
                     new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("", 58931), articleId),
                 });
 
-                var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.PostArticles + Current.AccessToken, formContent), 4);
+                var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.PostArticles + Current.AccessToken, formContent), 4);
                 var respond = await response.Content.ReadAsStringAsync();
                 var json = JsonConvert.DeserializeObject<GetCommentsArticlesObject>(respond);
                 if (json?.Status == 200)
@@ -75,7 +75,7 @@ public static partial class RequestsAsync
                     new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("", 60232), offset),
                 });
 
-                var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.PostArticles + Current.AccessToken, formContent), 4);
+                var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.PostArticles + Current.AccessToken, formContent), 4);
                 var respond = await response.Content.ReadAsStringAsync();
                 var json = JsonConvert.DeserializeObject<GetCommentsArticlesObject>(respond);
                 if (json?.Status == 200)
@@ -114,7 +114,7 @@ public static partial class RequestsAsync
                     new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("", 62035), text),
                 });
 
-                var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.PostArticles + Current.AccessToken, formContent), 4);
+                var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.PostArticles + Current.AccessToken, formContent), 4);
                 var respond = await response.Content.ReadAsStringAsync();
                 var json = JsonConvert.DeserializeObject<MessageObject>(respond);
                 if (json?.Status == 200)

@@ -32,7 +32,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("limit", limit),
                     });
 
-                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ArticleCommentsUrl + Current.AccessToken, formContent), 4);
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ArticleCommentsUrl + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<GetCommentsArticlesObject>(respond);
                     if (data != null && data.Status == 200)
@@ -68,7 +68,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("", 63073), pageType)
                     });
 
-                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ArticleCommentsUrl + Current.AccessToken, formContent), 4);
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ArticleCommentsUrl + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<GetCommentsArticlesObject>(respond);
                     if (data != null && data.Status == 200)
@@ -104,9 +104,9 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("page_type", "article")
                     });
 
-                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ArticleCommentsUrl + Current.AccessToken, formContent), 4);
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ArticleCommentsUrl + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
-                    var data = JsonConvert.DeserializeObject<TypeCodeObject>(respond);
+                    var data = JsonConvert.DeserializeObject<GetCommentsArticlesObject>(respond);
                     if (data != null && data.Status == 200)
                         return (200, data);
 

@@ -29,7 +29,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("app_id", InitializeBriteRio.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
                     });
 
-                    var respond = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.ApiRoot + endpoint, formContent), 4);
+                    var respond = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.ApiRoot + endpoint, formContent), 4);
                     var respondText = await respond.Content.ReadAsStringAsync();
 
                     var message = JsonConvert.DeserializeObject<MessageObject>(respondText);
@@ -67,7 +67,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("", 58942), value),
                     });
 
-                    var respond = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.DeleteUserUrl + Current.AccessToken, formContent), 4);
+                    var respond = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.DeleteUserUrl + Current.AccessToken, formContent), 4);
                     var respondText = await respond.Content.ReadAsStringAsync();
 
                     var message = JsonConvert.DeserializeObject<MessageObject>(respondText);
@@ -108,7 +108,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("", 58203), value),
                     });
 
-                    var respond = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.IsActiveUserUrl, formContent), 4);
+                    var respond = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.IsActiveUserUrl, formContent), 4);
                     var respondText = await respond.Content.ReadAsStringAsync();
 
                     var message = JsonConvert.DeserializeObject<MessageObject>(respondText);

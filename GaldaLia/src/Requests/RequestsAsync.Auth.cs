@@ -34,7 +34,7 @@ namespace GaldaLia.Requests
                     };
                     var formContent = new FormUrlEncodedContent(fields);
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.AuthenticationWoWonderUrl, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.AuthenticationWoWonderUrl, formContent), 4);
                     var responseData = await response.Content.ReadAsStringAsync();
                     var data = JObject.Parse(responseData)["api_status"];
                     switch (data?.ToString() ?? "400")
@@ -105,7 +105,7 @@ namespace GaldaLia.Requests
                     };
                     var formContent = new FormUrlEncodedContent(fields);
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.CreateNewAccountWoWonderUrl, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.CreateNewAccountWoWonderUrl, formContent), 4);
                     var responseData = await response.Content.ReadAsStringAsync();
                     var data = JObject.Parse(responseData)["api_status"];
                     switch (data?.ToString() ?? "")
@@ -139,9 +139,9 @@ namespace GaldaLia.Requests
                 }
             }
 
-            private static FormUrlEncodedContent WithoutCredentials(IEnumerable<KeyValuePair<string, string>> fields)
+            internal static FormUrlEncodedContent WithoutCredentials(IEnumerable<KeyValuePair<string, string>> fields)
             {
-                return new FormUrlEncodedContent(fields.Where(f => f.Key != "server_key" && f.Key != "password" && f.Key != "confirm_password"));
+                return new FormUrlEncodedContent(fields.Where(f => f.Key != "server_key" && f.Key != "s" && f.Key != "password" && f.Key != "confirm_password"));
             }
         }
     }

@@ -34,7 +34,7 @@ namespace GaldaLia.Requests
                     };
 
                     var formContent = new FormUrlEncodedContent(dictionary);
-                    var response = await ExecuteWithRetry(Client.PostAsync(Website + "/api/v1/create-call" + "?access_token=" + Current.AccessToken, formContent), 4);
+                    var response = await ExecuteWithRetry(() => Client.PostAsync(Website + "/api/v1/create-call" + "?access_token=" + Current.AccessToken, formContent), 4);
                     var json = await response.Content.ReadAsStringAsync();
                     if (!string.IsNullOrEmpty(json))
                     {
@@ -47,13 +47,13 @@ namespace GaldaLia.Requests
                         else
                         {
                             var errorMessage = JsonConvert.DeserializeObject<ErrorObject>(json);
-                            await ApiTraceLogger.SendFormUrlEncodedAsync(formContent, json);
+                            await ApiTraceLogger.SendFormUrlEncodedAsync(Auth.WithoutCredentials(dictionary), json);
                             return (400, errorMessage);
                         }
                     }
                     else
                     {
-                        await ApiTraceLogger.SendFormUrlEncodedAsync(formContent, json);
+                        await ApiTraceLogger.SendFormUrlEncodedAsync(Auth.WithoutCredentials(dictionary), json);
                         return (404, json);
                     }
                 }

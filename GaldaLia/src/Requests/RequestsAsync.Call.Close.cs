@@ -31,7 +31,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("recipient_id", recipientId),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.CallTypeUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.CallTypeUrl + Current.AccessToken, formContent), 4);
 
                     string responseData = await response.Content.ReadAsStringAsync();
                     if (!string.IsNullOrEmpty(responseData))
@@ -77,7 +77,7 @@ namespace GaldaLia.Requests
                     };
                     FormUrlEncodedContent formContent = new FormUrlEncodedContent(formFields);
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.CallTypeUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.CallTypeUrl + Current.AccessToken, formContent), 4);
 
                     string responseData = await response.Content.ReadAsStringAsync();
                     if (!string.IsNullOrEmpty(responseData))

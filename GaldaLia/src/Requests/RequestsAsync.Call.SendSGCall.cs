@@ -36,7 +36,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("room_id", generatedCode),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.SendCallsUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.SendCallsUrl + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     if (string.IsNullOrEmpty(respond))
@@ -85,7 +85,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("type", typeCall == TypeCall.Audio ?  "audio_call" : "video_call"),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.SendCallUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.SendCallUrl + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     if (string.IsNullOrEmpty(respond))

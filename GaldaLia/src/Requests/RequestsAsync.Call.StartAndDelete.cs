@@ -34,7 +34,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("call_id", callId)
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.DeleteCallUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.DeleteCallUrl + Current.AccessToken, formContent), 4);
                     var result = await response.Content.ReadAsStringAsync();
                     
                     if (!string.IsNullOrEmpty(result))
@@ -85,7 +85,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("call_type" , typeCall == TypeCall.Audio ? "audio" : "video") 
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.StartCallUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.StartCallUrl + Current.AccessToken, formContent), 4);
                     var result = await response.Content.ReadAsStringAsync();
                     
                     if (!string.IsNullOrEmpty(result))

@@ -44,7 +44,7 @@ namespace GaldaLia.Requests
 
                     FormUrlEncodedContent formContent = new FormUrlEncodedContent(formList);
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.SendCall + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.SendCall + Current.AccessToken, formContent), 4);
 
                     var respond = await response.Content.ReadAsStringAsync();
                     if (string.IsNullOrEmpty(respond))

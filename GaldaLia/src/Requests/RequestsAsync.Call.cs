@@ -38,12 +38,12 @@ public static partial class RequestsAsync
                 };
 
                 FormUrlEncodedContent formContent = new FormUrlEncodedContent(dictionary);
-                var result = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.AnswerCallAgoraUrl + Current.AccessToken, formContent), 4);
+                var result = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.AnswerCallAgoraUrl + Current.AccessToken, formContent), 4);
                 var respond = await result.Content.ReadAsStringAsync();
 
                 if (string.IsNullOrEmpty(respond))
                 {
-                    await ApiTraceLogger.SendFormUrlEncodedAsync(formContent, respond, "AnswerCall");
+                    await ApiTraceLogger.SendFormUrlEncodedAsync(Auth.WithoutCredentials(dictionary), respond, "AnswerCall");
 
                     return (404, $"Error. Try again {respond}");
                 }
@@ -57,7 +57,7 @@ public static partial class RequestsAsync
 
                 var error = JsonConvert.DeserializeObject<ErrorObject>(respond);
                  
-                await ApiTraceLogger.SendFormUrlEncodedAsync(formContent, respond, "AnswerCall");
+                await ApiTraceLogger.SendFormUrlEncodedAsync(Auth.WithoutCredentials(dictionary), respond, "AnswerCall");
 
                 return (400, error);
             }
@@ -92,12 +92,12 @@ public static partial class RequestsAsync
                 };
 
                 FormUrlEncodedContent formContent = new FormUrlEncodedContent(dictionary);
-                var result = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.CallUserAgoraUrl + Current.AccessToken, formContent), 4);
+                var result = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.CallUserAgoraUrl + Current.AccessToken, formContent), 4);
                 var respond = await result.Content.ReadAsStringAsync();
 
                 if (string.IsNullOrEmpty(respond))
                 {
-                    await ApiTraceLogger.SendFormUrlEncodedAsync(formContent, respond, "CallUser");
+                    await ApiTraceLogger.SendFormUrlEncodedAsync(Auth.WithoutCredentials(dictionary), respond, "CallUser");
 
                     return (404, $"Error. Try again {respond}");
                 }
@@ -123,7 +123,7 @@ public static partial class RequestsAsync
 
                 var error = JsonConvert.DeserializeObject<ErrorObject>(respond);
                  
-                await ApiTraceLogger.SendFormUrlEncodedAsync(formContent, respond, "CallUser");
+                await ApiTraceLogger.SendFormUrlEncodedAsync(Auth.WithoutCredentials(dictionary), respond, "CallUser");
 
                 return (400, error);
             }

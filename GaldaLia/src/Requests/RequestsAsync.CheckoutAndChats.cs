@@ -41,7 +41,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("value6", value6),
                     });
 
-                    checkoutHandler.Response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.MarketCheckout + Current.AccessToken, formContent), 4);
+                    checkoutHandler.Response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.MarketCheckout + Current.AccessToken, formContent), 4);
                     return await Task.Run<(int, object)>(checkoutHandler.ConvertResponseAsync);
                 }
                 catch (Exception e)

@@ -68,7 +68,7 @@ namespace GaldaLia.Requests
                     }
                     
                     var formContent = new FormUrlEncodedContent(values);
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.AddCommentApi + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.AddCommentApi + Current.AccessToken, formContent), 4);
                     var json = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<PostReactionsObject>(json);  
                     if (data?.Status == 200)
@@ -123,7 +123,7 @@ namespace GaldaLia.Requests
                     }
                     
                     var formContent = new FormUrlEncodedContent(values);
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.LikeCommentApi + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.LikeCommentApi + Current.AccessToken, formContent), 4);
                     var output = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<CommentObject>(output);
                     if (data?.Status == 200)

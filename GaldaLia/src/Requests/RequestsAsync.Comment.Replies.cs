@@ -43,7 +43,7 @@ namespace GaldaLia.Requests
 
                     var formData = new FormUrlEncodedContent(formContent);
 
-                    var response = await global::ApiResponseParser.ExecuteWithRetry(global::ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ApiUrl + Current.AccessToken, formData), 4);
+                    var response = await global::ApiResponseParser.ExecuteWithRetry(() => global::ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ApiUrl + Current.AccessToken, formData), 4);
                     string respond = await response.Content.ReadAsStringAsync();
                     var apiStatus = JObject.Parse(respond)["api_status"]?.ToString() ?? "400";
                     if (apiStatus == "200")
@@ -94,7 +94,7 @@ namespace GaldaLia.Requests
 
                     var formData = new FormUrlEncodedContent(formContent);
 
-                    var response = await global::ApiResponseParser.ExecuteWithRetry(global::ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ApiUrl + Current.AccessToken, formData), 4);
+                    var response = await global::ApiResponseParser.ExecuteWithRetry(() => global::ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ApiUrl + Current.AccessToken, formData), 4);
                     string respond = await response.Content.ReadAsStringAsync();
                     var apiStatus = JObject.Parse(respond)["api_status"]?.ToString() ?? "400";
                     if (apiStatus == "200")
@@ -133,7 +133,7 @@ namespace GaldaLia.Requests
 
                     switch (commentId)
                     {
-                        case "Paginate":
+                        default:
                             formContent.Add(new KeyValuePair<string, string>("offset", offset));
                             break;
                         case "Add":
@@ -143,7 +143,7 @@ namespace GaldaLia.Requests
 
                     var formData = new FormUrlEncodedContent(formContent);
 
-                    var response = await global::ApiResponseParser.ExecuteWithRetry(global::ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ApiUrl + Current.AccessToken, formData), 4);
+                    var response = await global::ApiResponseParser.ExecuteWithRetry(() => global::ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ApiUrl + Current.AccessToken, formData), 4);
                     string respond = await response.Content.ReadAsStringAsync();
                     var apiStatus = JObject.Parse(respond)["api_status"]?.ToString() ?? "400";
                     if (apiStatus == "200")

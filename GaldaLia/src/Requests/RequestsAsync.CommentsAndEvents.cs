@@ -32,7 +32,7 @@ namespace GaldaLia.Requests
                     }
 
                     var content = new FormUrlEncodedContent(list);
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client
                         .PostAsync(InitializeWoWonder.ApiEndpoints.CommentsUrl + Current.AccessToken, content), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
                     if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)[""]?.ToString() ?? "") == "")
@@ -66,7 +66,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("", InitializeWoWonder.ApiUtilities.GetToken(InAppBilling.InAppCore.LicenseKeys.AccessTokenKey)),
                         new KeyValuePair<string, string>("", commentId)
                     });
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client
                         .PostAsync(InitializeWoWonder.ApiEndpoints.DeleteCommentUrl + Current.AccessToken, content), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
                     if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)[""]?.ToString() ?? "") == "")
@@ -110,7 +110,7 @@ namespace GaldaLia.Requests
                     };
 
                     var content = new FormUrlEncodedContent(list);
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client
                         .PostAsync(InitializeWoWonder.ApiEndpoints.CreateEventUrl + Current.AccessToken, content), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
                     if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)[""]?.ToString() ?? "") == "")
@@ -145,7 +145,7 @@ namespace GaldaLia.Requests
                     };
 
                     var content = new FormUrlEncodedContent(list);
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client
                         .PostAsync(InitializeWoWonder.ApiEndpoints.GetEventsUrl + Current.AccessToken, content), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
                     if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)[""]?.ToString() ?? "") == "")
@@ -178,7 +178,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("", InitializeWoWonder.ApiUtilities.GetToken(InAppBilling.InAppCore.LicenseKeys.AccessTokenKey)),
                         new KeyValuePair<string, string>("", eventId)
                     });
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client
                         .PostAsync(InitializeWoWonder.ApiEndpoints.GoToEventUrl + Current.AccessToken, content), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
                     if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)[""]?.ToString() ?? "") == "")
@@ -212,7 +212,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("", InitializeWoWonder.ApiUtilities.GetToken(InAppBilling.InAppCore.LicenseKeys.AccessTokenKey)),
                         new KeyValuePair<string, string>("", eventId)
                     });
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client
                         .PostAsync(InitializeWoWonder.ApiEndpoints.InterestEventUrl + Current.AccessToken, content), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
                     if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)[""]?.ToString() ?? "") == "")
@@ -254,7 +254,7 @@ namespace GaldaLia.Requests
                     };
 
                     var content = new FormUrlEncodedContent(list);
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client
                         .PostAsync(InitializeWoWonder.ApiEndpoints.EditEventUrl + Current.AccessToken, content), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
                     if ((Newtonsoft.Json.Linq.JObject.Parse(responseString)[""]?.ToString() ?? "") == "")

@@ -24,7 +24,7 @@ namespace GaldaLia.Requests
                     new KeyValuePair<string, string>("offset", offset),
                 });
 
-                var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GeneralData + Current.AccessToken, formContent), 4);
+                var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GeneralData + Current.AccessToken, formContent), 4);
                 return await ApiResponseParser.GetGeneralData(response);
             }
         }

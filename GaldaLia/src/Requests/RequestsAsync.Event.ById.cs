@@ -30,7 +30,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("event_id", postId),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetApiV3Url + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetApiV3Url + Current.AccessToken, formContent), 4);
                     string result = await response.Content.ReadAsStringAsync();
 
                     var json = JsonConvert.DeserializeObject<GetEventByIdObject>(result);
@@ -78,7 +78,7 @@ namespace GaldaLia.Requests
 
                     var formContent = new FormUrlEncodedContent(list);
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetEventsUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetEventsUrl + Current.AccessToken, formContent), 4);
                     helper.Response = response;
 
                     return await Task.Run<(int, object)>(helper.ParseAsync);
@@ -107,7 +107,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("event_id", eventId),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetGoToEventUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetGoToEventUrl + Current.AccessToken, formContent), 4);
                     string result = await response.Content.ReadAsStringAsync();
 
                     var json = JsonConvert.DeserializeObject<GoToEventObject>(result);

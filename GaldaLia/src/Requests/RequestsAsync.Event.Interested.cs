@@ -25,7 +25,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string,string>("event_id",id),
                     });
 
-                    var onResult = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.UpdateEventUrl + Current.AccessToken, formContent), 4);
+                    var onResult = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.UpdateEventUrl + Current.AccessToken, formContent), 4);
 
                     var respondString = await onResult.Content.ReadAsStringAsync();
 

@@ -33,7 +33,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("event_id", eventId),
                     });
 
-                    var handler = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetEventById + Current.AccessToken, formContent), 4);
+                    var handler = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetEventById + Current.AccessToken, formContent), 4);
 
                     var response = await handler.Content.ReadAsStringAsync();
 

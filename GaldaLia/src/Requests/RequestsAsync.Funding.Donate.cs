@@ -36,7 +36,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("email", Email),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.WRequest + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.WRequest + Current.AccessToken, formContent), 4);
                     fundingParameters.Response = response;
 
                     return await Task.Run<(int, object)>(fundingParameters.HandleResponseAsync);
@@ -66,7 +66,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("text", text),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.WRequest + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.WRequest + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var dataObject = JsonConvert.DeserializeObject<MessageObject>(respond);
@@ -110,7 +110,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("fund_id", fundId),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.WRequest + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.WRequest + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var dataObject = JsonConvert.DeserializeObject<GetFundingByIdObject>(respond);

@@ -30,7 +30,7 @@ public static partial class RequestsAsync
                     new KeyValuePair<string, string>("message", secMsg),
                 });
 
-                var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.FundingUrl + Current.AccessToken, formCont), 4);
+                var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.FundingUrl + Current.AccessToken, formCont), 4);
                 context.Response = response;
                 return await Task.Run(context.HandleResponseAsync);
             }
@@ -60,7 +60,7 @@ public static partial class RequestsAsync
                     new KeyValuePair<string, string>("fundraise_goal", secLink),
                 });
 
-                var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.FundingUrl + Current.AccessToken, formCont), 4);
+                var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.FundingUrl + Current.AccessToken, formCont), 4);
                 var respond = await response.Content.ReadAsStringAsync();
 
                 GaldaLia.Classes.Global.MessageObject data = JsonConvert.DeserializeObject<GaldaLia.Classes.Global.MessageObject>(respond);
@@ -98,7 +98,7 @@ public static partial class RequestsAsync
                     new KeyValuePair<string, string>("fund_id", id),
                 });
 
-                var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.FundingUrl + Current.AccessToken, formCont), 4);
+                var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.FundingUrl + Current.AccessToken, formCont), 4);
                 var respond = await response.Content.ReadAsStringAsync();
 
                 GaldaLia.Classes.Global.MessageObject data = JsonConvert.DeserializeObject<GaldaLia.Classes.Global.MessageObject>(respond);

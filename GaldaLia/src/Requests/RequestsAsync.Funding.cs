@@ -33,7 +33,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string,string>("offset",offset),
                     });
 
-                    var onResult = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.CrowdfundingUrl + Current.AccessToken, formContent), 4);
+                    var onResult = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.CrowdfundingUrl + Current.AccessToken, formContent), 4);
 
                     return await Task.Run(() => ApiResponseParser.ParseStoryResponse(onResult));
                 }
@@ -60,7 +60,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string,string>("offset",offset),
                     });
 
-                    var onResult = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.CrowdfundingUrl + Current.AccessToken, formContent), 4);
+                    var onResult = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.CrowdfundingUrl + Current.AccessToken, formContent), 4);
 
                     return await Task.Run(() => ApiResponseParser.ParseStoryResponse(onResult));
                 }
@@ -150,7 +150,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string,string>("type","edit"),
                     });
 
-                    var onResult = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.CrowdfundingUrl + Current.AccessToken, formContent), 4);
+                    var onResult = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.CrowdfundingUrl + Current.AccessToken, formContent), 4);
 
                     var respondString = await onResult.Content.ReadAsStringAsync();
 
@@ -188,7 +188,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string,string>("type","pay_crowdfunding_amount"),
                     });
 
-                    var onResult = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.CrowdfundingUrl + Current.AccessToken, formContent), 4);
+                    var onResult = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.CrowdfundingUrl + Current.AccessToken, formContent), 4);
 
                     var respondString = await onResult.Content.ReadAsStringAsync();
 
@@ -226,7 +226,7 @@ namespace GaldaLia.Requests
 
                     });
 
-                    var onResult = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.CrowdfundingUrl + Current.AccessToken, formContent), 4);
+                    var onResult = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.CrowdfundingUrl + Current.AccessToken, formContent), 4);
 
                     var respondString = await onResult.Content.ReadAsStringAsync();
 
@@ -263,7 +263,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string,string>("type","get_specefic_crowdfunding"),
                     });
 
-                    var onResult = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.CrowdfundingUrl + Current.AccessToken, formContent), 4);
+                    var onResult = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.CrowdfundingUrl + Current.AccessToken, formContent), 4);
 
                     var respondString = await onResult.Content.ReadAsStringAsync();
 

@@ -36,7 +36,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>(xz, locale)
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(BriteRio_Endpoints_List + AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(BriteRio_Endpoints_List + AccessToken, formContent), 4);
                     var result = await response.Content.ReadAsStringAsync();
 
                     var respond = JsonConvert.DeserializeObject<FetchGamesObject>(result);
@@ -76,7 +76,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>(xz, locale)
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(BriteRio_Endpoints_List + AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(BriteRio_Endpoints_List + AccessToken, formContent), 4);
                     var result = await response.Content.ReadAsStringAsync();
 
                     var respond = JsonConvert.DeserializeObject<FetchGamesObject>(result);

@@ -31,7 +31,7 @@ public static partial class RequestsAsync
                     new KeyValuePair<string, string>("game", query),
                 });
 
-                var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GamesUrl + Current.AccessToken, formContent), 4);
+                var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GamesUrl + Current.AccessToken, formContent), 4);
                 var result = await response.Content.ReadAsStringAsync();
 
                 // Validate
@@ -75,7 +75,7 @@ public static partial class RequestsAsync
                     new KeyValuePair<string, string>("offset", offset),
                 });
 
-                var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GamesUrl + Current.AccessToken, formContent), 4);
+                var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GamesUrl + Current.AccessToken, formContent), 4);
                 var result = await response.Content.ReadAsStringAsync();
 
                 // Validate
@@ -119,7 +119,7 @@ public static partial class RequestsAsync
                     new KeyValuePair<string, string>("limit", limit),
                 });
 
-                var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GamesUrl + Current.AccessToken, formContent), 4);
+                var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GamesUrl + Current.AccessToken, formContent), 4);
                 var result = await response.Content.ReadAsStringAsync();
 
                 // Validate
@@ -162,7 +162,7 @@ public static partial class RequestsAsync
                     new KeyValuePair<string, string>("fetch_bot", fetchBot),
                 });
 
-                var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GamesUrl + Current.AccessToken, formContent), 4);
+                var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GamesUrl + Current.AccessToken, formContent), 4);
                 var result = await response.Content.ReadAsStringAsync();
 
                 // Validate

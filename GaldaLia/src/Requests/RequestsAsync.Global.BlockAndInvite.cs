@@ -35,7 +35,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("block", block)
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.BlockUserUrl + Current.AccessToken, content), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.BlockUserUrl + Current.AccessToken, content), 4);
                     var result = await response.Content.ReadAsStringAsync();
 
                     var respond = JsonConvert.DeserializeObject<BlockUserObject>(result);
@@ -78,7 +78,7 @@ namespace GaldaLia.Requests
 
                     using var content = new FormUrlEncodedContent(dataKeyValuePaired);
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.CheckUrlTypeUrl + Current.AccessToken, content), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.CheckUrlTypeUrl + Current.AccessToken, content), 4);
                     var result = await response.Content.ReadAsStringAsync();
 
                     var respond = JsonConvert.DeserializeObject<TypeUrlObject>(result);
@@ -120,7 +120,7 @@ namespace GaldaLia.Requests
 
                     using var content = new FormUrlEncodedContent(dataKeyValuePaired);
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ApiUrl + Current.AccessToken, content), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ApiUrl + Current.AccessToken, content), 4);
                     var result = await response.Content.ReadAsStringAsync();
 
                     var respond = JsonConvert.DeserializeObject<CreateInvitationCodeObject>(result);

@@ -30,7 +30,7 @@ public static partial class RequestsAsync
                     new KeyValuePair<string, string>("send_type", typeSend)
                 });
 
-                response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.SendCodeUrl + Current.AccessToken, formContent), 4);
+                response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.SendCodeUrl + Current.AccessToken, formContent), 4);
                 string respond = await response.Content.ReadAsStringAsync();
 
                 var data = JsonConvert.DeserializeObject<CodeObject>(respond);
@@ -74,7 +74,7 @@ public static partial class RequestsAsync
                     new KeyValuePair<string, string>("text", text)
                 });
 
-                response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ApiUrl + Current.AccessToken, formContent), 4);
+                response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ApiUrl + Current.AccessToken, formContent), 4);
                 string respond = await response.Content.ReadAsStringAsync();
 
                 var data = JsonConvert.DeserializeObject<MessageObject>(respond);
@@ -111,7 +111,7 @@ public static partial class RequestsAsync
 
                 var formContent = new FormUrlEncodedContent(response);
 
-                var response2 = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ReportPostUrl + Current.AccessToken, formContent), 4);
+                var response2 = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ReportPostUrl + Current.AccessToken, formContent), 4);
 
                 return await Task.Run<(int, object)>(async () =>
                 {

@@ -32,7 +32,7 @@ namespace GaldaLia.Requests
                     };
                     var formContent = new FormUrlEncodedContent(keyValues);
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.ApiBaseUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.ApiBaseUrl + Current.AccessToken, formContent), 4);
                     var respond = response?.Content;
                     var sResponse = await respond.ReadAsStringAsync();
 
@@ -72,7 +72,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("fetch", type),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.GetRequestConfig + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.GetRequestConfig + Current.AccessToken, formContent), 4);
                     var respond = response?.Content;
                     var sResponse = await respond.ReadAsStringAsync();
 
@@ -112,7 +112,7 @@ namespace GaldaLia.Requests
                     };
                     var formContent = new FormUrlEncodedContent(keyValues);
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.GetSettingsConfig + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.GetSettingsConfig + Current.AccessToken, formContent), 4);
                     var respond = response?.Content;
                     var sResponse = await respond.ReadAsStringAsync();
 

@@ -34,7 +34,7 @@ namespace GaldaLia.Requests
                     });
 
 
-                    var respond = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.Follows + Current.AccessToken, formContent), 4);
+                    var respond = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.Follows + Current.AccessToken, formContent), 4);
 
                     var stringContent = await respond.Content.ReadAsStringAsync();
                     var check = JsonConvert.DeserializeObject<MessageObject>(stringContent);
@@ -75,7 +75,7 @@ namespace GaldaLia.Requests
                     });
 
 
-                    var respond = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.FollowsRequest + Current.AccessToken, formContent), 4);
+                    var respond = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.FollowsRequest + Current.AccessToken, formContent), 4);
 
                     var stringContent = await respond.Content.ReadAsStringAsync();
                     var check = JsonConvert.DeserializeObject<FollowUserObject>(stringContent);
@@ -115,7 +115,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("", 59948), log)
                     });
 
-                    var respond = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.LocationInfo + Current.AccessToken, formContent), 4);
+                    var respond = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.LocationInfo + Current.AccessToken, formContent), 4);
 
                     var stringContent = await respond.Content.ReadAsStringAsync();
                     var check = JsonConvert.DeserializeObject<LastActivitiesObject>(stringContent);

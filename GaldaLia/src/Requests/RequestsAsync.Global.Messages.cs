@@ -30,7 +30,7 @@ namespace GaldaLia.Requests
                     };
 
                     var content = new FormUrlEncodedContent(data);
-                    var respond = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.SetMessageUrl + Current.AccessToken, content), 4);
+                    var respond = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.SetMessageUrl + Current.AccessToken, content), 4);
                     var result = await respond.Content.ReadAsStringAsync();
                     var obj = JsonConvert.DeserializeObject<CodeObject>(result);
 
@@ -79,7 +79,7 @@ namespace GaldaLia.Requests
                     };
 
                     var content = new FormUrlEncodedContent(list);
-                    var respond = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ApiBaseUrl + Current.AccessToken, content), 4);
+                    var respond = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ApiBaseUrl + Current.AccessToken, content), 4);
                     var result = await respond.Content.ReadAsStringAsync();
 
                     var obj = JsonConvert.DeserializeObject<MessageObject>(result);
@@ -127,7 +127,7 @@ namespace GaldaLia.Requests
                         list.Add(new KeyValuePair<string, string>("message_id", messageId));
 
                     var content = new FormUrlEncodedContent(list);
-                    var respond = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetMessageUrl + Current.AccessToken, content), 4);
+                    var respond = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetMessageUrl + Current.AccessToken, content), 4);
                     var result = await respond.Content.ReadAsStringAsync();
 
                     var obj = JsonConvert.DeserializeObject<MessageObject>(result);

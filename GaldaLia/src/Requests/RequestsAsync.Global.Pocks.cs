@@ -30,7 +30,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("post_id", linkedPostId),
                     });
 
-                    var respondString = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.PocksApi + Current.AccessToken, formContent), 4);
+                    var respondString = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.PocksApi + Current.AccessToken, formContent), 4);
                     var respond = await respondString.Content.ReadAsStringAsync();
 
                     var result = JsonConvert.DeserializeObject<CreatePockObject>(respond);
@@ -68,7 +68,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("link_id", linkedPostId),
                     });
 
-                    var respondString = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.FetchPocksApi + Current.AccessToken, formContent), 4);
+                    var respondString = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.FetchPocksApi + Current.AccessToken, formContent), 4);
                     var respond = await respondString.Content.ReadAsStringAsync();
 
                     var result = JsonConvert.DeserializeObject<FetchSessionsObject>(respond);
@@ -110,7 +110,7 @@ namespace GaldaLia.Requests
 
                     var formContent = new FormUrlEncodedContent(data);
 
-                    var respondString = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.DownloadInfoApi + Current.AccessToken, formContent), 4);
+                    var respondString = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.DownloadInfoApi + Current.AccessToken, formContent), 4);
                     var respond = await respondString.Content.ReadAsStringAsync();
 
                     var result = JsonConvert.DeserializeObject<DownloadInfoObject>(respond);

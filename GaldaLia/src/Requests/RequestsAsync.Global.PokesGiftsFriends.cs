@@ -169,7 +169,7 @@ namespace GaldaLia.Requests
                         throw new Exception(AppTools.GetResources().GetText(Resource.String.Lbl_something_went_wrong));
 
                     var formContent = new FormUrlEncodedContent(new FormPostUtils(19, InitializeWoWonder.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey), AppSettings.Lang, type: type, userId: userId).ApiPostArray());
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.Endpoint + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.Endpoint + Current.AccessToken, formContent), 4);
                     var stringRespond = await response.Content.ReadAsStringAsync();
                     var respondObject = JsonConvert.DeserializeObject<MessageObject>(stringRespond);
                     if (respondObject?.Status == 200)

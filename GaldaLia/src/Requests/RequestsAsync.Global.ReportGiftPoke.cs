@@ -31,7 +31,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("text", text)
                     });
 
-                    var respond = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ReportUser + Current.AccessToken, formContent), 4);
+                    var respond = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ReportUser + Current.AccessToken, formContent), 4);
 
                     var stringResponse = await respond.Content.ReadAsStringAsync();
                     var json = JsonConvert.DeserializeObject<FetchCommonThingsObject>(stringResponse);
@@ -72,7 +72,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("gift_id", giftId)
                     });
 
-                    var respond = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.Gift + Current.AccessToken, formContent), 4);
+                    var respond = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.Gift + Current.AccessToken, formContent), 4);
 
                     var stringResponse = await respond.Content.ReadAsStringAsync();
                     var json = JsonConvert.DeserializeObject<GiftObject>(stringResponse);
@@ -102,11 +102,11 @@ namespace GaldaLia.Requests
 
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("user_id", InitializeWoWonder.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
+                        new KeyValuePair<string, string>("server_key", InitializeWoWonder.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
                         new KeyValuePair<string, string>("method", "fetch_pokes")
                     });
 
-                    var respond = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.Pokes + Current.AccessToken, formContent), 4);
+                    var respond = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.Pokes + Current.AccessToken, formContent), 4);
 
                     var stringResponse = await respond.Content.ReadAsStringAsync();
                     var json = JsonConvert.DeserializeObject<PokeObject>(stringResponse);

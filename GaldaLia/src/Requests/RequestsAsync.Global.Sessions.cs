@@ -27,7 +27,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("4C655F0A", 62994), ResourceStringDecoder.DecodeString("4A68245F6534722B1B90A2DF9DCFFA", 58085))
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(Current.AccessToken != null ? InitializeWoWonder.ApiEndpoints.SessionsUrl + Current.AccessToken : InitializeWoWonder.ApiEndpoints.SessionsUrl, body), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(Current.AccessToken != null ? InitializeWoWonder.ApiEndpoints.SessionsUrl + Current.AccessToken : InitializeWoWonder.ApiEndpoints.SessionsUrl, body), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var task = JsonConvert.DeserializeObject<FetchSessionsObject>(respond);
                     string apiStatus = task?.Status;
@@ -66,7 +66,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("5F72254E5D3556", 58351), limit),
                         new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("4D6C24404B31", 57436), offset)
                     });
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(Current.AccessToken != null ? InitializeWoWonder.ApiEndpoints.UsersUrl + Current.AccessToken : InitializeWoWonder.ApiEndpoints.UsersUrl, body), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(Current.AccessToken != null ? InitializeWoWonder.ApiEndpoints.UsersUrl + Current.AccessToken : InitializeWoWonder.ApiEndpoints.UsersUrl, body), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var task = JsonConvert.DeserializeObject<ListUsersObject>(respond);
                     if (task?.Status == 200)

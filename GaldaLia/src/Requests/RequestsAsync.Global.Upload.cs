@@ -33,7 +33,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("page_title", pageTitle)
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.AddCustomPage + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.AddCustomPage + Current.AccessToken, formContent), 4);
                     var respondString = await response.Content.ReadAsStringAsync();
                     var respond = JsonConvert.DeserializeObject<MessageObject>(respondString);
 
@@ -155,7 +155,7 @@ namespace GaldaLia.Requests
 
                     formContent.Add(streamContent);
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.Upload + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.Upload + Current.AccessToken, formContent), 4);
                     var respondString = await response.Content.ReadAsStringAsync();
                     var respond = JsonConvert.DeserializeObject<MessageObject>(respondString);
 

@@ -36,7 +36,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("", 63648), ResourceStringDecoder.DecodeString("", 58677)),
                         new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("", 61733), username),
                     });
-                    var respond = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetUserDataByUsername + Current.AccessToken, dataContent), 4);
+                    var respond = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetUserDataByUsername + Current.AccessToken, dataContent), 4);
 
                     var stringContent = await respond.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<GetUserDataByUsernameObject>(stringContent);

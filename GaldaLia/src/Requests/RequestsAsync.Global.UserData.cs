@@ -31,7 +31,7 @@ namespace GaldaLia.Requests
 
                     var content = new FormUrlEncodedContent(dataPost);
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.GetUserDataUrl + Current.AccessToken, content), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.GetUserDataUrl + Current.AccessToken, content), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var obj = JsonConvert.DeserializeObject<ListUsersObject>(respond);
@@ -86,9 +86,9 @@ namespace GaldaLia.Requests
 
                     HttpResponseMessage response;
                     if (useUrlSuffix)
-                        response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.UserUpdateProfilePhotoUrlApi + Current.AccessToken + "UNREADABLE_SUFFIX", content), 4);
+                        response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.UserUpdateProfilePhotoUrlApi + Current.AccessToken + "UNREADABLE_SUFFIX", content), 4);
                     else
-                        response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.UserUpdateProfilePhotoUrlApi + Current.AccessToken, content), 4);
+                        response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.UserUpdateProfilePhotoUrlApi + Current.AccessToken, content), 4);
 
                     return await Task.Run(async () =>
                     {
@@ -120,7 +120,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("server_key", ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
                         new KeyValuePair<string, string>("subs", mood),
                     });
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.GetManyUsersUrl + Current.AccessToken, dataPost), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.GetManyUsersUrl + Current.AccessToken, dataPost), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var obj = JsonConvert.DeserializeObject<GetManyUsersDataObject>(respond);

@@ -35,7 +35,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("user_id", userId),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.DeleteGroupUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.DeleteGroupUrl + Current.AccessToken, formContent), 4);
                     string result = await response.Content.ReadAsStringAsync();
 
                     var respond = JsonConvert.DeserializeObject<CodeObject>(result);

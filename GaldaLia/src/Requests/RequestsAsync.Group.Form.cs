@@ -31,7 +31,7 @@ public static partial class RequestsAsync
 
                 var formContent = new FormUrlEncodedContent(list);
 
-                var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.UpdateGroupDataUrl + Current.AccessToken, formContent), 4);
+                var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.UpdateGroupDataUrl + Current.AccessToken, formContent), 4);
                 var json = await response.Content.ReadAsStringAsync();
                 var data = JsonConvert.DeserializeObject<MessageObject>(json);
                 if (data?.Status == 200)

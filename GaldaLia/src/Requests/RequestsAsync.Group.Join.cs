@@ -33,7 +33,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupSearchUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupSearchUrl + Current.AccessToken, formContent), 4);
                     worker.Response = response;
                     return await Task.Run(() => worker.GetResponseTask());
                 }
@@ -60,7 +60,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("group_id", groupsParams),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.JoinGroupUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.JoinGroupUrl + Current.AccessToken, formContent), 4);
                     var json = await response.Content.ReadAsStringAsync();
 
                     var respond = JsonConvert.DeserializeObject<JoinGroupObject>(json);
@@ -96,7 +96,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("type", type),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.LeaveGroupUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.LeaveGroupUrl + Current.AccessToken, formContent), 4);
                     var json = await response.Content.ReadAsStringAsync();
 
                     var respond = JsonConvert.DeserializeObject<MessageObject>(json);

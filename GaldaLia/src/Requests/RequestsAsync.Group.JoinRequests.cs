@@ -32,7 +32,7 @@ namespace GaldaLia.Requests
                     };
                     var formContent = new FormUrlEncodedContent(values);
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetPendingGroupMembers + Current.AccessToken, formContent), 4).ConfigureAwait(false);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetPendingGroupMembers + Current.AccessToken, formContent), 4).ConfigureAwait(false);
                     var respond = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
                     var data = JsonConvert.DeserializeObject<GetGroupJoinRequestsObject>(respond);
                     if (data?.Status == 200)
@@ -64,7 +64,7 @@ namespace GaldaLia.Requests
                     };
                     FormUrlEncodedContent formContent = new FormUrlEncodedContent(values);
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupCodeRequest + Current.AccessToken, formContent), 4).ConfigureAwait(false);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupCodeRequest + Current.AccessToken, formContent), 4).ConfigureAwait(false);
                     var respond = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
                     var data = JsonConvert.DeserializeObject<CodeObject>(respond);
                     if (data?.Status == 200)
@@ -99,7 +99,7 @@ namespace GaldaLia.Requests
                     };
                     FormUrlEncodedContent formContent = new FormUrlEncodedContent(values);
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.AcceptOrRejectGroupJoinRequest + Current.AccessToken, formContent), 4).ConfigureAwait(false);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.AcceptOrRejectGroupJoinRequest + Current.AccessToken, formContent), 4).ConfigureAwait(false);
                     var respond = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
                     var data = JsonConvert.DeserializeObject<MessageObject>(respond);
                     if (data?.Status == 200)

@@ -87,7 +87,7 @@ namespace GaldaLia.Requests
                     { 
                         var contentString = new FormUrlEncodedContent(dictionary);
                          
-                        var respond = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.GroupChatUrl + Current.AccessToken, contentString), 4);
+                        var respond = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.GroupChatUrl + Current.AccessToken, contentString), 4);
 
                         var json = await respond.Content.ReadAsStringAsync();
                          

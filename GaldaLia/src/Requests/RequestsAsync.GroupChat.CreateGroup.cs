@@ -36,7 +36,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("group_title", groupTitle)
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupChat + Current.AccessToken, data), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupChat + Current.AccessToken, data), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var result = JsonConvert.DeserializeObject<GroupListObject>(respond);
                     if (result?.Status == 200)
@@ -72,7 +72,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", groupId)
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupChat + Current.AccessToken, data), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupChat + Current.AccessToken, data), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var result = JsonConvert.DeserializeObject<MessageObject>(respond);
                     if (result?.Status == 200)

@@ -101,7 +101,7 @@ public static partial class RequestsAsync
                     new KeyValuePair<string, string>("user_id", userId),
                 });
 
-                var request = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupChatUrl + Current.AccessToken, formData), 4);
+                var request = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupChatUrl + Current.AccessToken, formData), 4);
 
                 var json = await request.Content.ReadAsStringAsync();
                 var dataObject = JsonConvert.DeserializeObject<AddOrRemoveUserToGroupObject>(json);
@@ -138,7 +138,7 @@ public static partial class RequestsAsync
                     new KeyValuePair<string, string>("gid", gid)
                 });
 
-                var request = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupChatUrl + Current.AccessToken, formData), 4);
+                var request = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupChatUrl + Current.AccessToken, formData), 4);
 
                 var json = await request.Content.ReadAsStringAsync();
                 var dataObject = JsonConvert.DeserializeObject<AddOrRemoveUserToGroupObject>(json);

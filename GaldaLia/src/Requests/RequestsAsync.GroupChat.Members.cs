@@ -38,7 +38,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("remove", userIdAdd),
                     }); 
                     
-                    var respond = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.GroupChatUrl + Current.AccessToken, contentString), 4);
+                    var respond = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.GroupChatUrl + Current.AccessToken, contentString), 4);
 
                     var json = await respond.Content.ReadAsStringAsync();
                     var dataObject = JsonConvert.DeserializeObject<AddOrRemoveUserToGroupObject>(json);

@@ -35,7 +35,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("before_post_id", before),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupChatUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupChatUrl + Current.AccessToken, formContent), 4);
                     var json = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<GroupMessagesObject>(json);
                     if (data?.Status == 200)
@@ -76,7 +76,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("group_id", userId),
                         new KeyValuePair<string, string>("after_thread_id", afterIndex),
                     });
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupChatUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupChatUrl + Current.AccessToken, formContent), 4);
                     var json = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<GroupMessagesByIdObject>(json);
                     if (data?.ApiStatus == 200)
@@ -113,7 +113,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("type", "get_group_chat"),
                         new KeyValuePair<string, string>("group_id", userId),
                     });
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupChatUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupChatUrl + Current.AccessToken, formContent), 4);
                     var json = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<GroupChatByIdObject>(json);
                     if (data?.Status == 200)

@@ -202,7 +202,7 @@ public static partial class RequestsAsync
                     new KeyValuePair<string, string>("type", type),  
                 });
 
-                var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupChat + Current.AccessToken, formContent), 4).ConfigureAwait(false);
+                var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupChat + Current.AccessToken, formContent), 4).ConfigureAwait(false);
                 var json = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
                 var respondList = JsonConvert.DeserializeObject<MessageObject>(json);
                 switch (respondList?.Status)
@@ -245,7 +245,7 @@ public static partial class RequestsAsync
                     new KeyValuePair<string, string>("group_id", groupId),  
                 });
 
-                var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.LeaveGroupChatUrl + Current.AccessToken, formContent), 4).ConfigureAwait(false);
+                var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.LeaveGroupChatUrl + Current.AccessToken, formContent), 4).ConfigureAwait(false);
                 var json = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
                 var respondList = JsonConvert.DeserializeObject<MessageObject>(json);
                 switch (respondList?.Status)
@@ -288,7 +288,7 @@ public static partial class RequestsAsync
                     new KeyValuePair<string, string>("group_id", groupId),  
                 });
 
-                var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupChat + Current.AccessToken, formContent), 4).ConfigureAwait(false);
+                var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupChat + Current.AccessToken, formContent), 4).ConfigureAwait(false);
                 var json = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
                 var respondList = JsonConvert.DeserializeObject<MessageObject>(json);
                 switch (respondList?.Status)
@@ -331,7 +331,7 @@ public static partial class RequestsAsync
                     new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("", 63701), groupId),   
                 });
 
-                var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupChat + Current.AccessToken, formContent), 4);
+                var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupChat + Current.AccessToken, formContent), 4);
                 var json = await response.Content.ReadAsStringAsync();
                 var respondList = JsonConvert.DeserializeObject<MessageObject>(json);
                 switch (respondList?.Status)
@@ -373,7 +373,7 @@ public static partial class RequestsAsync
                     new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("", 63701), groupId),   
                 });
 
-                var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupChat + Current.AccessToken, formContent), 4).ConfigureAwait(false);
+                var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupChat + Current.AccessToken, formContent), 4).ConfigureAwait(false);
                 var json = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
                 var respondList = JsonConvert.DeserializeObject<MessageObject>(json);
                 switch (respondList?.Status)
@@ -483,7 +483,7 @@ public static partial class RequestsAsync
                 content.Add(file, fileField, Path.GetFileName(filePath));
             }
 
-            var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupChatUrl + Current.AccessToken, content), 4).ConfigureAwait(false);
+            var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupChatUrl + Current.AccessToken, content), 4).ConfigureAwait(false);
             var json = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
             if (JsonConvert.DeserializeObject<MessageObject>(json)?.Status == 200)
                 return (200, JsonConvert.DeserializeObject(json, result));

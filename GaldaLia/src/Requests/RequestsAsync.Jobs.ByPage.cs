@@ -35,7 +35,7 @@ namespace GaldaLia.Requests
                     });
 
                     //  sent a HTTP request 
-                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.Api_V2_Url + Current.AccessToken, formContent), 4);
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.Api_V2_Url + Current.AccessToken, formContent), 4);
 
                     var respond = await response.Content.ReadAsStringAsync();
                     var obj = JsonConvert.DeserializeObject<JobByPageObject>(respond);

@@ -40,7 +40,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("address", address)
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.JobsUrl + Current.AccessToken, values), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.JobsUrl + Current.AccessToken, values), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
 
                     var dataObject = JsonConvert.DeserializeObject<MessageJobObject>(responseString);
@@ -84,7 +84,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("id", id)
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.JobsUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.JobsUrl + Current.AccessToken, formContent), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
 
                     var dataObject = JsonConvert.DeserializeObject<FetchJobApplyObject>(responseString);

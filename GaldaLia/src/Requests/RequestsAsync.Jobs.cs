@@ -36,7 +36,7 @@ namespace GaldaLia.Requests
                     dataPost.AddRange(formFields.Select(item => new KeyValuePair<string, string>(item.Key, item.Value)));
                     var contentPost = new FormUrlEncodedContent(dataPost);
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.RequestJobs + Current.AccessToken, contentPost), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.RequestJobs + Current.AccessToken, contentPost), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var dataResult = JsonConvert.DeserializeObject<MessageJobObject>(respond);
 

@@ -31,11 +31,11 @@ namespace GaldaLia.Requests
                     HttpResponseMessage response = null;
                     if (type == ResourceStringDecoder.DecodeString("", 58618))
                     {
-                        response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.Link_Api + Current.AccessToken, formContent), 4);
+                        response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.Link_Api + Current.AccessToken, formContent), 4);
                     }
                     else if (type == ResourceStringDecoder.DecodeString("", 61298))
                     {
-                        response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.Link_Api + Current.AccessToken, formContent), 4);
+                        response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.Link_Api + Current.AccessToken, formContent), 4);
                     }
 
                     var content = await response.Content.ReadAsStringAsync();
@@ -73,7 +73,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("server_key", InitializeBriteRio.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)), new KeyValuePair<string, string>("type", "delete_from_cart"), new KeyValuePair<string, string>("id", cost),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.Link_Api + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.Link_Api + Current.AccessToken, formContent), 4);
 
                     var content = await response.Content.ReadAsStringAsync();
                     var json = JsonConvert.DeserializeObject<MessageObject>(content);
@@ -113,7 +113,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("card_number", card_number), 
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.Link_Api + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.Link_Api + Current.AccessToken, formContent), 4);
 
                     var content = await response.Content.ReadAsStringAsync();
                     var json = JsonConvert.DeserializeObject<MessageObject>(content);

@@ -41,7 +41,7 @@ namespace GaldaLia.Requests
                     });
 
                     //  sent a HTTP request 
-                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.Api_V2_Url + Current.AccessToken, formContent), 4);
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.Api_V2_Url + Current.AccessToken, formContent), 4);
 
                     var respond = await response.Content.ReadAsStringAsync();
                     var obj = JsonConvert.DeserializeObject<CreateProductObject>(respond);
@@ -88,7 +88,7 @@ namespace GaldaLia.Requests
                     });
 
                     //  sent a HTTP request 
-                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.Api_V2_Url + Current.AccessToken, formContent), 4);
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.Api_V2_Url + Current.AccessToken, formContent), 4);
 
                     var respond = await response.Content.ReadAsStringAsync();
                     var obj = JsonConvert.DeserializeObject<GetMyProductsObject>(respond);
@@ -131,7 +131,7 @@ namespace GaldaLia.Requests
                     });
 
                     //   sent a HTTP request 
-                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.Api_V2_Url + Current.AccessToken, formContent), 4);
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.Api_V2_Url + Current.AccessToken, formContent), 4);
 
                     var respond = await response.Content.ReadAsStringAsync();
                     var obj = JsonConvert.DeserializeObject<GetMyProductsObject>(respond);
@@ -174,7 +174,7 @@ namespace GaldaLia.Requests
                     });
 
                     //  sent a HTTP request 
-                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.Api_V2_Url + Current.AccessToken, formContent), 4);
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.Api_V2_Url + Current.AccessToken, formContent), 4);
 
                     var respond = await response.Content.ReadAsStringAsync();
 
@@ -215,7 +215,7 @@ namespace GaldaLia.Requests
                     });
 
                     //  sent a HTTP request 
-                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.Api_V2_Url + Current.AccessToken, formContent), 4);
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.Api_V2_Url + Current.AccessToken, formContent), 4);
 
                     var respond = await response.Content.ReadAsStringAsync();
                     var obj = JsonConvert.DeserializeObject<GetCartsObject>(respond);
@@ -257,7 +257,7 @@ namespace GaldaLia.Requests
                     });
 
                     //  sent a HTTP request 
-                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.Api_V2_Url + Current.AccessToken, formContent), 4);
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.Api_V2_Url + Current.AccessToken, formContent), 4);
 
                     var respond = await response.Content.ReadAsStringAsync();
                     var obj = JsonConvert.DeserializeObject<ChangeQtyProductObject>(respond);
@@ -298,7 +298,7 @@ namespace GaldaLia.Requests
                     });
 
                     //  sent a HTTP request 
-                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.Api_V2_Url + Current.AccessToken, formContent), 4);
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.Api_V2_Url + Current.AccessToken, formContent), 4);
 
                     var respond = await response.Content.ReadAsStringAsync();
                     var obj = JsonConvert.DeserializeObject<BuyProductObject>(respond);
@@ -348,7 +348,7 @@ namespace GaldaLia.Requests
                     });
 
                     //  sent a HTTP request 
-                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.Api_V2_Url + Current.AccessToken, formContent), 4);
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.Api_V2_Url + Current.AccessToken, formContent), 4);
 
                     var respond = await response.Content.ReadAsStringAsync();
                     var obj = JsonConvert.DeserializeObject<EditProductObject>(respond);

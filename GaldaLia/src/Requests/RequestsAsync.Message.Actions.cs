@@ -50,7 +50,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("reaction", reaction),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.ReactMessage + Current.AccessToken, formContent), 4).ConfigureAwait(false);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.ReactMessage + Current.AccessToken, formContent), 4).ConfigureAwait(false);
                     if (response != null)
                     {
                         string sResponse = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
@@ -116,7 +116,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("chat_type", chatId.Contains("g") ? "group" : "user"),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.PinMessage + Current.AccessToken, formContent), 4).ConfigureAwait(false);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.PinMessage + Current.AccessToken, formContent), 4).ConfigureAwait(false);
                     if (response != null)
                     {
                         string sResponse = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
@@ -179,7 +179,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("id", chatId), 
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.GetPinMessage + Current.AccessToken, formContent), 4).ConfigureAwait(false);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.GetPinMessage + Current.AccessToken, formContent), 4).ConfigureAwait(false);
                     if (response != null)
                     {
                         string sResponse = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
@@ -245,7 +245,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("chat_type", chatId.Contains("g") ? "group" : "user"),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.FavoriteMessage + Current.AccessToken, formContent), 4).ConfigureAwait(false);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.FavoriteMessage + Current.AccessToken, formContent), 4).ConfigureAwait(false);
                     if (response != null)
                     {
                         string sResponse = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
@@ -307,7 +307,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("id", chatId), 
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.GetFavoriteMessage + Current.AccessToken, formContent), 4).ConfigureAwait(false);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.GetFavoriteMessage + Current.AccessToken, formContent), 4).ConfigureAwait(false);
                     if (response != null)
                     {
                         string sResponse = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
@@ -370,7 +370,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("recipient_id", recipientId),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.ForwardMessage + Current.AccessToken, formContent), 4).ConfigureAwait(false);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.ForwardMessage + Current.AccessToken, formContent), 4).ConfigureAwait(false);
                     if (response != null)
                     {
                         string sResponse = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
@@ -412,7 +412,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("id", id),
                     });
                     
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.ListeningMessage + Current.AccessToken, formContent), 4).ConfigureAwait(false);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.ListeningMessage + Current.AccessToken, formContent), 4).ConfigureAwait(false);
                     if (response != null)
                     {
                         string sResponse = await response.Content.ReadAsStringAsync().ConfigureAwait(false);

@@ -41,7 +41,7 @@ namespace GaldaLia.Requests
                     dict.Add(new KeyValuePair<string, string>("for_everyone", forEveryone));
 
                     var content = new FormUrlEncodedContent(dict);
-                    var respond = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.DeleteMessageEndpoint + Current.AccessToken, content), 4);
+                    var respond = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.DeleteMessageEndpoint + Current.AccessToken, content), 4);
                     var result = await respond.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<MessageObject>(result);
@@ -79,7 +79,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("", 62891), thirdValue),
                         new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("", 61366), fourthValue),
                     });
-                    var respond = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.PostMessageWithFieldsEndpoint + Current.AccessToken, content), 4);
+                    var respond = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.PostMessageWithFieldsEndpoint + Current.AccessToken, content), 4);
                     var result = await respond.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<MessageObject>(result);
@@ -115,7 +115,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("", 60957), firstValue),
                         new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("", 57889), secondValue),
                     });
-                    var respond = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.PostMessageBasicEndpoint + Current.AccessToken, content), 4);
+                    var respond = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.PostMessageBasicEndpoint + Current.AccessToken, content), 4);
                     var result = await respond.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<MessageObject>(result);

@@ -28,7 +28,7 @@ namespace GaldaLia.Requests
                           multipart.Add(new KeyValuePair<string, string>("recipient_id", InitializeWoWonder.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)));
 
                           var formContent = new FormUrlEncodedContent(multipart);
-                          var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ApiSendMessageUrl + Current.AccessToken, formContent), 4);
+                          var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ApiSendMessageUrl + Current.AccessToken, formContent), 4);
                           var contents = await response.Content.ReadAsStringAsync();
                           var errorCode = JsonConvert.DeserializeObject<MessageObject>(contents);
 
@@ -66,7 +66,7 @@ namespace GaldaLia.Requests
                               new KeyValuePair<string, string>("type", deleteType),
                               new KeyValuePair<string, string>("extra", extra)
                           });
-                          var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.DeleteMessagesUrl + Current.AccessToken, formContent), 4);
+                          var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.DeleteMessagesUrl + Current.AccessToken, formContent), 4);
                           var contents = await response.Content.ReadAsStringAsync();
                           var errorCode = JsonConvert.DeserializeObject<MessageObject>(contents);
 

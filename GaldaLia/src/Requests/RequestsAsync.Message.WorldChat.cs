@@ -30,7 +30,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("message_id", messageId),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.LoadMessages + Current.AccessToken, request), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.LoadMessages + Current.AccessToken, request), 4);
                     return await Task.Run(async () =>
                     {
                         switch (response.IsSuccessStatusCode)
@@ -73,7 +73,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("user_id", InitializeWoWonder.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.CheckForNewMessages + Current.AccessToken, request), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.CheckForNewMessages + Current.AccessToken, request), 4);
                     return await Task.Run(async () =>
                     {
                         switch (response.IsSuccessStatusCode)
@@ -117,7 +117,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.LoadMoreMessages + Current.AccessToken, request), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.LoadMoreMessages + Current.AccessToken, request), 4);
                     return await Task.Run(async () =>
                     {
                         switch (response.IsSuccessStatusCode)
@@ -162,7 +162,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("new_conversations", "1")
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.LoadChats + Current.AccessToken, request), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.LoadChats + Current.AccessToken, request), 4);
                     string json = await response.Content.ReadAsStringAsync();
                     MessageObject data = Newtonsoft.Json.JsonConvert.DeserializeObject<MessageObject>(json);
                     if (data?.Status == 200)

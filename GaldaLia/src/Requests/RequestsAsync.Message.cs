@@ -124,7 +124,7 @@ namespace GaldaLia.Requests
                     }
 
                     {
-                        var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.SendMessageMultiMediaFilesV2 + Current.AccessToken, multiPartContent), 4);
+                        var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.SendMessageMultiMediaFilesV2 + Current.AccessToken, multiPartContent), 4);
                         var respond = await response.Content.ReadAsStringAsync();
                         var RetrieveApiObject = JsonConvert.DeserializeObject<SendMessageObject>(respond);
                         switch (RetrieveApiObject?.Status)
@@ -164,7 +164,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("id", messageId)
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.SendMessageSeenV2 + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.SendMessageSeenV2 + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var sendSeenMessage = JsonConvert.DeserializeObject<MessageObject>(respond);
                     switch (sendSeenMessage?.Status)

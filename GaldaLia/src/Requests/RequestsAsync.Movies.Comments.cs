@@ -34,7 +34,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("text", text),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.BaseUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.BaseUrl + Current.AccessToken, formContent), 4);
                     var content = await response.Content.ReadAsStringAsync();
                     var respond = JsonConvert.DeserializeObject<GetCommentsMoviesObject>(content);
                     if (respond != null && respond?.Status == 200)
@@ -72,7 +72,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("text", text),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.BaseUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.BaseUrl + Current.AccessToken, formContent), 4);
                     var content = await response.Content.ReadAsStringAsync();
                     var respond = JsonConvert.DeserializeObject<MessageObject>(content);
                     if (respond?.Status == 200)
@@ -111,7 +111,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("text", text),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.BaseUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.BaseUrl + Current.AccessToken, formContent), 4);
                     var content = await response.Content.ReadAsStringAsync();
                     var respond = JsonConvert.DeserializeObject<GetCommentsMoviesObject>(content);
                     if (respond != null && respond?.Status == 200)

@@ -38,7 +38,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("", filter),
                     };
                     var content = new FormUrlEncodedContent(values);
-                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.GetPostMovies + Current.AccessToken, content), 4);
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.GetPostMovies + Current.AccessToken, content), 4);
                     string res = await response.Content.ReadAsStringAsync();
                     var result = JsonConvert.DeserializeObject<GetMoviesObject>(res);
                     if (result?.Status == 200)
@@ -83,7 +83,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("hash", accessToken),
                     };
                     var content = new FormUrlEncodedContent(values);
-                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.BaseUrl + Current.AccessToken, content), 4);
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.BaseUrl + Current.AccessToken, content), 4);
                     string res = await response.Content.ReadAsStringAsync();
                     var result = JsonConvert.DeserializeObject<GetCommentsMoviesObject>(res);
                     if (result != null && result.Status == 200)
@@ -124,7 +124,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("", ""),
                     };
                     var content = new FormUrlEncodedContent(values);
-                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.BaseUrl + Current.AccessToken, content), 4);
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.BaseUrl + Current.AccessToken, content), 4);
                     string res = await response.Content.ReadAsStringAsync();
                     var result = JsonConvert.DeserializeObject<TypeCodeObject>(res);
                     if (result != null && result.Status == 200)

@@ -34,7 +34,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("country", country),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetMoviesV2 + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetMoviesV2 + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var movies = JsonConvert.DeserializeObject<MoviesObject>(respond);
                     switch (movies?.ApiStatus)
@@ -73,7 +73,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.get_movie_commentsV2 + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.get_movie_commentsV2 + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var commentsObject = JsonConvert.DeserializeObject<GetMovieCommentsObject>(respond);
                     switch (commentsObject?.ApiStatus)
@@ -112,7 +112,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.get_movie_repliesV2 + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.get_movie_repliesV2 + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var result = JsonConvert.DeserializeObject<GetMovieRepliesObject>(respond);
                     switch (result?.ApiStatus)
@@ -150,7 +150,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("c_text", text),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.create_movie_commentsV2 + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.create_movie_commentsV2 + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var editPostObject = JsonConvert.DeserializeObject<GetMovieCommentsObject>(respond);
                     switch (editPostObject?.ApiStatus)
@@ -189,7 +189,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("c_text", text),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.create_movie_repliesV2 + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.create_movie_repliesV2 + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var editPostObject = JsonConvert.DeserializeObject<CommentReply>(respond);
 
@@ -229,7 +229,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("comment_id", commentId)
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.manage_movie_commentV2 + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.manage_movie_commentV2 + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var editPostObject = JsonConvert.DeserializeObject<AddToLikeObject>(respond);
                     switch (editPostObject?.ApiStatus)
@@ -268,7 +268,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("comment_id", commentId)
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.manage_movie_commentV2 + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.manage_movie_commentV2 + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var editPostObject = JsonConvert.DeserializeObject<AddToLikeObject>(respond);
                     switch (editPostObject?.ApiStatus)
@@ -307,7 +307,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("comment_id", commentId)
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.manage_movie_commentV2 + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.manage_movie_commentV2 + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var editPostObject = JsonConvert.DeserializeObject<AddToLikeObject>(respond);
                     switch (editPostObject?.ApiStatus)

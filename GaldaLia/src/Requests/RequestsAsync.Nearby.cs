@@ -36,7 +36,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("limit", limit),
                         new KeyValuePair<string, string>("offset", offset),
                     });
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.BusinessMapAsync + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.BusinessMapAsync + Current.AccessToken, formContent), 4);
 
                     var respondString = await response.Content.ReadAsStringAsync();
                     var contentObject = JsonConvert.DeserializeObject<NearbyBusinessesObject>(respondString);

@@ -44,7 +44,7 @@ namespace GaldaLia.Requests
 
                     FormUrlEncodedContent formContent = new FormUrlEncodedContent(postData);
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.BaseUrl2 + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.BaseUrl2 + Current.AccessToken, formContent), 4);
                     string respond = await response.Content.ReadAsStringAsync();
                     var respondObject = JsonConvert.DeserializeObject<MessageOfferObject>(respond);
                     if (respondObject?.Status == 200)

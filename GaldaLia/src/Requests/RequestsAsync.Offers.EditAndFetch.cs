@@ -33,7 +33,7 @@ namespace GaldaLia.Requests
                     formData.AddRange(fields.Select(a => new KeyValuePair<string, string>(a.Key, a.Value)));
                     var formContent = new FormUrlEncodedContent(formData);
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.BaseUrl2 + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.BaseUrl2 + Current.AccessToken, formContent), 4);
                     var stringHtml = await response.Content.ReadAsStringAsync();
                     
                     var objectError = JsonConvert.DeserializeObject<MessageOfferObject>(stringHtml);
@@ -73,7 +73,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("where", limit),
                     });
                     
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.BaseUrl2 + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.BaseUrl2 + Current.AccessToken, formContent), 4);
                     var stringHtml = await response.Content.ReadAsStringAsync();
                     var objectError = JsonConvert.DeserializeObject<FetchOffersObject>(stringHtml);
                     if (objectError?.ApiStatus is 200)

@@ -57,7 +57,7 @@ namespace GaldaLia.Requests
                         throw new System.Exception(InitializeWoWonder.ApiUtilities.BinaryD(Client.ErrorAPIKey));
 
                     var formContent = new FormUrlEncodedContent(dict);
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.FunctionUpdateGalleryPost + Current.AccessToken, formContent), 4).ConfigureAwait(false);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.FunctionUpdateGalleryPost + Current.AccessToken, formContent), 4).ConfigureAwait(false);
 
                     var respondString = await response.Content.ReadAsStringAsync();
                     var contentObject = JsonConvert.DeserializeObject<GalleryPostObject>(respondString);

@@ -35,7 +35,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("limit", limit),
                     });
 
-                    context.Response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.MyPagesUrl + Current.AccessToken, formContent), 4);
+                    context.Response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.MyPagesUrl + Current.AccessToken, formContent), 4);
 
                     return await Task.Run(context.ParseResponse);
                 }
@@ -62,7 +62,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("page_id", pageId),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetPageDataUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetPageDataUrl + Current.AccessToken, formContent), 4);
 
                     var sResponse = await response.Content.ReadAsStringAsync();
                     var json = JsonConvert.DeserializeObject<GetPageDataObject>(sResponse);
@@ -101,7 +101,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("page_id", pageId), 
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetPageMembersUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetPageMembersUrl + Current.AccessToken, formContent), 4);
 
                     var sResponse = await response.Content.ReadAsStringAsync();
                     var json = JsonConvert.DeserializeObject<GetPageMembersObject>(sResponse);

@@ -26,7 +26,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>(InitializeWoWonder.GetAccessToken(), InitializeWoWonder.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
                         new KeyValuePair<string, string>("server_key", WoWonderTools.GetApiKey()),
                     });
-                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetMyPages + Current.AccessToken, formContent), 4);
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetMyPages + Current.AccessToken, formContent), 4);
                     return await Task.Run<(int apiStatus, object respond)>(async () =>
                     {
                         var (api_status, value) = await PollyClient.Execute<GetMyPagesObject>(response).ConfigureAwait(false);
@@ -61,7 +61,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("limit", limit),
                         new KeyValuePair<string, string>("offset", offset)
                     });
-                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetInvites + Current.AccessToken, formContent), 4);
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetInvites + Current.AccessToken, formContent), 4);
                     string json = await response.Content.ReadAsStringAsync();
                     var result = JsonConvert.DeserializeObject<GetInvitesObject>(json);
                     if (result?.Status == 200)
@@ -98,7 +98,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("page", pageNumber),
                         new KeyValuePair<string, string>("filter", filter),
                     });
-                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ExecuteRequest + Current.AccessToken, formContent), 4);
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ExecuteRequest + Current.AccessToken, formContent), 4);
                     return await Task.Run<(int apiStatus, object respond)>(async () =>
                     {
                         var (api_status, value) = await PollyClient.Execute(response).ConfigureAwait(false);
@@ -133,7 +133,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("page_id", pageId),
                         new KeyValuePair<string, string>("friend_id", friendId)
                     });
-                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.InvitePages + Current.AccessToken, formContent), 4);
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.InvitePages + Current.AccessToken, formContent), 4);
                     return await Task.Run<(int apiStatus, object respond)>(async () =>
                     {
                         var (api_status, value) = await PollyClient.Execute<SuccessObject>(response).ConfigureAwait(false);

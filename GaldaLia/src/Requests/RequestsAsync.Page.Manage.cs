@@ -38,7 +38,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("page_id", pageId)
                     });
 
-                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.DeletePage + Current.AccessToken, formContent), 4);
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.DeletePage + Current.AccessToken, formContent), 4);
 
                     string json = await response.Content.ReadAsStringAsync();
                     var objectError = JsonConvert.DeserializeObject<MessageObject>(json);
@@ -87,7 +87,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("page_category", category),
                     });
 
-                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.PostPages + Current.AccessToken, formContent), 4);
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.PostPages + Current.AccessToken, formContent), 4);
 
                     string json = await response.Content.ReadAsStringAsync();
                     var objectError = JsonConvert.DeserializeObject<CreatePageObject>(json);
@@ -132,7 +132,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("type", type)
                     });
 
-                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.LikePage + Current.AccessToken, formContent), 4);
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.LikePage + Current.AccessToken, formContent), 4);
 
                     string json = await response.Content.ReadAsStringAsync();
                     var objectError = JsonConvert.DeserializeObject<MessageObject>(json);

@@ -31,7 +31,7 @@ namespace GaldaLia.Requests
 
                 try
                 {
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.CreatePageRatingUrl + Current.AccessToken, formContent), 4); //Become your response
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.CreatePageRatingUrl + Current.AccessToken, formContent), 4); //Become your response
                     
                     var responseString = await response.Content.ReadAsStringAsync(); //Convert response to string
                     
@@ -67,7 +67,7 @@ namespace GaldaLia.Requests
 
                 try
                 {
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.GetPageRatingUrl + Current.AccessToken, formContent), 4); //Become your response
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.GetPageRatingUrl + Current.AccessToken, formContent), 4); //Become your response
                     
                     var responseString = await response.Content.ReadAsStringAsync(); //Convert response to string
                     

@@ -30,7 +30,7 @@ public static partial class RequestsAsync
 	                new KeyValuePair<string, string>("offset", offset)
                 });
 	            
-                var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.PageRatingsGet + Current.AccessToken, formContent), 4);
+                var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.PageRatingsGet + Current.AccessToken, formContent), 4);
                 var respond = await response.Content.ReadAsStringAsync();
                 var result = JsonConvert.DeserializeObject<ReviewsPageObject>(respond);
                 if (result?.Status == 200)
@@ -66,7 +66,7 @@ public static partial class RequestsAsync
 	                new KeyValuePair<string, string>("offset", offset)
                 });
 	            
-                var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.PagesInvite + Current.AccessToken, formContent), 4);
+                var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.PagesInvite + Current.AccessToken, formContent), 4);
                 return await Task.Run(async () =>
                 {
                     switch (response.IsSuccessStatusCode)
@@ -106,7 +106,7 @@ public static partial class RequestsAsync
 	                new KeyValuePair<string, string>("id", pageId)
                 });
 
-	            var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.PagesInviteSearch + Current.AccessToken, formContent), 4);
+	            var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.PagesInviteSearch + Current.AccessToken, formContent), 4);
                 return await Task.Run(async () =>
                 {
                     switch (response.IsSuccessStatusCode)

@@ -89,7 +89,7 @@ namespace GaldaLia.Requests
                     dataMultiPartDic.Add(new KeyValuePair<string, string>("page_id", pageId));
 
                     var content = new FormUrlEncodedContent(dataMultiPartDic);
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.UpdatePageDataUrl + Current.AccessToken, content), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.UpdatePageDataUrl + Current.AccessToken, content), 4);
 
                     //Get Respond result  
                     var respond = await response.Content.ReadAsStringAsync();

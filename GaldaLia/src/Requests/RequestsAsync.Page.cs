@@ -34,6 +34,7 @@ namespace GaldaLia.Requests
                     {
                         new KeyValuePair<string, string>(Constant.AccessToken, UserDetails.AccessToken),
                         new KeyValuePair<string, string>(ApiGetSet.GetKey, ApiGetSet.PostPageActions),
+                        new KeyValuePair<string, string>(Constant.Type, "like"),
                         new KeyValuePair<string, string>("page_id", pageId),
                     });
 

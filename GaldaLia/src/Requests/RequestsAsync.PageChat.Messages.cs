@@ -31,7 +31,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("page_id", pageId),
                     });
 
-                    HttpResponseMessage response2 = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.PageChatUrl + Current.AccessToken, formContent), 4);
+                    HttpResponseMessage response2 = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.PageChatUrl + Current.AccessToken, formContent), 4);
                     string readResponse2 = await response2.Content.ReadAsStringAsync();
 
                     var respond = JsonConvert.DeserializeObject<MessageObject>(readResponse2);
@@ -74,7 +74,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("to_id", toId),
                     });
 
-                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.PageChatUrl + Current.AccessToken, formContent), 4);
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.PageChatUrl + Current.AccessToken, formContent), 4);
                     helper.Response = response;
 
                     return await Task.Run<(int apiStatus, object respond)>(helper.ParseResponseAsync);
@@ -109,7 +109,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("kind", kind),
                     });
 
-                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.PageChatUrl + Current.AccessToken, formContent), 4);
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.PageChatUrl + Current.AccessToken, formContent), 4);
                     holder.Response = response;
 
                     return await Task.Run<(int apiStatus, object respond)>(holder.ReadResponseAsync);

@@ -32,7 +32,7 @@ namespace GaldaLia.Requests
                     };
 
                     var content = new FormUrlEncodedContent(dataMultiPartDic);
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(url, content), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(url, content), 4);
 
                     //Get Respond result  
                     var respond = await response.Content.ReadAsStringAsync();
@@ -73,7 +73,7 @@ namespace GaldaLia.Requests
                     };
 
                     var content = new FormUrlEncodedContent(dataMultiPartDic);
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(url, content), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(url, content), 4);
 
                     return await Task.Run(() => ApiResponseParser.ParseMediaResponse(response));
                 }
@@ -102,7 +102,7 @@ namespace GaldaLia.Requests
                     };
 
                     var content = new FormUrlEncodedContent(dataMultiPartDic);
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(url, content), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(url, content), 4);
 
                     return await Task.Run(() => ApiResponseParser.ParseMediaResponse(response));
                 }
@@ -160,7 +160,7 @@ namespace GaldaLia.Requests
 
                         multiPartContent.Add(fileContent);
 
-                        var fileResponse = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(url, multiPartContent), 4);
+                        var fileResponse = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(url, multiPartContent), 4);
                         var fileRespond = await fileResponse.Content.ReadAsStringAsync();
                         var fileJson = JsonConvert.DeserializeObject<MessageObject>(fileRespond);
 
@@ -175,7 +175,7 @@ namespace GaldaLia.Requests
                     }
 
                     var content = new FormUrlEncodedContent(dataMultiPartDic);
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(url, content), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(url, content), 4);
 
                     //Get Respond result  
                     var respond = await response.Content.ReadAsStringAsync();
@@ -213,7 +213,7 @@ namespace GaldaLia.Requests
                     };
 
                     var content = new FormUrlEncodedContent(dataMultiPartDic);
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(url, content), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(url, content), 4);
 
                     //Get Respond result  
                     var respond = await response.Content.ReadAsStringAsync();

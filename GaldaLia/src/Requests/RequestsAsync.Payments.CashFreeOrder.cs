@@ -82,7 +82,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("request_token", requestToken)
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.PaymentApiUrl + Current.AccessToken, parameters), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.PaymentApiUrl + Current.AccessToken, parameters), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<MessageObject>(respond);
                     if (data.Status == 200)

@@ -33,7 +33,7 @@ namespace GaldaLia.Requests
                     list.AddRange(data.Select(item => new KeyValuePair<string, string>(item.Key, item.Value)));
 
                     FormUrlEncodedContent formContent = new FormUrlEncodedContent(list);
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.PaymentTwoUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.PaymentTwoUrl + Current.AccessToken, formContent), 4);
                     string json = await response.Content.ReadAsStringAsync();
                     var settingsData = JsonConvert.DeserializeObject<MessageObject>(json);
                     if (settingsData.Status == 200)
@@ -73,7 +73,7 @@ namespace GaldaLia.Requests
                     list.AddRange(data.Select(item => new KeyValuePair<string, string>(item.Key, item.Value)));
 
                     FormUrlEncodedContent formContent = new FormUrlEncodedContent(list);
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.PaymentOneUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.PaymentOneUrl + Current.AccessToken, formContent), 4);
                     string json = await response.Content.ReadAsStringAsync();
                     var settingsData = JsonConvert.DeserializeObject<MessageObject>(json);
                     if (settingsData.Status == 200)

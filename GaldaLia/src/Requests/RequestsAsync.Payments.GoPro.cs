@@ -45,7 +45,7 @@ namespace GaldaLia.Requests
                     };
                     FormUrlEncodedContent formContent = new FormUrlEncodedContent(dictionary);
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ApiBaseUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.ApiBaseUrl + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var objectResult = JsonConvert.DeserializeObject<MessageObject>(respond);
@@ -94,7 +94,7 @@ namespace GaldaLia.Requests
 
                     FormUrlEncodedContent formContent = new FormUrlEncodedContent(dictionary);
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.OrderUrl, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.OrderUrl, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var objectResult = JsonConvert.DeserializeObject<CashFreeObject>(respond);

@@ -34,7 +34,7 @@ namespace GaldaLia.Requests
                     });
                     
                     //Send Request to json
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.FollowG + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.FollowG + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<MessageObject>(respond);
 
@@ -74,7 +74,7 @@ namespace GaldaLia.Requests
                     var formContent = new FormUrlEncodedContent(list);
 
                     //Send Request to json
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.PaymentOneUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.PaymentOneUrl + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<InitializePaymentObject>(respond);
 
@@ -120,7 +120,7 @@ namespace GaldaLia.Requests
                     var formContent = new FormUrlEncodedContent(list);
 
                     //Send Request to json
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.PaymentTwoUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.PaymentTwoUrl + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var respondData = JsonConvert.DeserializeObject<InitializePaymentObject>(respond);
 

@@ -30,7 +30,7 @@ namespace GaldaLia.Requests
                     };
                     var content = new FormUrlEncodedContent(dataPayment);
                      
-                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.PaymentWalletApi + Current.AccessToken, content), 4);
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.PaymentWalletApi + Current.AccessToken, content), 4);
                     var contentPayment = await response.Content.ReadAsStringAsync();
                     var objectPayment = JsonConvert.DeserializeObject<MessageObject>(contentPayment);
                     if (objectPayment.Status == 200)
@@ -71,7 +71,7 @@ namespace GaldaLia.Requests
                     };
                     var content = new FormUrlEncodedContent(dataPayment);
                      
-                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.PaymentAuthorizeApi + Current.AccessToken, content), 4);
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.PaymentAuthorizeApi + Current.AccessToken, content), 4);
                     var contentPayment = await response.Content.ReadAsStringAsync();
                     var objectPayment = JsonConvert.DeserializeObject<MessageObject>(contentPayment);
                     if (objectPayment.Status == 200)
@@ -111,7 +111,7 @@ namespace GaldaLia.Requests
                     };
                     var content = new FormUrlEncodedContent(dataPayment);
                      
-                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.PaymentCoinbaseApi + Current.AccessToken, content), 4);
+                    HttpResponseMessage response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.PaymentCoinbaseApi + Current.AccessToken, content), 4);
                     var contentPayment = await response.Content.ReadAsStringAsync();
                     var objectPayment = JsonConvert.DeserializeObject<MessageObject>(contentPayment);
                     if (objectPayment.Status == 200)

@@ -92,7 +92,7 @@ namespace GaldaLia.Requests
                     // send Http Post request
 
                     formContent = new FormUrlEncodedContent(myContent);
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.API_Set_Stripe_Payment + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.API_Set_Stripe_Payment + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var respondObject = JsonConvert.DeserializeObject<MessageObject>(respond);
                     if (respondObject.Status == 200)

@@ -39,7 +39,7 @@ namespace GaldaLia.Requests
 
                     var formContentBody = new FormUrlEncodedContent(listsInfo);
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.OrderUrl + Current.AccessToken, formContentBody), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.OrderUrl + Current.AccessToken, formContentBody), 4);
                     var json = await response.Content.ReadAsStringAsync();
 
                     var dataObject = JsonConvert.DeserializeObject<MessageObject>(json);
@@ -84,7 +84,7 @@ namespace GaldaLia.Requests
 
                     var formContentBody = new FormUrlEncodedContent(listsInfo);
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync( mode == "bank_transfer" ? InitializeWoWonder.ApiEndpoints.SandboxUrl + InitializeWoWonder.GetAPI_BankTransfer_CashFree : InitializeWoWonder.GetAPI_Wallet_CashFree , formContentBody), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync( mode == "bank_transfer" ? InitializeWoWonder.ApiEndpoints.SandboxUrl + InitializeWoWonder.GetAPI_BankTransfer_CashFree : InitializeWoWonder.GetAPI_Wallet_CashFree , formContentBody), 4);
                     var json = await response.Content.ReadAsStringAsync();
 
                     var dataObject = JsonConvert.DeserializeObject<CashFreeGetStatusObject>(json);

@@ -51,7 +51,7 @@ namespace GaldaLia.Requests
 
                     var formContent = new FormUrlEncodedContent(dictionary);
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.PostActions + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.PostActions + Current.AccessToken, formContent), 4);
                     string respond = await response.Content.ReadAsStringAsync();
 
                     var dataParsed = JsonConvert.DeserializeObject<SharePostToObject>(respond);
@@ -111,7 +111,7 @@ namespace GaldaLia.Requests
                             formContent.Add(fileStream);
                         }
 
-                        var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.StoryPost + Current.AccessToken, formContent), 4);
+                        var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.StoryPost + Current.AccessToken, formContent), 4);
                         string respond = await response.Content.ReadAsStringAsync();
 
                         var dataParsed = JsonConvert.DeserializeObject<CreateStoryObject>(respond);
@@ -146,7 +146,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("story_id", storyId),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.DeleteStory + Current.AccessToken, dictionary), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.DeleteStory + Current.AccessToken, dictionary), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var dataParsed = JsonConvert.DeserializeObject<CreateStoryObject>(respond);
@@ -183,7 +183,7 @@ namespace GaldaLia.Requests
                          new KeyValuePair<string, string>("offset", offset),
                      });
 
-                        var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.UserStoriesPost + Current.AccessToken, dictionary), 4);
+                        var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.UserStoriesPost + Current.AccessToken, dictionary), 4);
                         var respond = await response.Content.ReadAsStringAsync(); 
                         var dataParsed = JsonConvert.DeserializeObject<CreateStoryObject>(respond);
                         if (dataParsed?.Status == 200)
@@ -218,7 +218,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("story_id", id),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.StoryByIdPost + Current.AccessToken, dictionary), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.StoryByIdPost + Current.AccessToken, dictionary), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var dataParsed = JsonConvert.DeserializeObject<CreateStoryObject>(respond);
@@ -256,7 +256,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset),
                     });
 
-                        var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.StoryViewsPost + Current.AccessToken, dictionary), 4);
+                        var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.StoryViewsPost + Current.AccessToken, dictionary), 4);
                         var respond = await response.Content.ReadAsStringAsync();
 
                         var dataParsed = JsonConvert.DeserializeObject<StoryViewersObject>(respond);
@@ -293,7 +293,7 @@ namespace GaldaLia.Requests
                          new KeyValuePair<string, string>("reaction", reaction),
                      });
 
-                        var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.ReactStoryPost + Current.AccessToken, dictionary), 4);
+                        var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.ReactStoryPost + Current.AccessToken, dictionary), 4);
                         var respond = await response.Content.ReadAsStringAsync();
 
                         var dataParsed = JsonConvert.DeserializeObject<StoryViewersObject>(respond);

@@ -41,7 +41,7 @@ namespace GaldaLia.Requests
                         fields.Add(new KeyValuePair<string, string>(ResourceStringDecoder.DecodeString("", 60601), location));
 
                     var formContent = new FormUrlEncodedContent(fields);
-                    request.Response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.CreatePostUrl + Current.AccessToken, formContent), 4);
+                    request.Response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.CreatePostUrl + Current.AccessToken, formContent), 4);
                     return await Task.Run(() => request.Invoke());
                 }
                 catch (Exception e)
@@ -67,7 +67,7 @@ namespace GaldaLia.Requests
                     {
                         new KeyValuePair<string, string>("s", InitializeWoWonder.ApiUtilities.GetToken(InAppBilling.InAppCore.LicenseKeys.AccessTokenKey)),
                     });
-                    request.Response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.DeletePostUrl + Current.AccessToken, formContent), 4);
+                    request.Response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.DeletePostUrl + Current.AccessToken, formContent), 4);
                     return await Task.Run(() => request.Invoke());
                 }
                 catch (Exception e)

@@ -34,7 +34,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("type2", type2)
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetPostData + Current.AccessToken, values), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GetPostData + Current.AccessToken, values), 4);
 
                     var respond = await response.Content.ReadAsStringAsync();
 
@@ -70,7 +70,7 @@ namespace GaldaLia.Requests
 
                     var keyValues = new List<KeyValuePair<string, string>>()
                     {
-                        new KeyValuePair<string, string>("user_id", InitializeWoWonder.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
+                        new KeyValuePair<string, string>("access_token", InitializeWoWonder.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
                         new KeyValuePair<string, string>("server_key", InitializeWoWonder.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
                         new KeyValuePair<string, string>("post_id", post_id),
                         new KeyValuePair<string, string>("is_media", is_media),
@@ -125,7 +125,7 @@ namespace GaldaLia.Requests
 
                     var values = new FormUrlEncodedContent(keyValues);
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.PostActions + Current.AccessToken, values), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.PostActions + Current.AccessToken, values), 4);
 
                     var respond = await response.Content.ReadAsStringAsync();
 

@@ -103,7 +103,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>(global::ResourceStringDecoder.DecodeString("", 59808), CommentText)
                     };
                     FormUrlEncodedContent Content = new FormUrlEncodedContent(keyValues);
-                    string result2 = await (await global::ApiResponseParser.ExecuteWithRetry(global::ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.CommentsLiveUrl + Current.AccessToken, (HttpContent) Content), 4)).Content.ReadAsStringAsync();
+                    string result2 = await (await global::ApiResponseParser.ExecuteWithRetry(() => global::ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.CommentsLiveUrl + Current.AccessToken, (HttpContent) Content), 4)).Content.ReadAsStringAsync();
                     CheckCommentsLiveObject obj = JsonConvert.DeserializeObject<CheckCommentsLiveObject>(result2);
                     long? num;
                     if (obj != null)
@@ -141,7 +141,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>(global::ResourceStringDecoder.DecodeString("", 62132), InitializeBriteRio.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
                         new KeyValuePair<string, string>(global::ResourceStringDecoder.DecodeString("", 60122), Payload)
                     });
-                    Parser.Response = await global::ApiResponseParser.ExecuteWithRetry(global::ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.GifCategoriesUrl + Current.AccessToken, (HttpContent) FormContent), 4);
+                    Parser.Response = await global::ApiResponseParser.ExecuteWithRetry(() => global::ApiResponseParser.Client.PostAsync(InitializeBriteRio.ApiEndpoints.GifCategoriesUrl + Current.AccessToken, (HttpContent) FormContent), 4);
                     result2 = await Task.Run<(int, dynamic)>(new Func<Task<(int, dynamic)>>(Parser.Invoke));
                 }
                 catch (Exception ex)

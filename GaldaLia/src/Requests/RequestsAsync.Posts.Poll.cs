@@ -41,7 +41,7 @@ namespace GaldaLia.Requests
                     };
 
                     FormUrlEncodedContent formContent = new FormUrlEncodedContent(postData);
-                    var respond = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.PolePostUrl + Current.AccessToken, formContent), 4);
+                    var respond = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.PolePostUrl + Current.AccessToken, formContent), 4);
                     var sourceString = await respond.Content.ReadAsStringAsync();
 
                     var tsk = JsonConvert.DeserializeObject<AddPollPostObject>(sourceString);
@@ -91,7 +91,7 @@ namespace GaldaLia.Requests
                     }
 
                     FormUrlEncodedContent formContent = new FormUrlEncodedContent(postData);
-                    var respond = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.WatchAdsUrl + Current.AccessToken, formContent), 4);
+                    var respond = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.WatchAdsUrl + Current.AccessToken, formContent), 4);
                     var sourceString = await respond.Content.ReadAsStringAsync();
 
                     var liveObject = JsonConvert.DeserializeObject<CheckCommentsLiveObject>(sourceString);
@@ -129,7 +129,7 @@ namespace GaldaLia.Requests
                     };
 
                     FormUrlEncodedContent formContent = new FormUrlEncodedContent(postData);
-                    var respond = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.WatchAdsUrl + Current.AccessToken, formContent), 4);
+                    var respond = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.PostsUrl + Current.AccessToken, formContent), 4);
                     var sourceString = await respond.Content.ReadAsStringAsync();
 
                     var tsk = JsonConvert.DeserializeObject<AddPostObject>(sourceString);

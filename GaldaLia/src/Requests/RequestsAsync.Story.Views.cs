@@ -29,7 +29,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("story_id", storyId),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.DeleteStory + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.DeleteStory + Current.AccessToken, formContent), 4);
                     var respons = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<MessageObject>(respons);
@@ -63,7 +63,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("story_id", storyId),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.GetStoryById + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.GetStoryById + Current.AccessToken, formContent), 4);
                     var respons = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<GetStoryByIdObject>(respons);
@@ -99,7 +99,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("hash", hash),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(ApiEndpoints.CreateStoryView + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(ApiEndpoints.CreateStoryView + Current.AccessToken, formContent), 4);
                     var respons = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<StoryViewsObject>(respons);

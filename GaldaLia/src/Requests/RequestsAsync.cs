@@ -37,7 +37,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.AddressUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.AddressUrl + Current.AccessToken, formContent), 4);
                     string respond = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<Classes.Address.AddressObject>(respond);
                     if (data.Status == 200)
@@ -90,7 +90,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("address", address),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.AddressUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.AddressUrl + Current.AccessToken, formContent), 4);
                     string respond = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<Classes.Address.CreateAddressObject>(respond);
                     if (data.Status == 200)
@@ -137,7 +137,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("address", address),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.AddressUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.AddressUrl + Current.AccessToken, formContent), 4);
                     string respond = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<Classes.Address.CreateAddressObject>(respond);
                     if (data.Status == 200)
@@ -178,7 +178,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("address_id", id),
                     });
 
-                    var response = await ApiResponseParser.ExecuteWithRetry(ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.AddressUrl + Current.AccessToken, formContent), 4);
+                    var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.AddressUrl + Current.AccessToken, formContent), 4);
                     string respond = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<Classes.Global.MessageObject>(respond);
                     if (data.Status == 200)

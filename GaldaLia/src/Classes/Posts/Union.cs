@@ -178,6 +178,11 @@ internal class MutualFriendsJsonConverter : JsonConverter
             serializer.Serialize(writer, value.String);
             return;
         }
+        if (value.StringArray != null)
+        {
+            serializer.Serialize(writer, value.StringArray);
+            return;
+        }
         throw new Exception("Cannot marshal type MutualFriendsData");
     }
 
