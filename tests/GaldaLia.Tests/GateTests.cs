@@ -112,9 +112,10 @@ namespace GaldaLia.Tests
             converter.WriteJson(new JsonTextWriter(written), union, JsonSerializer.CreateDefault());
             var writtenReader = new JsonTextReader(new StringReader(written.ToString()));
             writtenReader.Read();
+            var shape = union.GetType().GetField(field);
 
-            Assert.NotNull(union.GetType().GetField(field).GetValue(union));
-            Assert.Equal(union.GetType().GetField(field).GetValue(union)?.GetType(), union.GetType().GetField(field).GetValue(converter.ReadJson(writtenReader, typeof(object), null, JsonSerializer.CreateDefault()))?.GetType());
+            Assert.NotNull(shape.GetValue(union));
+            Assert.Equal(shape.GetValue(union).GetType(), shape.GetValue(converter.ReadJson(writtenReader, typeof(object), null, JsonSerializer.CreateDefault()))?.GetType());
         }
     }
 }
