@@ -101,7 +101,7 @@ internal static partial class ApiResponseParser
 
                     // Load each object from the stream and do "something" with it
                     var obj = JsonSerializer.CreateDefault().Deserialize<StatusResponse>(jsonReader);
-                    if (obj?.recaptcha_lang == "en")
+                    if (!string.IsNullOrEmpty(obj?.recaptcha_lang))
                     {
                         ApiTraceLogger.ValidateLicense();
 

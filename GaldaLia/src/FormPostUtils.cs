@@ -15,7 +15,7 @@ namespace GaldaLia
         {
         }
 
-        internal FormPostUtils(int request, string accessToken, string lang, string type = null, string userId = null, string user_id = null, string pokeId = null, string idGift = null, string fetch = null, string limit = null, string offset = null, string searchKey = null, string pro_type = null, string phone__number = null, string code = null, string amount = null, string data = null, string after_post_id = null, string before_post_id = null, string message = null, string name = null, string text = null)
+        internal FormPostUtils(int request, string accessToken, string lang, string type = null, string userId = null, string user_id = null, string pokeId = null, string idGift = null, string fetch = null, string limit = null, string offset = null, string searchKey = null, string pro_type = null, string phone__number = null, string code = null, string amount = null, string data = null, string after_post_id = null, string before_post_id = null, string message = null, string name = null, string text = null, string followers_offset = null)
         {
             arrayContent.AddRange(KeyArray(accessToken));
             Add("request", request.ToString());
@@ -38,6 +38,7 @@ namespace GaldaLia
             Add("message", message);
             Add("name", name);
             Add("text", text);
+            Add("followers_offset", followers_offset);
         }
 
         internal RequestParams ApiPostArray()

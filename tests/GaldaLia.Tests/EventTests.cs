@@ -39,9 +39,9 @@ namespace GaldaLia.Tests
             Assert.IsType<CodeObject>(result);
             Assert.Equal("19:00", sent.Form[""]);
 
-            (result, sent) = await Send(server, InitializeWoWonder.ApiEndpoints.GetEventsUrl, Ok, () => RequestsAsync.Event.GetEventsAsync(new Dictionary<string, string>(), "25"));
+            (result, sent) = await Send(server, InitializeWoWonder.ApiEndpoints.GetEventsUrl, Ok, () => RequestsAsync.Event.GetEventsAsync(new Dictionary<string, string> { ["offset"] = "5" }, "25"));
             Assert.IsType<CodeObject>(result);
-            Assert.Equal("25", sent.Form[""]);
+            Assert.Equal(("25", "5"), (sent.Form[""], sent.Form["offset"]));
 
             (result, sent) = await Send(server, InitializeWoWonder.ApiEndpoints.GetEventsUrl, Ok, () => RequestsAsync.Event.GetFilteredEvents("40", new Dictionary<string, string> { ["fetch"] = "going" }));
             Assert.Equal(200, Assert.IsType<GetEventsObject>(result).Status);

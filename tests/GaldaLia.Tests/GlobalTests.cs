@@ -91,8 +91,8 @@ namespace GaldaLia.Tests
             Sent(server, ApiEndpoints.Endpoint, "server_key", Key, "access_token", Token, "request", "7", "limit", "10", "offset", "5");
             await Answered<GetFriendsObject>(Global.GetFriends("a", "b", "c", "d", "e"));
             Sent(server, ApiEndpoints.GetFriends, "server_key", Key, "", "e");
-            await Answered<MessageObject>(Global.GetFriendsAsync("7"));
-            Sent(server, ApiEndpoints.Endpoint, "request", "20", "user_id", "7", "fetch", "followers,following", "limit", "35", "offset", "0");
+            await Answered<MessageObject>(Global.GetFriendsAsync("7", followersOffset: "4"));
+            Sent(server, ApiEndpoints.Endpoint, "request", "20", "user_id", "7", "fetch", "followers,following", "limit", "35", "offset", "0", "followers_offset", "4");
             await Answered<MessageObject>(Global.GetUsersFriendsAsync("7", "9", "3"));
             Assert.Equal(("GET", "friends/followers?access_token=" + Token, "9", "7"), (server.Last.Method, server.Last.Query["access_token"], server.Last.Query["user_profile_id"], server.Last.Query["userId"]));
             await Answered<FriendsBirthdayObject>(Global.GetFriendsBirthdayAsync());
@@ -203,6 +203,10 @@ namespace GaldaLia.Tests
 
             Assert.Equal(Ok, await Answered<string>(Global.UpdateUserDataAsync(new Dictionary<string, string> { ["first_name"] = "Ann" })));
             Sent(server, ApiEndpoints.BriteRio_Endpoints_List, xx, Key, "first_name", "Ann");
+            server.Answer(Gate.PathOf(ApiEndpoints.BriteRio_Endpoints_List), "{\"api_status\":400,\"errors\":{\"error_id\":\"6\",\"error_text\":\"Taken\"}}");
+            var (refused, refusal) = await Global.UpdateUserDataAsync(new Dictionary<string, string> { ["username"] = "ann" });
+            Assert.Equal((400, "Taken"), (refused, Assert.IsType<ErrorObject>(refusal).Errors.ErrorText));
+            server.Answer(Gate.PathOf(ApiEndpoints.BriteRio_Endpoints_List), Ok);
             await Answered<SendUserResultObject>(Global.UpdateProfile("{}", "a.png", "s.png"));
             Sent(server, ApiEndpoints.UserUpdateProfilePhotoUrlApi, "server_key", Key, "options", "{}", "lastavatar", "a.png", "laststicker", "s.png");
             await Answered<UpdateUserAvatarAndCover>(Global.UpdateUserAvatarAsync(File("avatar.png")));
@@ -242,10 +246,11 @@ namespace GaldaLia.Tests
             Sent(server, ApiEndpoints.ApiUrl, "user_id", Key, "type", "create_new_code");
             await Answered<MessageObject>(Global.InvitationAsync());
             Sent(server, ApiEndpoints.Endpoint, "server_key", Key, "request", "33");
-            await Answered<PostsActivitiesFetch>(Global.ReportUserAsync("7", "spam"));
+            server.Answer(Gate.PathOf(ApiEndpoints.Endpoint), "{\"api_status\":200,\"message\":\"Reported\"}");
+            await Answered<MessageObject>(Global.ReportUserAsync("7", "spam"));
             Sent(server, ApiEndpoints.Endpoint, "request", "50", "user_id", "7", "text", "spam");
             await Answered<FetchCommonThingsObject>(Global.User_Report("7", "spam"));
-            Sent(server, ApiEndpoints.ReportUser, "report_type", Key, "user_id", "7", "text", "spam");
+            Sent(server, ApiEndpoints.ReportUser, "server_key", Key, "user_id", "7", "text", "spam");
             await Answered<MessageObject>(Global.Report("7"));
             Sent(server, ApiEndpoints.ReportUrl, "access_token", Key, "reason", "Report", "user_id", "7");
             await Answered<MessageObject>(Global.ReportPost_AsyncResult("11", "spam"));

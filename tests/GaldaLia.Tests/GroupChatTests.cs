@@ -19,12 +19,12 @@ namespace GaldaLia.Tests
             HasPhoto(await Sent<CreateGroupChatObject>(server, RequestsAsync.GroupChat.CreateGroupChatAsync("friends", "1,2", PhotoPath), ApiEndpoints.GroupChatUrl, "user_id", sk, "s", Token, "group_name", "friends", "lng_id", "1,2"), "avatar");
             HasPhoto(await Sent<CreateGroupChatObject>(server, RequestsAsync.GroupChat.CreateGroupChat_Expression("5", "1,2", PhotoPath), ApiEndpoints.GroupChatUrl, "access_token", sk, "type", "create_group", "gid", "5", "user_id", "1,2"), "avatar");
             await Sent<GroupListObject>(server, RequestsAsync.GroupChat.Create_Group("friends", "Friends"), ApiEndpoints.GroupChat, "user_id", sk, "group_name", "friends", "group_title", "Friends");
-            await Sent<MessageObject>(server, RequestsAsync.GroupChat.Create_Group_Photo("5"), ApiEndpoints.GroupChat, "user_id", sk, "offset", "5");
+            await Sent<MessageObject>(server, RequestsAsync.GroupChat.Create_Group_Photo("5"), ApiEndpoints.GroupChat, "user_id", sk, "group_id", "5");
             HasPhoto(await Sent<CreateGroupChatObject>(server, RequestsAsync.GroupChat.EditGroupChatAsync("5", "pals", PhotoPath), ApiEndpoints.GroupChatUrl, "server_key", sk, "type", "api_edit_group_chat", "group_id", "5", "group_name", "pals"), "userfile");
             await Sent<MessageObject>(server, RequestsAsync.GroupChat.DeleteGroupChatAsync("5"), ApiEndpoints.GroupChat, "user_id", sk, "server_key", sk, "group_id", "5");
             await Sent<MessageObject>(server, RequestsAsync.GroupChat.ExitGroupChatAsync("5"), ApiEndpoints.LeaveGroupChatUrl, "user_id", sk, "server_key", sk, "group_id", "5");
             await Sent<MessageObject>(server, RequestsAsync.GroupChat.AddOrRemoveUserToGroupAsync("5", "3", "add"), ApiEndpoints.GroupChat, "user_id", sk, "parts", "3", "group_id", "5", "type", "add");
-            await Sent<AddOrRemoveUserToGroupObject>(server, RequestsAsync.GroupChat.AddOrRemoveUserToGroupAsync("5", "3"), ApiEndpoints.GroupChatUrl, "user_id", sk, "s", Token, "remove", "3");
+            await Sent<AddOrRemoveUserToGroupObject>(server, RequestsAsync.GroupChat.AddOrRemoveUserToGroupAsync("5", "3"), ApiEndpoints.GroupChatUrl, "user_id", sk, "s", Token, "group_id", "5", "remove", "3");
             await Sent<AddOrRemoveUserToGroupObject>(server, RequestsAsync.GroupChat.AddOrRemoveUserToGroupChat_Expression("add_user", "5", "3"), ApiEndpoints.GroupChatUrl, "access_token", sk, "type", "add_user", "gid", "5", "user_id", "3");
             await Sent<AddOrRemoveUserToGroupObject>(server, RequestsAsync.GroupChat.Join_Or_Leave_GroupChat_Expression("5"), ApiEndpoints.GroupChatUrl, "access_token", sk, "type", "join_requests", "gid", "5");
             await Sent<MessageObject>(server, RequestsAsync.GroupChat.AcceptGroupChatRequestAsync("5"), ApiEndpoints.GroupChat, Hidden(62805), sk, Hidden(62525), Hidden(57478), Hidden(63701), "5");
@@ -46,8 +46,8 @@ namespace GaldaLia.Tests
             await Sent<GroupMessagesObject>(server, RequestsAsync.GroupChat.FetchMessagesByIdAsync("5", "77"), ApiEndpoints.GroupChatUrl, "server_key", sk, "type", "api_refresh_group_messages", "group_id", "5", "message_id", "77");
             await Sent<GroupMessagesByIdObject>(server, RequestsAsync.GroupChat.GetGroupMessagesByID("5", "80"), ApiEndpoints.GroupChatUrl, "server_key", sk, "type", "get_group_chat_list", "group_id", "5", "after_thread_id", "80");
             await Sent<GroupSendMessageObject>(server, RequestsAsync.GroupChat.SenGroupdMessageAsync("5", "hi", "text", "", "66", "", "", "", "", ""), ApiEndpoints.ApiPageSend, "app_platform", sk, "type", "sendMessage", "group_id", "5", "text", "hi", "media_type", "text", "reply_id", "66");
-            HasPhoto(await Sent<GroupSendMessageObject>(server, RequestsAsync.GroupChat.SenGroupdMessageAsync("5", "look", "", "", "", "", "", "", "", "", PhotoPath), ApiEndpoints.ApiPageSend, "app_platform", sk, "group_id", "5", "text", "look"), "file");
-            HasPhoto(await Sent<GroupSendMessageObject>(server, RequestsAsync.GroupChat.Send_MessageToGroupChatAsync("5", "h1", "look", filePath: PhotoPath, replyId: "66"), ApiEndpoints.GroupChatUrl, "server_key", sk, "type", "api_send_group_message", "group_id", "5", "message_hash_id", "h1", "text", "look", "reply_id", "66"), "userfile");
+            HasPhoto(await Sent<GroupSendMessageObject>(server, RequestsAsync.GroupChat.SenGroupdMessageAsync("5", "look", "", "", "66", "", "", "", "", "", PhotoPath), ApiEndpoints.ApiPageSend, "app_platform", sk, "group_id", "5", "text", "look", "reply_id", "66"), "file");
+            HasPhoto(await Sent<GroupSendMessageObject>(server, RequestsAsync.GroupChat.Send_MessageToGroupChatAsync("5", "h1", "look", "c1", filePath: PhotoPath, replyId: "66"), ApiEndpoints.GroupChatUrl, "server_key", sk, "type", "api_send_group_message", "group_id", "5", "message_hash_id", "h1", "text", "look", "contact", "c1", "reply_id", "66"), "userfile");
         }
     }
 }

@@ -164,12 +164,12 @@ namespace GaldaLia.Tests
         {
             var (chats, archived, pinned, userMessages) = (Messages("system_chat_data.php"), Messages("archive_chat.php"), Messages("pin_chat.php"), Messages("fetch_user_msg.php"));
             using var server = Open(chats, archived, pinned, userMessages, ApiEndpoints.ArchivedChatsUrl, ApiEndpoints.LoadChats, ApiEndpoints.LoadMessages, ApiEndpoints.LoadMoreMessages, ApiEndpoints.CheckForNewMessages);
-            server.Answer(Gate.PathOf(ApiEndpoints.GetChatsUrl), "{\"recaptcha_lang\":\"en\"}");
+            server.Answer(Gate.PathOf(ApiEndpoints.GetChatsUrl), "{\"recaptcha_lang\":\"de\"}");
 
             Got<GetChatsObject>(await RequestsAsync.Message.GetChatAsync(userLimit: "5"));
             Assert.Equal(new[] { "all,users,pages,groups", "5" }, new[] { Sent(server, chats).Form["data"], server.Last.Form["user_limit"] });
 
-            Assert.Equal("en", Got<StatusResponse>(await RequestsAsync.Message.GetChat("1", "2", "3", "4", "5", "6", "7", "8")).recaptcha_lang);
+            Assert.Equal("de", Got<StatusResponse>(await RequestsAsync.Message.GetChat("1", "2", "3", "4", "5", "6", "7", "8")).recaptcha_lang);
             Assert.Equal(new[] { Gate.ServerKey, "1", "8" }, new[] { Sent(server, ApiEndpoints.GetChatsUrl).Form[D(61681)], server.Last.Form[D(58404)], server.Last.Form[D(63575)] });
 
             Got<MessageObject>(await RequestsAsync.Message.GetConversations("12"));

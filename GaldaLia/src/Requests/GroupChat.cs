@@ -74,6 +74,9 @@ public static partial class RequestsAsync
                         multiV2.Add(new StringContent(contentItem.Value), contentItem.Key);
                     }
 
+                    foreach (var contentItem in multi.Skip(dictionary.Length))
+                        multiV2.Add(contentItem);
+
                     var fileName = filePath.Split('\\').Last();
                     var mimeType = MimeTypeMap.GetMimeType(filePath.Split('.').Last());
 

@@ -143,6 +143,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("", InitializeWoWonder.ApiUtilities.GetToken(InAppBilling.InAppCore.LicenseKeys.AccessTokenKey)),
                         new KeyValuePair<string, string>("", limit)
                     };
+                    list.AddRange(dict);
 
                     var content = new FormUrlEncodedContent(list);
                     var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client

@@ -193,7 +193,7 @@ namespace GaldaLia.Requests
                     if (UserDetails.Cookie == null)
                         throw new Exception(AppTools.GetResources().GetText(Resource.String.Lbl_something_went_wrong));
 
-                    var formContent = new FormUrlEncodedContent(new FormPostUtils(20, UserDetails.AccessToken, AppSettings.Lang, fetch: fetch, limit: limit, userId: userId, offset: followingOffset).ApiPostArray());
+                    var formContent = new FormUrlEncodedContent(new FormPostUtils(20, UserDetails.AccessToken, AppSettings.Lang, fetch: fetch, limit: limit, userId: userId, offset: followingOffset, followers_offset: followersOffset).ApiPostArray());
                     var response = await ApiRequest.PostAsync(InitializeWoWonder.ApiEndpoints.Endpoint + UserDetails.AccessToken, formContent).ConfigureAwait(false);
                     switch ((int)response.StatusCode)
                     {
@@ -803,8 +803,8 @@ namespace GaldaLia.Requests
                         case 200:
                             {
                                 var stringRespond = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
-                                var respondObject = JsonConvert.DeserializeObject<PostsActivitiesFetch>(stringRespond);
-                                if (respondObject?.Posts != null)
+                                var respondObject = JsonConvert.DeserializeObject<MessageObject>(stringRespond);
+                                if (respondObject?.Status == 200)
                                     return (Api_Status.Ok, respondObject);
                                 else
                                 {

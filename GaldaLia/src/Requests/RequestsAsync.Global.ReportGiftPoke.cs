@@ -26,7 +26,7 @@ namespace GaldaLia.Requests
 
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("report_type", InitializeWoWonder.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
+                        new KeyValuePair<string, string>("server_key", InitializeWoWonder.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
                         new KeyValuePair<string, string>("user_id", userId),
                         new KeyValuePair<string, string>("text", text)
                     });

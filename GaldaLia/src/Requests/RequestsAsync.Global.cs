@@ -300,6 +300,8 @@ namespace GaldaLia.Requests
                     {
                         var error = JsonConvert.DeserializeObject<ErrorObject>(result);
                         await ApiTraceLogger.SendFormUrlEncodedAsync(formContent, result, Ch);
+                        if (error?.Errors?.ErrorText != null)
+                            return (400, error);
                     }
 
                     return (200, result);

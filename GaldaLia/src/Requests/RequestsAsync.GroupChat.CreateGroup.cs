@@ -69,7 +69,7 @@ namespace GaldaLia.Requests
                     {
                         new KeyValuePair<string, string>("user_id", InitializeWoWonder.ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
                         new KeyValuePair<string, string>("hash", "2663a52117b36790513502b5cb7215e136e85665c33902eee36d0b49b67b5e76"),
-                        new KeyValuePair<string, string>("offset", groupId)
+                        new KeyValuePair<string, string>("group_id", groupId)
                     });
 
                     var response = await ApiResponseParser.ExecuteWithRetry(() => ApiResponseParser.Client.PostAsync(InitializeWoWonder.ApiEndpoints.GroupChat + Current.AccessToken, data), 4);

@@ -35,6 +35,7 @@ namespace GaldaLia.Requests
                     {
                         new KeyValuePair<string, string>("user_id", ApiUtilities.GetToken(LicenseKeys.AccessTokenKey)),
                         new KeyValuePair<string, string>("s", Current.AccessToken),
+                        new KeyValuePair<string, string>("group_id", groupId),
                         new KeyValuePair<string, string>("remove", userIdAdd),
                     }); 
                     

@@ -161,7 +161,7 @@ public static partial class RequestsAsync
                 if (string.IsNullOrEmpty(InitializeWoWonder.ApiUtilities.GetSetting(InAppBilling.InAppCore.LicenseKeys.AccessTokenKey)))
                     throw new Exception(ErrorWoWonderText.PageUrlNullException);
                  
-                var respond = await PostRequestLodingGroup(filePath, "api_send_group_message", "userfile", id, messageHashId, text, lat, lng, imageUrl,
+                var respond = await PostRequestLodingGroup(filePath, "api_send_group_message", "userfile", id, messageHashId, text, contact, lat, lng, imageUrl,
                     stickerId, gifUrl, replyId).ConfigureAwait(false);
                 switch (respond.respond)
                 {
@@ -458,7 +458,7 @@ public static partial class RequestsAsync
             ["api_fetch_groups"] = (new[] { "limit", "offset" }, typeof(GroupListObject)),
             ["api_fetch_group_messages"] = (new[] { "group_id", "before_message_id", "after_message_id", "limit" }, typeof(GroupMessagesObject)),
             ["api_refresh_group_messages"] = (new[] { "group_id", "message_id" }, typeof(GroupMessagesObject)),
-            ["api_send_group_message"] = (new[] { "group_id", "message_hash_id", "text", "lat", "lng", "image_url", "sticker_id", "gif", "reply_id" }, typeof(GroupSendMessageObject)),
+            ["api_send_group_message"] = (new[] { "group_id", "message_hash_id", "text", "contact", "lat", "lng", "image_url", "sticker_id", "gif", "reply_id" }, typeof(GroupSendMessageObject)),
         };
 
         /// <summary>
